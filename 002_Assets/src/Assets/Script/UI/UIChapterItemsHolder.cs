@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UIChapterItemsHolder : MonoBehaviour {
+
+	public UIChapterMissionItem[] items;
+}

@@ -1,0 +1,70 @@
+using UnityEngine;
+
+public class UIPause : UIBase
+{
+	public UIPauseGetter uiGetter;
+
+	public static UIPause instance;
+
+	public void Awake()
+	{
+		if (!(instance != null) || !(instance != this))
+		{
+			instance = this;
+			return;
+		}
+		Debug.LogWarning(instance.name + " instance should be singleton!");
+	}
+
+	public void OnDestroy()
+	{
+		instance = null;
+		Debug.Log("+++ UIPause.OnDestroy");
+		AdVedioCallBack.Instance.stopPauseTimer();
+	}
+
+	public void Start()
+	{
+		base.Start();
+	}
+
+	public override void show()
+	{
+		AdVedioCallBack.Instance.stratPauseTimer();
+		Debug.Log("+++ UIPause.show");
+		base.show();
+		Platform.showFeatureView();
+	}
+
+	public override void hide()
+	{
+		AdVedioCallBack.Instance.stopPauseTimer();
+		Debug.Log("+++ UIPause.hide");
+		base.hide();
+		Platform.hideFeatureView();
+	}
+
+	protected override void onInternalUIInit()
+	{
+		base.onInternalUIInit();
+	}
+
+	protected override MonoBehaviour internalGetUIGetter()
+	{
+		return uiGetter;
+	}
+
+	protected override void internalSetUIGetterNull()
+	{
+		uiGetter = null;
+	}
+
+	protected override void internalCreateUI()
+	{
+		GameObject gameObject = creator.createUI(base.transform, prefabName);
+		if (gameObject != null)
+		{
+			uiGetter = gameObject.GetComponent<UIPauseGetter>();
+		}
+	}
+}

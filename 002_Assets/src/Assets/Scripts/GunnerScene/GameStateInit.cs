@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class GameStateInit: State<GameStateController >{
+	
+	private static GameStateInit instance;
+	
+	private GameStateInit () {}
+	
+	public static GameStateInit getInstance()
+    {
+        if (instance == null)
+            instance = new GameStateInit();
+        return instance;
+    }
+	
+	public  override  void enter( GameStateController  owner)
+	{
+	}
+
+	public  override  void onMessage( GameStateController  owner, Telegram telegram)
+	{
+		
+	}
+
+	public  override  void onButtonDown( GameStateController  owner, MyButton  bt){
+		
+	}
+
+	public  override  void onButtonUp( GameStateController owner, MyButton bt){
+		
+	}
+	
+	public  override  void onButtonClick( GameStateController owner, MyButton bt)
+	{
+		
+	}
+	
+	public  override  bool onBackPress( GameStateController owner)
+    {
+        return true;
+    }
+	
+	public  override  void update( GameStateController owner, float deltaTime)
+	{
+		
+	}
+}

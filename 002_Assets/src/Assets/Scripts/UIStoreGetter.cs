@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class UIStoreGetter : MonoBehaviour {
+	
+	public  GameObject ojHead;
+	
+	public  MyButton btBack;
+	
+	public  GUIText txtMoney;
+	
+	public  MyButton[] btBuyList;
+	
+	public GUIText[] txtMoneyAddList;
+	
+}

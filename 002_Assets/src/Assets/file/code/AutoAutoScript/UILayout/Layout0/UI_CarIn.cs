@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class UICarIn : UIBase
+{
+    public UICarInGetter uiGetter;
+
+    public static UICarIn instance;
+
+    public void Awake()
+    {
+        if (UICarIn.instance != null && UICarIn.instance != this)
+        {
+            Debug.LogWarning(UICarIn.instance.name + " instance should be singleton!");
+            return;
+        }
+        UICarIn.instance = this;
+    }
+
+    public void OnDestroy()
+    {
+        UICarIn.instance = null;
+    }
+
+    protected override void onInternalUIInit()
+    {
+        base.onInternalUIInit();
+    }
+
+    protected override MonoBehaviour internalGetUIGetter()
+    {
+        return this.uiGetter;
+    }
+
+    protected override void internalSetUIGetterNull()
+    {
+        this.uiGetter = null;
+    }
+
+    protected override void internalCreateUI()
+    {
+        GameObject gameObject = this.creator.createUI(base.transform, this.prefabName);
+        if (gameObject != null)
+        {
+            this.uiGetter = gameObject.GetComponent<UICarInGetter>();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class P_UIVideoCheckDialogGetter : MonoBehaviour
+{
+	public MyButton btOk;
+	
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class P_WeaponHolderPointGetter : MonoBehaviour {
+
+	public Transform holderPoint;
+
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class MyImage : UIWidget 
+{
+	private bool isInit = false;
+
+	void Awake () 
+	{
+		init();
+	}
+
+	public override void init()
+	{
+		if(isInit) return;
+		isInit = true;
+
+		MyScreen.init();
+		float scaleX = guiTexture.pixelInset.x * MyScreen.screenScale.x;
+		float scaleY = guiTexture.pixelInset.y * MyScreen.screenScale.y;
+		float width = guiTexture.pixelInset.width * MyScreen.screenScale.x;
+		float height = guiTexture.pixelInset.height * MyScreen.screenScale.y;
+	
+		guiTexture.pixelInset = new Rect(scaleX, scaleY, width, height);
+	}
+	
+	public override Vector3 getCenterPos()
+	{
+		return getGUITextureCenterPos(guiTexture);
+	}
+
+	public void setTexture(Texture t)
+	{
+		guiTexture.texture = t;
+	}
+}
