@@ -147,7 +147,7 @@ public class ZombieWave : MonoInstance<ZombieWave>
 			Debug.LogError("cteatorId no fit");
 			return;
 		}		
-		if (waveData.zombieTypeList[index] == ObjectType.ZOMBIE_L1)
+		if (waveData.zombieTypeList[index] == (int)ObjectType.ZOMBIE_L1)
 		{
 			createL1Zombies(index);
 		}

@@ -1,11 +1,5 @@
 using UnityEngine;
 
-enum TaskType
-{
-    KILL_ZOMBIE,
-    COVER_TIME,
-}
-
 public class Task
 {
     private TaskType type;

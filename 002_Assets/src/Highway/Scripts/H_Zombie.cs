@@ -208,7 +208,7 @@ public class H_Zombie : H_MovableObject {
     }
     public void createBloodDecal()
     {
-        if (GameQuality.qualityLevel > GameQuality.QualityLevel.VeryLow)
+        if (GameQuality.qualityLevel > QualityLevel.LOW)
         {
             MonoInstance<FactoryController>.instance.create(ObjectType.PARTICLE_BLOOD_DECAL, new Vector3(transform.position.x, 0.1f, transform.position.z));
         }

@@ -89,6 +89,18 @@ public class AdVedioCallBack : MonoBehaviour {
         Adunion4Unity.Instance.Toast("Double Reward Get!\n+$"+ recentLevelReward*2 + "at this level!" );
     }
 
+    public void videoFinish2(String s)
+    {
+        GameData.money += 1000;
+        GameData.saveAllData();
+        Adunion4Unity.Instance.HiddenVideoIcon();
+        UIStore.instance.refreshMoney(GameData.money);
+        if (UIItemStoreDialog.instance != null)
+            UIItemStoreDialog.instance.refreshMoney(GameData.money);
+        if (UIHead.instance != null)
+            UIHead.instance.refreshMoney(GameData.money);
+    }
+
     void Update()
     {
         if (isPause && Time.realtimeSinceStartup-timeAtPauseStart>5.0f)

@@ -101,7 +101,7 @@ public class GameStateController: MonoInstance<GameStateController>
 			}
 		}
 		
-		if (GameController.gameMode == GameMode.NORMAL_G && canLookDirectionCount <= 3) {	//能瞄准方向数小于等于3个的时候，限制摄像机转动范围
+		if (GameController.gameMode == GameMode.CAREER && canLookDirectionCount <= 3) {	//能瞄准方向数小于等于3个的时候，限制摄像机转动范围
 			isClampCameraAngle = true;
 		}
 		if(isClampCameraAngle){//如果限制了转动范围？

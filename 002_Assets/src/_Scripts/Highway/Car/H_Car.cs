@@ -1,12 +1,5 @@
 using UnityEngine;
 
-public enum CarCollsionType
-{
-    LEFT,
-    RIGHT,
-    MIDDLE
-}
-
 public class H_Car : MonoInstance<H_Car>
 {
     #region field
@@ -94,7 +87,7 @@ public class H_Car : MonoInstance<H_Car>
 
         stateMachine = new StateMachine<H_Car>(this);
 
-        if ((int)GameQuality.qualityLevel == (int)GameQuality.Level.LOW)
+        if ((int)GameQuality.qualityLevel == (int)QualityLevel.LOW)
         {
             for (int i = 0; i < this.trailGasList.Length; i++)
             {
@@ -916,6 +909,11 @@ public class H_Car : MonoInstance<H_Car>
     void delaySetCurrentColliderNull()
     {
         preCollideCollider = null;
+    }
+
+    void delaySetCurrentBlockCarNull()
+    {
+        blockCollsionCar = null;
     }
 
     void OnTriggerEnter(Collider other)

@@ -23,7 +23,7 @@ public class ZombieCreator : MonoBehaviour {
     void Start()
     {
         //设置朝向
-        if (toCarDirection == CarDirection.FRONT)
+        if (toCarDirection == CarDirection.FORWARD)
         {
             finnalFaceDirection = Vector3.back;
         }

@@ -1,12 +1,5 @@
 using UnityEngine;
 
-public enum UVDirection
-{
-	X,
-	Y,
-	XY
-}
-
 public class UVAnimation : MonoBehaviour {
 	public UVDirection uvDirection;
 	public float xSpeed;

@@ -215,7 +215,7 @@ public class TutorialController : MonoInstance<TutorialController> {
 
     public void onGunnerZombieHit(Zombie zombie)
     {              
-        if (zombie.type == ObjectType.ZOMBIE_NOR)
+        if (zombie.type == ObjectType.ZOMBIE_L1)
         {
             if (zombie.type2 == NorType.FEMALE)
             {
@@ -1461,7 +1461,7 @@ public class TutorialController : MonoInstance<TutorialController> {
 
     void startHighlight()
     {        
-        if (currentTutotialData.highlightType != TutorialHighlightType.NULL_HIGHLIGHT)
+        if (currentTutotialData.highlightType != TutorialHighlightType.NULL)
         {
             if (currentTutotialData.highlightType == TutorialHighlightType.PRESS_BUTTON)
             {
@@ -1504,7 +1504,7 @@ public class TutorialController : MonoInstance<TutorialController> {
 
     void endHighlight()
     {        
-        if (currentTutotialData.highlightType != TutorialHighlightType.NULL_HIGHLIGHT)
+        if (currentTutotialData.highlightType != TutorialHighlightType.NULL)
         {
             if (currentTutotialData.highlightType == TutorialHighlightType.PRESS_BUTTON)
             {                

@@ -20,7 +20,7 @@ public class H_Collector : MonoInstance<H_Collector>
 	{
 		H_UIPlaying.instance.refreshKilledZombie(this.totalKilledZombieCount);
 		H_UIPlaying.instance.refreshCollectProgress(this.progress);
-		if (GameQuality.qualityLevel == GameQuality.QualityLevel.Low)
+		if (GameQuality.qualityLevel == QualityLevel.LOW)
 		{
 			this.timeRegulator.setTimePeriod(0.1f);
 		}
