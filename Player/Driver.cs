@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
@@ -24,9 +25,11 @@ public class Driver
 		UnityEngine.Screen.height = height;
 		UnityEngine.Random.seed = seed;
 		Engine.frameStep = frameStep;
-		string[] files = Directory.GetFiles(scenesFolder, "*.json");
-		Array.Sort(files, (a, b) => Index(a).CompareTo(Index(b)));
-		Engine.levelNames = Array.ConvertAll(files, f => Path.GetFileNameWithoutExtension(f).Substring(Index(f).ToString().Length + 1));
+		Dictionary<int, string> files = new Dictionary<int, string>();
+		foreach (string f in Directory.GetFiles(scenesFolder, "*.json")) files[Index(f)] = f;
+		Engine.levelNames = new string[files.Keys.Max() + 1];
+		foreach (KeyValuePair<int, string> f in files)
+			Engine.levelNames[f.Key] = Path.GetFileNameWithoutExtension(f.Value).Substring(f.Key.ToString().Length + 1);
 		Engine.sceneLoader = level => Loader.LoadScene(files[level]);
 		Engine.Boot(0);
 	}
@@ -107,8 +110,8 @@ public class Driver
 	/// <summary>The centre of the active, shown GUI object called name.</summary>
 	public Vector2 Center(string name)
 	{
-		foreach (GUIElement g in UnityEngine.Object.FindObjectsOfType(typeof(GUIElement)))
-			if (g.name == name && g.enabled)
+		foreach (GUIElement g in Shown())
+			if (g.name == name)
 			{
 				Rect r = g.GetScreenRect();
 				return new Vector2(r.x + r.width / 2, r.y + r.height / 2);
@@ -116,13 +119,22 @@ public class Driver
 		throw new ArgumentException("no active GUI object " + name);
 	}
 
+	/// <summary>The enabled GUI elements on active objects that lie on the screen.</summary>
+	static IEnumerable<GUIElement> Shown()
+	{
+		foreach (GUIElement g in UnityEngine.Object.FindObjectsOfType(typeof(GUIElement)))
+		{
+			Rect r = g.GetScreenRect();
+			if (g.enabled && r.xMax >= 0 && r.x <= UnityEngine.Screen.width && r.yMax >= 0 && r.y <= UnityEngine.Screen.height) yield return g;
+		}
+	}
+
 	/// <summary>The active GUI texts and buttons with their screen rects, a line each.</summary>
 	public string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
-		foreach (GUIElement g in UnityEngine.Object.FindObjectsOfType(typeof(GUIElement)))
+		foreach (GUIElement g in Shown())
 		{
-			if (!g.enabled) continue;
 			Rect r = g.GetScreenRect();
 			string where = string.Format(CultureInfo.InvariantCulture, "({0:0},{1:0},{2:0},{3:0})", r.x, r.y, r.width, r.height);
 			if (g is GUIText) sb.AppendLine("text " + g.name + " " + where + " \"" + ((GUIText)g).text + "\"");

@@ -489,8 +489,12 @@ namespace UnityEngine
 		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get { return loadedLevel < Engine.levelNames.Length ? Engine.levelNames[loadedLevel] : ""; } }
 		public static bool isPlaying { get { return true; } }
-		public static void LoadLevel(int index) { Engine.RequestLevel(index); }
-		public static void LoadLevel(string name) { Engine.RequestLevel(Array.IndexOf(Engine.levelNames, name)); }
+		public static void LoadLevel(int index)
+		{
+			if (index >= 0 && index < Engine.levelNames.Length && Engine.levelNames[index] != null) Engine.RequestLevel(index);
+			else Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings.");
+		}
+		public static void LoadLevel(string name) { LoadLevel(Array.IndexOf(Engine.levelNames, name)); }
 		public static void Quit() { Engine.log("[app] quit"); Engine.quitRequested = true; }
 		public static void OpenURL(string url) { Engine.log("[app] open " + url); }
 	}

@@ -48,11 +48,11 @@ public static class Platform {
     // ------------
     //   full screen ads
     // ------------
+    // on this platform the screens ask the bridge for their full screen ads themselves
+    // (UIMainMenu "10", results "12", exit dialog "13"); its ads are native views that close themselves
     public static void showFullScreenSmall() {
-        Adunion4Unity.Instance.ShowFullScreenAd("10");
     }
 
-    // the bridge's ads are native views that close themselves on this platform
     public static void hideFullScreenSmall() {
     }
 
