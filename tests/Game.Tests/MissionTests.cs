@@ -54,3 +54,28 @@ public class MissionTests
 		Assert.Equal(79, GameController.getUnlockedMission());
 	}
 }
+
+// GameController.buyMoney through the pay bridge: coins only when the pay SDK answers paid (job 4).
+public class StoreTests
+{
+	[Fact]
+	public void ACoinPackIsCreditedOnlyWhenThePaySdkAnswersPaid()
+	{
+		Driver game = new Driver(Setup.NewDataFolder());
+		game.Seconds(5);
+		game.Tap("btStoryMode");
+		game.Seconds(1);
+		game.Tap("btStore");
+		game.Seconds(1);
+		game.Tap("btBuy1");
+		Assert.Equal(0, GameData.money);
+
+		com.off.OffPaySdk2.OffPayApi.allowNextChargeForTest();
+		game.Tap("btBuy1");
+		Assert.Equal(Platform.COINS_ADD[1], GameData.money);
+		Assert.Equal(Platform.COINS_ADD[1].ToString(), UIHead.instance.uiGetter.txtCoins.text);
+
+		game.Tap("btBuy1");
+		Assert.Equal(Platform.COINS_ADD[1], GameData.money);
+	}
+}
