@@ -69,7 +69,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in Behaviours()) if (Runs(mb) && mb.started) Call(mb, "LateUpdate", null);
 			Renderer.UpdateVisibility();
 			EndOfFrame();
-			Input.EndFrame();
 		}
 
 		/// <summary>Sends an application message (OnApplicationFocus, OnApplicationPause) to every active script.</summary>

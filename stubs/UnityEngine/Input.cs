@@ -66,8 +66,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void EndFrame() { }
-
 		public static int touchCount { get { return current.Length; } }
 		public static Touch GetTouch(int i) { return current[i]; }
 		public static Touch[] touches { get { return (Touch[])current.Clone(); } }

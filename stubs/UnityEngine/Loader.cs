@@ -75,7 +75,7 @@ namespace UnityEngine
 
 	public static class Loader
 	{
-		class Pending { public object target; public MemberInfo member; public Type type; public string path; }
+		class Pending { public object target; public MemberInfo member; public int index; public Type type; public string path; }
 
 		/// <summary>Builds the root objects of a scene file into the running scene (not yet awake).</summary>
 		public static void LoadScene(string file)
@@ -105,7 +105,8 @@ namespace UnityEngine
 			{
 				GameObject go = template ? FindPath(roots[0].transform, p.path) : FindRoot(roots, p.path);
 				if (go == null) throw new Exception("no object at @" + p.path);
-				Set(p.target, p.member, Ref(go, p.type));
+				if (p.member == null) ((IList)p.target)[p.index] = Ref(go, p.type);
+				else Set(p.target, p.member, Ref(go, p.type));
 			}
 			return roots;
 		}
@@ -227,8 +228,7 @@ namespace UnityEngine
 		static void Set(object target, MemberInfo m, object value)
 		{
 			if (m is FieldInfo) ((FieldInfo)m).SetValue(target, value);
-			else if (m is PropertyInfo) ((PropertyInfo)m).SetValue(target, value);
-			else ((IList)target)[((Slot)m).index] = value;
+			else ((PropertyInfo)m).SetValue(target, value);
 		}
 
 		static float F(JsonElement e, int i) { return e[i].GetSingle(); }
@@ -241,7 +241,7 @@ namespace UnityEngine
 			if (t == typeof(float)) return v.GetSingle();
 			if (t == typeof(double)) return v.GetDouble();
 			if (t == typeof(long)) return v.GetInt64();
-			if (t == typeof(string) && !v.GetString().StartsWith("res:")) return v.GetString();
+			if (t == typeof(string)) return v.GetString();
 			if (t.IsEnum) return v.ValueKind == JsonValueKind.Number ? Enum.ToObject(t, v.GetInt32()) : Enum.Parse(t, v.GetString());
 			if (t == typeof(Vector2)) return new Vector2(F(v, 0), F(v, 1));
 			if (t == typeof(Vector3)) return new Vector3(F(v, 0), F(v, 1), v.GetArrayLength() > 2 ? F(v, 2) : 0);
@@ -263,7 +263,6 @@ namespace UnityEngine
 				{
 					Object asset = Resources.Load(s.Substring(4));
 					if (asset == null) throw new Exception("no resource " + s);
-					if (t == typeof(string)) return s.Substring(4);
 					return typeof(Component).IsAssignableFrom(t) && asset is GameObject ? ((GameObject)asset).GetComponent(t) : asset;
 				}
 				if (s.StartsWith("@"))
@@ -281,7 +280,7 @@ namespace UnityEngine
 				{
 					int index = i++;
 					if (x.ValueKind == JsonValueKind.String && x.GetString().StartsWith("@"))
-						pending.Add(new Pending { target = a, member = new Slot(index), type = et, path = x.GetString().Substring(1) });
+						pending.Add(new Pending { target = a, index = index, type = et, path = x.GetString().Substring(1) });
 					else a.SetValue(Convert(x, et, null, null, pending), index);
 				}
 				if (t.IsArray) return a;
@@ -298,20 +297,6 @@ namespace UnityEngine
 				return o;
 			}
 			throw new Exception("cannot read " + v + " as " + t.Name);
-		}
-
-		/// <summary>An element of an array or list, as a member to set once its reference is known.</summary>
-		class Slot : MemberInfo
-		{
-			public readonly int index;
-			public Slot(int index) { this.index = index; }
-			public override string Name { get { return index.ToString(); } }
-			public override MemberTypes MemberType { get { return MemberTypes.Custom; } }
-			public override Type DeclaringType { get { return null; } }
-			public override Type ReflectedType { get { return null; } }
-			public override object[] GetCustomAttributes(bool inherit) { return new object[0]; }
-			public override object[] GetCustomAttributes(Type attributeType, bool inherit) { return new object[0]; }
-			public override bool IsDefined(Type attributeType, bool inherit) { return false; }
 		}
 
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
