@@ -29,6 +29,8 @@ namespace UnityEngine
         public int renderQueue = 2000;
         Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
+        Material() { } // a material described in a prefab/scene JSON
+
         public Material(Shader shader)
         {
             this.shader = shader;

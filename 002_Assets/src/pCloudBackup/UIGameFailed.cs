@@ -58,6 +58,7 @@ public class UIGameFailed : UIBase
 		else
 		{
 			instance = this;
+			animationHelper = new AnimationHelper();
 		}
 	}
 
