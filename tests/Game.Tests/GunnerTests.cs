@@ -1,0 +1,173 @@
+using UnityEngine;
+using Xunit;
+
+// The Gunner career mission (jobs 16, 17, 21-23), played from the menu: chapter, mission 1, Loading, Gunner.
+public class GunnerTests
+{
+	static UIBase current() { return MonoInstance<UISwitcher>.instance.getCurrentUI(true); }
+
+	/// <summary>Menu, chapter, mission 1 into the Gunner scene (a returning player: the tutorials are done).</summary>
+	static Driver enterMission(string data = null)
+	{
+		Driver game = new Driver(data ?? Setup.NewDataFolder());
+		game.Seconds(5);
+		for (int i = 0; i < GameData.tutorialCompleteList.Length; i++) GameData.tutorialCompleteList[i] = true;
+		game.Tap("btStoryMode");
+		game.Seconds(1);
+		game.Tap("btMission");
+		game.Seconds(1);
+		Assert.Equal(3, Application.loadedLevel);
+		return game;
+	}
+
+	static Driver playMission(string data = null)
+	{
+		Driver game = enterMission(data);
+		game.TouchAt(400, 300);
+		game.Seconds(2);
+		game.Tap("btPlay");
+		game.Seconds(1);
+		return game;
+	}
+
+	/// <summary>Turns the camera by drags on the screen until its centre looks at p.</summary>
+	static void aimAt(Driver game, Vector3 p)
+	{
+		CameraController cam = CameraController.instance;
+		for (int i = 0; i < 6; i++)
+		{
+			Vector3 d = p - Camera.main.transform.position;
+			float yaw = (float)(System.Math.Atan2(d.x, d.z) * 180 / System.Math.PI), pitch = (float)(-System.Math.Atan2(d.y, new Vector2(d.x, d.z).magnitude) * 180 / System.Math.PI);
+			float dYaw = delta(cam.transform.eulerAngles.y, yaw), dPitch = delta(cam.transform.eulerAngles.x, pitch);
+			if (Mathf.Abs(dYaw) < 0.3f && Mathf.Abs(dPitch) < 0.3f) return;
+			int n = 1 + (int)(Mathf.Max(Mathf.Abs(dYaw), Mathf.Abs(dPitch)) / 8);
+			float dx = dYaw / cam.rotateSensitivity_X * Screen.dpi, dy = -dPitch / cam.rotateSensitivity_Y * Screen.dpi;
+			game.Drag(400, 240, 400 + dx, 240 + dy, n);
+		}
+	}
+
+	static float delta(float from, float to) { return ((to - from) % 360 + 540) % 360 - 180; }
+
+	static Zombie nearest()
+	{
+		Zombie best = null;
+		foreach (Zombie z in ZombieListGetter.instance.getAllZombies())
+			if (!z.isBonusZombie && (best == null || z.getPos().sqrMagnitude < best.getPos().sqrMagnitude)) best = z;
+		return best;
+	}
+
+	/// <summary>Aims at the nearest walking zombie's body (or head) and fires until it dies.</summary>
+	static Zombie shootNearest(Driver game, float height, int frames = 6)
+	{
+		Zombie z = nearest();
+		if (z == null) return null;
+		for (int i = 0; i < 20 && !z.hasDead; i++)
+		{
+			aimAt(game, z.getPos() + Vector3.up * height);
+			game.Hold("btFire", frames);
+			if (frames == 0) game.Seconds(0.5f);
+		}
+		return z;
+	}
+
+	[Fact]
+	public void CarInSkipsByTapThenPrepareShowsTheLevelTasksAndPlayStartsTheWaves()
+	{
+		Driver game = enterMission();
+		Assert.Same(UICarIn.instance, current());
+		game.TouchAt(400, 300);
+		game.Seconds(2);
+		Assert.Same(UIPrepare.instance, current());
+		string screen = game.Screen();
+		Assert.Contains("\"Mission 1\"", screen);
+		Assert.Contains("\"Zombies killed by gun\"", screen);
+		Assert.Contains("\"10\"", screen);
+		Assert.False(ZombieLevel.instance.readyToStartWave);
+
+		game.Tap("btPlay");
+		game.Seconds(8);
+		Assert.Same(UIPlaying.instance, current());
+		Assert.Contains("\"WAVES:1/2\"", game.Screen());
+		Assert.True(ZombieWave.instance.hasCreatedAmounts > 0);
+		Assert.Equal("Wave 1", InfoHintController.instance.txt.text);
+	}
+
+	[Fact]
+	public void AimByDragFireByTheGunsRateReloadAndKillsCountedOnScreen()
+	{
+		Driver game = playMission();
+		game.Seconds(7);
+		float yaw = CameraController.instance.transform.eulerAngles.y;
+		game.Drag(400, 240, 440, 240, 4);
+		Assert.NotEqual(yaw, CameraController.instance.transform.eulerAngles.y);
+
+		GunEmitter gun = (GunEmitter)WeaponController.instance.gunEmitter;
+		game.Hold("btFire", 30);
+		Assert.InRange(gun.currentMagazineCount, 94, 96);
+		Assert.Equal(160f * gun.currentMagazineCount / 100, UIPlaying.instance.uiGetter.imgAmmoProgress.pixelInset.width, 3);
+		game.Tap("btReload");
+		Assert.Equal(EmitterState.LOADING, gun.state);
+		game.Seconds(2.2f);
+		Assert.Equal(100, gun.currentMagazineCount);
+
+		Assert.True(shootNearest(game, 0.8f).hasDead);
+		Assert.True(shootNearest(game, 0.8f).hasDead);
+		int killed = GameStateController.instance.killed;
+		Assert.True(killed >= 2);
+		Assert.Contains("text txtKilled (720,446,0,0) \"" + killed + "\"", game.Screen());
+		Assert.True(GameStateController.instance.shootHitCount > 0);
+
+		game.Hold("btFire", 30 * 20);
+		Assert.Equal(EmitterState.LOADING, gun.state);
+		Assert.Equal(ButtonState.Disable, UIPlaying.instance.uiGetter.btFire.state);
+	}
+
+	[Fact]
+	public void AHitAboveTheHeadPointDoesDoubleDamageAndAHeadKillLeavesTheBodyDying()
+	{
+		Driver game = playMission();
+		game.Seconds(7);
+		Zombie z = nearest();
+		float health = z.healthFlag;
+		z.onShoot(z.headPoint.position - Vector3.up * 0.1f, 0.5f);
+		Assert.Equal(health - 0.5f, z.healthFlag, 3);
+		z.onShoot(z.headPoint.position + Vector3.up * 0.1f, 0.5f);
+		Assert.Equal(health - 1.5f, z.healthFlag, 3);
+		z.onShoot(z.headPoint.position + Vector3.up * 0.1f, health);
+		Assert.True(z.hasDead);
+		Assert.Equal(Vector3.zero, z.headPoint.localScale);
+		Assert.True(z.stateMachine.isInState(ZombieStateDie.getInstance()));
+		Assert.True(UIPlaying.instance.uiGetter.imgHeadKill.animation.isPlaying);
+		Assert.Equal(1, GameStateController.instance.killed);
+	}
+
+	[Fact]
+	public void WinningTheLastWaveSavesTheRewardsStarsAndUnlocksTheNextMission()
+	{
+		string data = Setup.NewDataFolder();
+		Driver game = playMission(data);
+		for (int i = 0; i < 600 && !GameStateController.instance.hasOver; i++)
+		{
+			if (shootNearest(game, 0.8f) == null) game.Seconds(0.5f);
+		}
+		Assert.True(GameStateController.instance.isVictory);
+		Assert.Equal("Mission Complete Bonus\n " + GameController.missionBonusList[0], InfoHintController.instance.txt.text);
+		game.Seconds(4);
+		Assert.Same(UIGameComplete.instance, current());
+		int money = GameStateController.instance.moneyAdd;
+		Assert.True(money >= GameController.missionBonusList[0]);
+		Assert.Equal(money, GameData.money);
+		Assert.Equal(1 + TaskSystem.instance.getCurrentCompleteCount(), GameController.getMissionStar(0));
+		Assert.Equal(1, GameController.getUnlockedMission());
+		Assert.Equal("MISSION 1\nCOMPLETE", UIGameComplete.instance.uiGetter.txtTitle.text);
+		game.Seconds(6);
+		Assert.Equal(GameStateController.instance.killed.ToString(), UIGameComplete.instance.uiGetter.txtKilled.text);
+		Assert.Equal("+" + money, UIGameComplete.instance.uiGetter.txtMoney.text);
+		Assert.Contains("money\t" + money + "\n", game.Prefs());
+
+		game.Tap("btRetry");
+		game.Seconds(3);
+		Assert.Equal(3, Application.loadedLevel);
+		Assert.Equal(0, GameController.getCareerLevel());
+	}
+}
