@@ -170,4 +170,86 @@ public class GunnerTests
 		Assert.Equal(3, Application.loadedLevel);
 		Assert.Equal(0, GameController.getCareerLevel());
 	}
+
+	static void waitForDeath(Driver game)
+	{
+		for (int i = 0; i < 200 && !GameStateController.instance.hasOver; i++) game.Seconds(1);
+		Assert.False(GameStateController.instance.isVictory);
+		game.Seconds(1.5f);
+	}
+
+	[Fact]
+	public void LosingOffersSaveMeForCoinsThenGivingUpShowsTheFailedScreen()
+	{
+		Driver game = playMission();
+		waitForDeath(game);
+		Assert.Same(UISureDialog.instance, current());
+		Assert.Equal("1000 Save Me?", UISureDialog.instance.uiGetter.txtDescribe.text);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(0f, Car.instance.healFlag);
+
+		game.Tap("btOk");
+		game.Seconds(0.5f);
+		Assert.Same(UIStore.instance, current());
+		game.Key(KeyCode.Escape);
+		game.Seconds(0.5f);
+		Assert.Same(UISureDialog.instance, current());
+
+		GameData.money = 1500;
+		game.Tap("btOk");
+		Assert.Equal(Car.instance.property_health, Car.instance.healFlag);
+		Assert.Equal(500, GameData.money);
+		Assert.Equal(1f, Time.timeScale);
+		game.Seconds(1);
+		Assert.Same(UIPlaying.instance, current());
+
+		Car.instance.onAttacked(Car.instance.property_health);
+		game.Seconds(1.5f);
+		Assert.Equal("2000 Save Me?", UISureDialog.instance.uiGetter.txtDescribe.text);
+		game.Tap("btCancel");
+		game.Seconds(5);
+		Assert.Same(UIGameFailed.instance, current());
+		Assert.Equal(GameStateController.instance.killed.ToString(), UIGameFailed.instance.uiGetter.txtKilled.text);
+		Assert.Contains("money\t" + (500 + GameStateController.instance.moneyAdd) + "\n", game.Prefs());
+		game.Tap("btContinue");
+		game.Seconds(2);
+		Assert.Equal(0, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void PauseByButtonBackKeyAndFocusLossResumesOrOpensOptionsOrQuits()
+	{
+		Driver game = playMission();
+		game.Tap("btPause");
+		game.Seconds(0.5f);
+		Assert.Same(UIPause.instance, current());
+		Assert.Equal(0f, Time.timeScale);
+		game.Tap("btResume");
+		game.Seconds(0.5f);
+		Assert.Same(UIPlaying.instance, current());
+		Assert.Equal(1f, Time.timeScale);
+
+		game.Key(KeyCode.Escape);
+		game.Seconds(0.5f);
+		Assert.Same(UIPause.instance, current());
+		game.Key(KeyCode.Escape);
+		game.Seconds(0.5f);
+		Assert.Same(UIPlaying.instance, current());
+		Assert.Equal(1f, Time.timeScale);
+
+		game.Focus(false);
+		game.Seconds(0.5f);
+		Assert.Same(UIPause.instance, current());
+		game.Tap("btOption");
+		game.Seconds(0.5f);
+		Assert.Same(UISetting.instance, current());
+		Assert.Equal(UISetting.ShowState.GUNNER_SETTING, UISetting.instance.showState);
+		game.Key(KeyCode.Escape);
+		game.Seconds(0.5f);
+		Assert.Same(UIPause.instance, current());
+		game.Tap("btQuit");
+		game.Seconds(2);
+		Assert.Equal(0, Application.loadedLevel);
+		Assert.Equal(1f, Time.timeScale);
+	}
 }
