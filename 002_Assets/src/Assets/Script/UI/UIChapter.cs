@@ -75,6 +75,12 @@ public class UIChapter : UIBase {
     }
 
 	private void Update() {
+		// the rate dialog, once at each of the first chapters' ends (GameData.hasMissionRateList)
+		int rateIndex = GameController.getUnlockedMission()/10-1;
+		if(rateIndex>=0 && rateIndex<GameData.hasMissionRateList.Length && !GameData.hasMissionRateList[rateIndex]) {
+			GameData.hasMissionRateList[rateIndex] = true;
+			MonoInstance<UISwitcher>.instance.changeUI(UIRateDialog.instance);
+		}
 		if(Input.GetMouseButtonDown(0)&&uiGetter.txtHintCollectStar.enabled && !uiGetter.animHintCollectStar.isPlaying) {
 			uiGetter.animHintCollectStar.Play("ui_chapter_star_hint_hide");
 		}
