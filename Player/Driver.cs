@@ -90,6 +90,18 @@ public class Driver
 		}
 		Touch(b, TouchPhase.Ended, b - last);
 	}
+	/// <summary>Two fingers on a horizontal line through (x, y), d1 apart, spread to d2 apart in n moves.</summary>
+	public void Pinch(float x, float y, float d1, float d2, int n)
+	{
+		for (int i = 0; i <= n + 1; i++)
+		{
+			float d = (d1 + (d2 - d1) * Math.Min(i, n) / Math.Max(n, 1)) / 2;
+			TouchPhase phase = i == 0 ? TouchPhase.Began : i > n ? TouchPhase.Ended : TouchPhase.Moved;
+			Input.AddTouch(new UnityEngine.Touch { fingerId = 0, position = new Vector2(x - d, y), phase = phase });
+			Input.AddTouch(new UnityEngine.Touch { fingerId = 1, position = new Vector2(x + d, y), phase = phase });
+			Frames(1);
+		}
+	}
 	public void Hold(string name, int n)
 	{
 		Vector2 p = Center(name);
@@ -165,6 +177,7 @@ public class Driver
 			case "touch": TouchAt(f(1), f(2)); break;
 			case "drag": Drag(f(1), f(2), f(3), f(4), int.Parse(a[5])); break;
 			case "hold": Hold(a[1], int.Parse(a[2])); break;
+			case "pinch": Pinch(f(1), f(2), f(3), f(4), int.Parse(a[5])); break;
 			case "key": Key(a[1] == "escape" ? KeyCode.Escape : (KeyCode)Enum.Parse(typeof(KeyCode), a[1], true)); break;
 			case "tilt": Tilt(f(1), f(2), f(3)); break;
 			case "focus": Focus(bool.Parse(a[1])); break;

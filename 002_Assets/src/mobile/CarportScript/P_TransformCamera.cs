@@ -93,7 +93,7 @@ public class P_TransformCamera : MonoInstance<P_TransformCamera>
 		{
 		default:
 			
-			if (Application.platform != RuntimePlatform.IPhonePlayer)
+			if (Application.platform != RuntimePlatform.IPhonePlayer && Application.platform != RuntimePlatform.Android)
 			{
 				if (Input.GetMouseButton(0))
 				{
