@@ -195,6 +195,12 @@ public class CarportTests
 		open(game, "btOk");
 		Assert.Same(UIStore.instance, current());
 		Assert.False(GameData.boughtCarList[1]);
+
+		// a coin pack the pay SDK charges goes to the carport's money
+		com.off.OffPaySdk2.OffPayApi.allowNextChargeForTest();
+		game.Tap("btBuy4");
+		Assert.Equal(100 + Platform.COINS_ADD[4], GameData.money);
+		Assert.Equal(GameData.money.ToString(), UIHead.instance.uiGetter.txtCoins.text);
 	}
 
 	[Fact]
