@@ -16,7 +16,7 @@
 // Material, say) as JSON objects, Vector2/3/4, Color (0..1), Color32 (0..255) and Rect as arrays, Quaternion as Euler angles, AnimationCurve as
 // [[time, value], ...]. "@path" is an object of the same file by its path from the root ("@" is the prefab's root; in a
 // scene the path starts with a root object's name), given as the GameObject, its Transform or its component of the
-// member's type; "res:Path" is Resources.Load(Path). Serialized arrays, lists and strings left out are empty, as Unity
+// member's type; "res:Path" is Resources.Load(Path); "field:type" sets a member called type. Serialized arrays, lists and strings left out are empty, as Unity
 // serialises them. Renderers take "size" and "center" (their local box); Animation's first clip is its default clip.
 // Resources: <path>.txt is a TextAsset, <path>.prefab a GameObject template, an empty art file a blank placeholder
 // (.png/.jpg/.psd/.tga Texture2D, .ogg/.wav/.mp3 AudioClip, .mat Material, .ttf Font), missing gives null.
@@ -179,8 +179,9 @@ namespace UnityEngine
 			{
 				if (p.Name == "type") continue;
 				if (p.Name == "clips" && target is Animation) { AddClips((Animation)target, p.Value); continue; }
-				MemberInfo m = Member(target.GetType(), p.Name);
-				if (m == null) throw new Exception(target.GetType().Name + " has no member " + p.Name);
+				string name = p.Name.StartsWith("field:") ? p.Name.Substring(6) : p.Name;
+				MemberInfo m = Member(target.GetType(), name);
+				if (m == null) throw new Exception(target.GetType().Name + " has no member " + name);
 				Type mt = m is FieldInfo ? ((FieldInfo)m).FieldType : ((PropertyInfo)m).PropertyType;
 				Set(target, m, Convert(p.Value, mt, target, m, pending));
 			}

@@ -61,6 +61,7 @@ public class H_RoadBlockCreator : MonoInstance<H_RoadBlockCreator>
 		
 		H_RoadBlock block = typeCreators[willCreateBlockType].create();
 		block.gameObject.SetActiveRecursively(true);
+		block.reset();
 		block.setPos(200);
 		
 		usingList.Add(block);	
