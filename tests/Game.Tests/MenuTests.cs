@@ -21,20 +21,10 @@ public class MenuTests
 		return game;
 	}
 
-	// the endless mode hints of the main menu and the mode screen already seen
+	// the carport's and the endless mode's hints already seen
 	static void tutorialsSeen()
 	{
-		GameData.tutorialCompleteList[(int)TutorialType.PRESS_ENDLESS_MODE_BUTTON] = true;
-		GameData.tutorialCompleteList[(int)TutorialType.ENTER_MODE_SELECT] = true;
-	}
-
-	// the scenes after the menu are other areas': the levels asked for, nothing built
-	static List<int> levelsAsked()
-	{
-		List<int> levels = new List<int>();
-		Engine.levelNames = new[] { "Menu", "Carport", "Loading", "Gunner", "Highway" };
-		Engine.sceneLoader = levels.Add;
-		return levels;
+		for (int t = (int)TutorialType.CARPORT_ENTER; t <= (int)TutorialType.ENTER_MODE_SELECT; t++) GameData.tutorialCompleteList[t] = true;
 	}
 
 	static void tapMission(Driver game, int mission)
@@ -167,7 +157,6 @@ public class MenuTests
 			GameData.currentMission = 12;
 			GameData.missionStarList[0] = 3;
 			GameData.missionStarList[11] = 2;
-			GameData.hasMissionRateList[0] = true;
 		});
 		game.Tap("btStoryMode");
 		game.Seconds(1);
@@ -188,13 +177,12 @@ public class MenuTests
 		game.Tap("btNextChapter");
 		game.Seconds(1);
 
-		List<int> levels = levelsAsked();
 		tapMission(game, 13);
 		tapMission(game, 11);
 		game.Seconds(1);
 		Assert.Equal(11, GameController.getCareerLevel());
 		Assert.Equal(GameMode.CAREER, GameController.gameMode);
-		Assert.Equal(new[] { 1 }, levels);
+		Assert.Equal(1, Application.loadedLevel);
 	}
 
 	[Fact]
@@ -206,23 +194,22 @@ public class MenuTests
 			GameData.unlockedMission = 10;
 			GameData.currentMission = 10;
 			GameData.missionStarList[0] = 3;
-			GameData.hasMissionRateList[0] = true;
 		});
 		game.Tap("btStoryMode");
 		game.Seconds(1);
-		List<int> levels = levelsAsked();
 		tapMission(game, 10);
 		Assert.Equal("Collect 20 stars to unlock", UIChapter.instance.uiGetter.txtHintCollectStar.text);
 		Assert.True(UIChapter.instance.uiGetter.animHintCollectStar.isPlaying);
 		game.Seconds(1);
-		Assert.Empty(levels);
+		Assert.Equal(10, GameController.getCareerLevel());
+		Assert.Equal(0, Application.loadedLevel);
 
 		game.Tap("btLastChapter");
 		game.Seconds(1);
 		tapMission(game, 9);
 		game.Seconds(1);
 		Assert.Equal(9, GameController.getCareerLevel());
-		Assert.Equal(new[] { 1 }, levels);
+		Assert.Equal(1, Application.loadedLevel);
 	}
 
 	[Fact]
@@ -241,12 +228,11 @@ public class MenuTests
 		Assert.Equal("Best: 7 waves", UIGameMode.instance.uiGetter.txtRecordGunner.text);
 		Assert.Equal("Best: 1.23KM", UIGameMode.instance.uiGetter.txtRecordHighway.text);
 
-		List<int> levels = levelsAsked();
 		game.Tap("btEndless_H");
 		game.Seconds(1);
 		Assert.Equal(GameMode.ENDLESS_H, GameController.gameMode);
 		Assert.Equal(GameController.MainMenuOutMode.TO_GAME_MODE, GameController.mainMenuOutMode);
-		Assert.Equal(new[] { 1 }, levels);
+		Assert.Equal(1, Application.loadedLevel);
 	}
 
 	[Fact]
@@ -324,21 +310,31 @@ public class MenuTests
 		finally { Engine.log = print; }
 	}
 
+	// mission 3 of the first chapter: into the carport and back to the chapter screen
+	static void toCarportAndBack(Driver game)
+	{
+		tapMission(game, 2);
+		game.Seconds(3);
+		Assert.Equal(1, Application.loadedLevel);
+		game.Key(KeyCode.Escape);
+		game.Seconds(5);
+		Assert.Equal(0, Application.loadedLevel);
+	}
+
 	[Fact]
-	public void TheChapterScreenAsksForARatingOnceAChapterIsDoneAndRateMarksAll()
+	public void BackFromAMissionTheChapterScreenAsksOncePerFinishedChapterForARatingAndRateMarksAll()
 	{
 		string data = Setup.NewDataFolder();
 		Driver game = launch(data, () => { tutorialsSeen(); GameData.unlockedMission = 10; });
 		game.Tap("btStoryMode");
 		game.Seconds(2);
+		Assert.Same(UIChapter.instance, current());
+		toCarportAndBack(game);
 		Assert.Same(UIRateDialog.instance, current());
 		game.Tap("btLater");
 		game.Seconds(1);
 		Assert.Same(UIChapter.instance, current());
-		game.Tap("btBack");
-		game.Seconds(1);
-		game.Tap("btStoryMode");
-		game.Seconds(2);
+		toCarportAndBack(game);
 		Assert.Same(UIChapter.instance, current());
 		Assert.False(GameData.hasMissionRateList[1]);
 
@@ -346,6 +342,7 @@ public class MenuTests
 		game.Seconds(5);
 		game.Tap("btStoryMode");
 		game.Seconds(2);
+		toCarportAndBack(game);
 		game.Tap("btRate");
 		game.Seconds(1);
 		Assert.Same(UIChapter.instance, current());

@@ -6,6 +6,7 @@ public class UIChapter : UIBase {
 	public UIChapterGetter uiGetter;
 	public int currentChapter = 0;
 	private int starCount = 0;
+	private bool hasCheckRate;
 
 	
 	// ------------
@@ -61,6 +62,7 @@ public class UIChapter : UIBase {
 		refreshStarCount();
 		uiGetter.txtHintCollectStar.enabled = false;
 		uiGetter.imgHintCollectStar.enabled = false;
+		hasCheckRate = false;
 
     }
 
@@ -75,12 +77,14 @@ public class UIChapter : UIBase {
     }
 
 	private void Update() {
-		// the rate dialog, once at each of the first chapters' ends (GameData.hasMissionRateList)
+		// the rate dialog, back from a mission, once at each of the first chapters' ends (GameData.hasMissionRateList)
 		int rateIndex = GameController.getUnlockedMission()/10-1;
-		if(rateIndex>=0 && rateIndex<GameData.hasMissionRateList.Length && !GameData.hasMissionRateList[rateIndex]) {
+		if(!hasCheckRate && GameController.mainMenuOutMode==GameController.MainMenuOutMode.TO_CHAPTER
+			&& rateIndex>=0 && rateIndex<GameData.hasMissionRateList.Length && !GameData.hasMissionRateList[rateIndex]) {
 			GameData.hasMissionRateList[rateIndex] = true;
 			MonoInstance<UISwitcher>.instance.changeUI(UIRateDialog.instance);
 		}
+		hasCheckRate = true;
 		if(Input.GetMouseButtonDown(0)&&uiGetter.txtHintCollectStar.enabled && !uiGetter.animHintCollectStar.isPlaying) {
 			uiGetter.animHintCollectStar.Play("ui_chapter_star_hint_hide");
 		}
