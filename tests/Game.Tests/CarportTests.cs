@@ -285,7 +285,7 @@ public class CarportTests
 		Assert.Equal(TutorialType.CARPORT_PLAY, TutorialController.instance.currentTutorialType);
 		game.Tap("btPlay");
 		game.Seconds(2);
-		Assert.Equal(2, Application.loadedLevel);
+		Assert.Equal(3, Application.loadedLevel);
 		Assert.True(GameData.tutorialCompleteList[(int)TutorialType.CARPORT_PLAY]);
 	}
 }
