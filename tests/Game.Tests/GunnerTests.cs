@@ -252,4 +252,39 @@ public class GunnerTests
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.Equal(1f, Time.timeScale);
 	}
+
+	[Fact]
+	public void WithoutHealthBagsTheItemStoreDialogPausesAndSellsThemForCoins()
+	{
+		Driver game = playMission();
+		GameData.healthBags = 0;
+		UIPlaying.instance.refreshHealthBagNum(0);
+		game.Tap("btHealthBag");
+		game.Seconds(0.5f);
+		Assert.Same(UIItemStoreDialog.instance, current());
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Contains("text txtItemPrice0 (200,216,0,0) \"500\"", game.Screen());
+
+		game.Tap("btItemBuy0");
+		game.Seconds(0.5f);
+		Assert.Equal("No cash, want more?", UISureDialog.instance.uiGetter.txtDescribe.text);
+		game.Tap("btCancel");
+		game.Seconds(0.5f);
+		Assert.Same(UIItemStoreDialog.instance, current());
+
+		GameData.money = 600;
+		game.Tap("btItemBuy0");
+		Assert.Equal(100, GameData.money);
+		Assert.Equal(1, GameData.healthBags);
+		Assert.Equal("x1", UIPlaying.instance.uiGetter.txtHealthBagNum.text);
+		game.Tap("btItemCancel");
+		game.Seconds(0.5f);
+		Assert.Same(UIPlaying.instance, current());
+		Assert.Equal(1f, Time.timeScale);
+
+		Car.instance.onAttacked(30);
+		game.Tap("btHealthBag");
+		Assert.Equal(Car.instance.property_health, Car.instance.healFlag);
+		Assert.Equal(0, GameData.healthBags);
+	}
 }
