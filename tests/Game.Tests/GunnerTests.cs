@@ -141,15 +141,20 @@ public class GunnerTests
 		Assert.Equal(1, GameStateController.instance.killed);
 	}
 
-	[Fact]
-	public void WinningTheLastWaveSavesTheRewardsStarsAndUnlocksTheNextMission()
+	static Driver winMission(string data = null)
 	{
-		string data = Setup.NewDataFolder();
 		Driver game = playMission(data);
 		for (int i = 0; i < 600 && !GameStateController.instance.hasOver; i++)
 		{
 			if (shootNearest(game, 0.8f) == null) game.Seconds(0.5f);
 		}
+		return game;
+	}
+
+	[Fact]
+	public void WinningTheLastWaveSavesTheRewardsStarsAndUnlocksTheNextMission()
+	{
+		Driver game = winMission();
 		Assert.True(GameStateController.instance.isVictory);
 		Assert.Equal("Mission Complete Bonus\n " + GameController.missionBonusList[0], InfoHintController.instance.txt.text);
 		game.Seconds(4);
@@ -286,5 +291,43 @@ public class GunnerTests
 		game.Tap("btHealthBag");
 		Assert.Equal(Car.instance.property_health, Car.instance.healFlag);
 		Assert.Equal(0, GameData.healthBags);
+	}
+
+	[Fact]
+	public void TheLotteryFromTheResultScreenSpinsByAFlickAndPaysTheRewardAtTheStopAngle()
+	{
+		Driver game = winMission();
+		game.Seconds(10);
+		Assert.Equal(3, GameController.getMissionStar(0));
+		int count = GameData.remainRotateTableCount;
+		Assert.Equal(2, count);
+		int money = GameData.money, bags = GameData.healthBags, grenades = GameData.handGrenades, mines = GameData.landmines;
+		game.Tap("btLottery");
+		game.Seconds(1);
+		Assert.Same(UILottery.instance, current());
+		Assert.Contains("\"Time remains:\n" + count + "\"", game.Screen());
+
+		game.Drag(560, 240, 540, 250, 2);
+		game.Seconds(1);
+		Assert.Equal(count, GameData.remainRotateTableCount);
+		game.Drag(620, 240, 400, 460, 4);
+		Assert.Equal(count - 1, GameData.remainRotateTableCount);
+		game.Seconds(12);
+		int got = GameData.money - money + GameData.healthBags - bags + GameData.handGrenades - grenades + GameData.landmines - mines;
+		Assert.Contains(got, UILottery.bonusNumList);
+		Assert.Equal(ButtonState.Normal, UILottery.instance.uiGetter.btClaim.state);
+		Assert.Contains("money\t" + GameData.money + "\n", game.Prefs());
+		game.Tap("btClaim");
+		Assert.Equal(ButtonState.Disable, UILottery.instance.uiGetter.btOnceMore.state);
+		game.Seconds(1);
+		game.Drag(620, 240, 400, 460, 4);
+		game.Seconds(12);
+		game.Tap("btClaim");
+		Assert.Equal(0, GameData.remainRotateTableCount);
+		Assert.Equal(ButtonState.Normal, UILottery.instance.uiGetter.btOnceMore.state);
+		GameData.money = 4000;
+		game.Tap("btOnceMore");
+		Assert.Equal(400, GameData.money);
+		Assert.Equal(1, GameData.remainRotateTableCount);
 	}
 }
