@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using com.offsdk;
 using UnityEngine;
 using Xunit;
 
@@ -291,7 +290,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TheExitDialogAsksForItsAdAndMoreGamesAsksTheBridge()
+	public void TheExitDialogsMoreGamesAsksTheBridge()
 	{
 		List<string> log = new List<string>();
 		Driver game = new Driver(Setup.NewDataFolder());
@@ -302,7 +301,6 @@ public class MenuTests
 			game.Seconds(5);
 			game.Key(KeyCode.Escape);
 			game.Seconds(1);
-			Assert.Equal(new[] { "10", "13" }, OffSdkApi.shownFullAds);
 			game.Tap("btMoregames");
 			Assert.Contains("+++ show Fake MoreGames", log);
 			Assert.Same(UIExitGameDialog.instance, current());

@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using com.offsdk;
+using UnityEngine;
+using Xunit;
+
+// The menu's side of the ad and pay bridge (jobs 4, 10, 35).
+public class AdsTests
+{
+	// the game's log while run runs
+	static List<string> logOf(Action run)
+	{
+		List<string> log = new List<string>();
+		Action<string> print = Engine.log;
+		Engine.log = s => { log.Add(s); print(s); };
+		try { run(); }
+		finally { Engine.log = print; }
+		return log;
+	}
+
+	[Fact]
+	public void TheMainMenuAsksForAd10EachTimeItShowsAndTheExitDialogFor13()
+	{
+		Driver game = new Driver(Setup.NewDataFolder());
+		game.Seconds(5);
+		game.Key(KeyCode.Escape);
+		game.Seconds(1);
+		game.Tap("btCancel");
+		game.Seconds(1);
+		game.Tap("btSetting");
+		game.Seconds(1);
+		game.Tap("btExit");
+		game.Seconds(1);
+		Assert.Equal(new[] { "10", "13", "10" }, OffSdkApi.shownFullAds);
+	}
+
+	[Fact]
+	public void EveryCoinPackAsksThePaySdkAndOnlyAPaidAnswerCreditsAndSaves()
+	{
+		string data = Setup.NewDataFolder();
+		Driver game = new Driver(data);
+		game.Seconds(5);
+		game.Tap("btStoryMode");
+		game.Seconds(1);
+		game.Tap("btStore");
+		game.Seconds(1);
+		List<string> log = logOf(() => { for (int i = 0; i < 5; i++) game.Tap("btBuy" + i); });
+		for (int i = 0; i < 5; i++) Assert.Contains("OffPayApi doCharge: " + i + " " + i + " -> 0", log);
+		Assert.Equal(0, GameData.money);
+
+		com.off.OffPaySdk2.OffPayApi.allowNextChargeForTest();
+		game.Tap("btBuy4");
+		Assert.Equal("150000", UIHead.instance.uiGetter.txtCoins.text);
+		new Driver(data);
+		GameController.init();
+		Assert.Equal(Platform.COINS_ADD[4], GameData.money);
+	}
+
+	[Fact]
+	public void TheBridgesBonusClockWaits24HoursAndItsDayCounterWrapsAfterDay5()
+	{
+		string data = Setup.NewDataFolder();
+		new Driver(data);
+		GameController.init();
+		GameData.hasFirstEnterGame = true;
+		GameData.saveAllData();
+		float now = Adunion4Unity.Instance.getFakeServerTime() / 10000.0f;
+		PlayerPrefs.SetInt("Bonusday", 4);
+		PlayerPrefs.SetFloat("LastBonusTime", now - 8.6f);
+		new Driver(data).Seconds(5);
+		Assert.Same(UIMainMenu.instance, MonoInstance<UISwitcher>.instance.getCurrentUI(true));
+
+		PlayerPrefs.SetFloat("LastBonusTime", now - 8.7f);
+		Driver game = new Driver(data);
+		game.Seconds(5);
+		Assert.Equal("Day5", UIDailyBonus.instance.uiGetter.txtCurrentDay.text);
+		Assert.Equal("5000", UIDailyBonus.instance.uiGetter.txtCurrentMoneyAdd.text);
+		game.Tap("btClaim");
+		Assert.Equal(5000, GameData.money);
+
+		PlayerPrefs.SetFloat("LastBonusTime", PlayerPrefs.GetFloat("LastBonusTime", 0) - 8.7f);
+		new Driver(data).Seconds(5);
+		Assert.Equal("Day1", UIDailyBonus.instance.uiGetter.txtCurrentDay.text);
+		Assert.Equal("1000", UIDailyBonus.instance.uiGetter.txtCurrentMoneyAdd.text);
+	}
+}
