@@ -83,4 +83,41 @@ public class AdsTests
 		Assert.Equal("Day1", UIDailyBonus.instance.uiGetter.txtCurrentDay.text);
 		Assert.Equal("1000", UIDailyBonus.instance.uiGetter.txtCurrentMoneyAdd.text);
 	}
+
+	[Fact]
+	public void AStoreWithoutTheHeadBarShowsTheCashVideoWhoseWatchedAnswerCreditsCoins()
+	{
+		string data = Setup.NewDataFolder();
+		new Driver(data);
+		GameController.init();
+		for (int t = 0; t < GameData.tutorialCompleteList.Length; t++) GameData.tutorialCompleteList[t] = true;
+		GameData.hasPassHighwayTutorial = true;
+		GameData.unlockedMission = 2;
+		GameData.healthBags = 0;
+		GameData.saveAllData();
+		Driver game = new Driver(data);
+		game.Seconds(5);
+		game.Tap("btStoryMode");
+		game.Seconds(1);
+		// mission 2 is a highway mission, whose scene has no head bar: its item store's "no cash" opens the store
+		game.TouchAt(280, 288);
+		game.Seconds(8);
+		game.Tap("btPlay");
+		game.Seconds(3);
+		game.Tap("btHealthAdd");
+		game.Seconds(1);
+		game.Tap("btItemBuy0");
+		game.Seconds(1);
+		List<string> log = logOf(() => { game.Tap("btOk"); game.Seconds(1); });
+		Assert.Same(UIStore.instance, MonoInstance<UISwitcher>.instance.getCurrentUI(true));
+		Assert.Contains(log, s => s.StartsWith("OffSdkApi showVideoIcon: cash_icon"));
+
+		// the icon: 300 x 270 around the screen centre moved by (70, -80) down
+		log = logOf(() => { game.TouchAt(400 + 70, 240 + 80); game.Seconds(1); });
+		Assert.Contains("OffSdkApi showVideo: 14", log);
+		Assert.Equal("1000", UIStore.instance.uiGetter.txtMoney.text);
+		new Driver(data);
+		GameController.init();
+		Assert.Equal(1000, GameData.money);
+	}
 }
