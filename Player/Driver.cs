@@ -18,6 +18,7 @@ public class Driver
 	/// <summary>Starts the game on build index 0 with a screen of width x height, a frame step and a data folder.</summary>
 	public Driver(string dataFolder, int width = 800, int height = 480, float frameStep = 1f / 30f, int seed = 1)
 	{
+		Engine.Clear();
 		FreshStatics();
 		Directory.CreateDirectory(dataFolder);
 		Application.persistentDataPath = dataFolder;

@@ -38,11 +38,17 @@ namespace UnityEngine
 		/// <summary>Resets the engine and loads the scene of build index <paramref name="level"/>.</summary>
 		public static void Boot(int level)
 		{
-			foreach (GameObject go in scene.ToArray()) if (go.transform.parent == null) DestroyNow(go);
-			scene.Clear(); invokes.Clear(); coroutines.Clear(); toDestroy.Clear();
+			Clear();
 			Time.Reset(); Input.Reset(); quitRequested = false; fixedTime = 0;
 			Resources.cache.Clear();
 			LoadNow(level);
+		}
+
+		/// <summary>Ends the running world, if any (its objects get OnDestroy).</summary>
+		public static void Clear()
+		{
+			foreach (GameObject go in scene.ToArray()) if (go.transform.parent == null) DestroyNow(go);
+			scene.Clear(); invokes.Clear(); coroutines.Clear(); toDestroy.Clear();
 		}
 
 		/// <summary>Runs one frame of the player loop.</summary>
