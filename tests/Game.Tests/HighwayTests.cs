@@ -10,12 +10,12 @@ public class HighwayTests
 	static H_Car car { get { return H_Car.instance; } }
 
 	/// <summary>Mission 2 (the first highway mission) as the chapter screen starts it, for a player past the tutorials.</summary>
-	static Driver startHighway(string data)
+	static Driver startHighway(string data, bool passedHighwayTutorial = true)
 	{
 		Driver game = new Driver(data);
 		game.Seconds(5);
 		for (int i = 0; i < GameData.tutorialCompleteList.Length; i++) GameData.tutorialCompleteList[i] = true;
-		GameData.hasPassHighwayTutorial = true;
+		GameData.hasPassHighwayTutorial = passedHighwayTutorial;
 		GameData.unlockedMission = 1;
 		GameController.gameMode = GameMode.CAREER;
 		GameController.setCareerLevel(1);
@@ -127,5 +127,66 @@ public class HighwayTests
 		until(game, () => H_ZombieCreator.instance.usingBonusZombieList.Concat(H_ZombieCreator.instance.usingAttackZombieList)
 			.Any(z => z.healthFlag < z.property_health && z.transform.position.z > 40), 10);
 		Assert.True(H_Collector.instance.progress < 1);
+	}
+
+	[Fact]
+	public void ArrivingWinsWithStarsFromTasksAndSavesTheRewardsAndTheTutorialPass()
+	{
+		string data = Setup.NewDataFolder();
+		Driver game = startHighway(data, false);
+		game.Tap("btPlay");
+		until(game, () => current() == UIGameComplete.instance, 80);
+		int stars = 1 + H_TaskSystem.instance.getCurrentCompleteCount();
+		int money = H_GameStateController.instance.moneyAdd;
+		Assert.True(money >= GameController.missionBonusList[1]);
+		game.Seconds(6);
+		Assert.Contains("MISSION 2", game.Screen());
+		Assert.Contains("\"+" + money + "\"", game.Screen());
+
+		new Driver(data).Seconds(1);
+		Assert.Equal(money, GameData.money);
+		Assert.Equal(stars, GameController.getMissionStar(1));
+		Assert.Equal(2, GameController.getUnlockedMission());
+		Assert.True(GameData.hasPassHighwayTutorial);
+	}
+
+	[Fact]
+	public void PauseStopsTheRunAndDeathOffersSaveMeForCoinsThenTheFailedScreen()
+	{
+		Driver game = startHighway(Setup.NewDataFolder());
+		GameData.isHighwayButtonCtrl = false;
+		GameData.money = 1500;
+		game.Tap("btPlay");
+		game.Seconds(2);
+		game.Tap("btPause");
+		game.Seconds(0.5f);
+		Assert.Same(UIPause.instance, current());
+		Assert.Equal(0, Time.timeScale);
+		game.Key(KeyCode.Escape);
+		game.Seconds(0.5f);
+		Assert.Same(H_UIPlaying.instance, current());
+		Assert.Equal(1, Time.timeScale);
+
+		game.Tilt(0, 0.3f, 0);
+		game.Frames(10);
+		game.Tilt(0, 0, 0);
+		until(game, () => current() == UISureDialog.instance, 60);
+		game.Seconds(1);
+		Assert.True(car.hasDie);
+		Assert.Equal("1000 Save Me?", UISureDialog.instance.uiGetter.txtDescribe.text);
+		game.Tap("btOk");
+		game.Seconds(3);
+		Assert.Equal(500, GameData.money);
+		Assert.False(car.hasDie);
+		Assert.Equal(2, car.healthCollision);
+		Assert.True(H_Car.speed > 0);
+
+		until(game, () => current() == UISureDialog.instance, 60);
+		game.Seconds(1);
+		Assert.Equal("2000 Save Me?", UISureDialog.instance.uiGetter.txtDescribe.text);
+		game.Tap("btCancel");
+		game.Seconds(6);
+		Assert.Same(UIGameFailed.instance, current());
+		Assert.Contains("\"" + H_UIPlaying.distance2Str((int)H_Taximeter.instance.distance) + "\"", game.Screen());
 	}
 }
