@@ -1,0 +1,89 @@
+using UnityEngine;
+using Xunit;
+
+// The Gunner mission's heavy weapons, items, drops, bonus objects, tasks and night (jobs 18-20, 24, 25).
+public class GunnerWeaponsTests
+{
+	/// <summary>A returning player (tutorials done, rocket and items unlocked) with heavy weapon rocketType plays mission 1 from the menu.</summary>
+	static Driver play(int rocketType)
+	{
+		Driver game = new Driver(Setup.NewDataFolder());
+		game.Seconds(5);
+		for (int i = 0; i < GameData.tutorialCompleteList.Length; i++) GameData.tutorialCompleteList[i] = true;
+		GameData.unlockedMission = 4;
+		GameController.rocketType = rocketType;
+		game.Tap("btStoryMode");
+		game.Seconds(1);
+		game.Tap("btMission");
+		game.Seconds(1);
+		Assert.Equal(3, Application.loadedLevel);
+		game.TouchAt(400, 300);
+		game.Seconds(2);
+		game.Tap("btPlay");
+		game.Seconds(1);
+		return game;
+	}
+
+	/// <summary>Turns the camera by drags on the screen until its centre looks at p.</summary>
+	static void aimAt(Driver game, Vector3 p)
+	{
+		CameraController cam = CameraController.instance;
+		for (int i = 0; i < 6; i++)
+		{
+			Vector3 d = p - Camera.main.transform.position;
+			float yaw = (float)(System.Math.Atan2(d.x, d.z) * 180 / System.Math.PI), pitch = (float)(-System.Math.Atan2(d.y, new Vector2(d.x, d.z).magnitude) * 180 / System.Math.PI);
+			float dYaw = delta(cam.transform.eulerAngles.y, yaw), dPitch = delta(cam.transform.eulerAngles.x, pitch);
+			if (Mathf.Abs(dYaw) < 0.3f && Mathf.Abs(dPitch) < 0.3f) return;
+			int n = 1 + (int)(Mathf.Max(Mathf.Abs(dYaw), Mathf.Abs(dPitch)) / 8);
+			float dx = dYaw / cam.rotateSensitivity_X * Screen.dpi, dy = -dPitch / cam.rotateSensitivity_Y * Screen.dpi;
+			game.Drag(400, 240, 400 + dx, 240 + dy, n);
+		}
+	}
+
+	static float delta(float from, float to) { return ((to - from) % 360 + 540) % 360 - 180; }
+
+	/// <summary>Waits for the first walking zombie.</summary>
+	static Zombie firstZombie(Driver game)
+	{
+		for (int i = 0; i < 40; i++)
+		{
+			foreach (Zombie z in ZombieListGetter.instance.getAllZombies())
+				if (!z.isBonusZombie && !z.hasDead) return z;
+			game.Seconds(0.5f);
+		}
+		return null;
+	}
+
+	[Fact]
+	public void TheRocketExplodesWhereItHitsUsesItsAmmoSaysNoAmmoWhenOutAndTheGunComesBack()
+	{
+		Driver game = play((int)GreatWeaponType.ROCKET);
+		game.Tap("btRocket");
+		RocketEmitter rocket = (RocketEmitter)WeaponController.instance.greatWeaponEmitters[0];
+		Assert.Same(rocket, WeaponController.instance.emitterInput.emitter);
+		Zombie z = firstZombie(game);
+		aimAt(game, z.getPos() + Vector3.up);
+		game.Tap("btFire");
+		Assert.Equal(EmitterState.LOADING, rocket.state);
+		Assert.Equal(ButtonState.Disable, UIPlaying.instance.uiGetter.btFire.state);
+		Assert.Equal(160f * 9 / 10, UIPlaying.instance.uiGetter.imgAmmoProgress.pixelInset.width, 3);
+		game.Seconds(1.5f);
+		Assert.Equal(ZombieDieType.ROCKET, z.dieType);
+		Assert.Equal(1, GameStateController.instance.killed);
+		Assert.Equal(EmitterState.NULL, rocket.state);
+		// (the kill may drop ammo)
+		for (int i = 0; i < 12 && InfoHintController.instance.txt.text != "No Ammo."; i++)
+		{
+			game.Tap("btFire");
+			game.Seconds(1.1f);
+		}
+		Assert.Equal("No Ammo.", InfoHintController.instance.txt.text);
+		Assert.Equal(ButtonState.Disable, UIPlaying.instance.uiGetter.btFire.state);
+		Assert.Equal(0f, UIPlaying.instance.uiGetter.imgAmmoProgress.pixelInset.width);
+
+		game.Tap("btGun");
+		Assert.Same(WeaponController.instance.gunEmitter, WeaponController.instance.emitterInput.emitter);
+		Assert.Equal(ButtonState.Normal, UIPlaying.instance.uiGetter.btFire.state);
+		Assert.Equal(160f, UIPlaying.instance.uiGetter.imgAmmoProgress.pixelInset.width, 3);
+	}
+}
