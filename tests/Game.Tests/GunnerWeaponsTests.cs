@@ -54,6 +54,25 @@ public class GunnerWeaponsTests
 		return null;
 	}
 
+	/// <summary>Puts a walking zombie (not one already placed) at distance ahead of the camera, walking on to the point at "to" by the game's own path.</summary>
+	static Zombie placeAhead(Driver game, float distance, float to)
+	{
+		Vector3 f = CameraController.instance.transform.forward;
+		f = new Vector3(f.x, 0, f.z).normalized;
+		for (int i = 0; i < 40; i++)
+		{
+			foreach (Zombie z in ZombieListGetter.instance.getAllZombies())
+				if (!z.isBonusZombie && !z.hasDead && z.getPos().magnitude > 20)
+				{
+					z.transform.position = f * distance;
+					z.setPath(new Vector3[] { f * to });
+					return z;
+				}
+			game.Seconds(0.5f);
+		}
+		return null;
+	}
+
 	[Fact]
 	public void TheRocketExplodesWhereItHitsUsesItsAmmoSaysNoAmmoWhenOutAndTheGunComesBack()
 	{
@@ -85,5 +104,57 @@ public class GunnerWeaponsTests
 		Assert.Same(WeaponController.instance.gunEmitter, WeaponController.instance.emitterInput.emitter);
 		Assert.Equal(ButtonState.Normal, UIPlaying.instance.uiGetter.btFire.state);
 		Assert.Equal(160f, UIPlaying.instance.uiGetter.imgAmmoProgress.pixelInset.width, 3);
+	}
+
+	[Fact]
+	public void TheFlameBurnsZombiesAlongItsRangeWhileHeldItsSecondsRunOutAndItRefillsFromTheAmounts()
+	{
+		Driver game = play((int)GreatWeaponType.FLAME);
+		game.Tap("btRocket");
+		FlameEmitter flame = (FlameEmitter)WeaponController.instance.greatWeaponEmitters[1];
+		Assert.Same(flame, WeaponController.instance.emitterInput.emitter);
+		Assert.True(AttackRange.instance.renderer.enabled);
+		Assert.Equal(Vector3.one * flame.property_attackRange * 2, AttackRange.instance.transform.localScale);
+		Zombie near = placeAhead(game, 5, 2), far = placeAhead(game, flame.property_attackRange + 3, 30);
+		float farHealth = far.healthFlag;
+		game.Hold("btFire", 15);
+		Assert.True(near.hasDead);
+		Assert.Equal(1, GameStateController.instance.killed);
+		Assert.Equal(farHealth, far.healthFlag);
+		Assert.InRange(UIPlaying.instance.uiGetter.imgAmmo2Progress.pixelInset.width, 140f, 146f);
+
+		game.Seconds(2); // (a dropped ammo, landing on the button, would end the hold)
+		game.Hold("btFire", 30 * 5);
+		Assert.Equal(EmitterState.LOADING, flame.state);
+		Assert.Equal(0f, UIPlaying.instance.uiGetter.imgAmmo2Progress.pixelInset.width);
+		game.Seconds(2.1f);
+		Assert.Equal(EmitterState.NULL, flame.state);
+		Assert.Equal(160f, UIPlaying.instance.uiGetter.imgAmmo2Progress.pixelInset.width);
+		Assert.Equal(160f * 9 / 10, UIPlaying.instance.uiGetter.imgAmmoProgress.pixelInset.width, 3);
+	}
+
+	[Fact]
+	public void TheLaserBurnsTheZombieItPointsAtWhileHeldAndReloadSpendsAnAmount()
+	{
+		Driver game = play((int)GreatWeaponType.LASER);
+		game.Tap("btRocket");
+		LaserEmitter laser = (LaserEmitter)WeaponController.instance.greatWeaponEmitters[3];
+		Assert.Same(laser, WeaponController.instance.emitterInput.emitter);
+		Zombie z = placeAhead(game, 10, 30);
+		aimAt(game, z.getPos() + Vector3.up);
+		game.Hold("btFire", 3);
+		Assert.True(laser.laser.gameObject.activeSelf);
+		game.Hold("btFire", 15);
+		Assert.True(z.hasDead);
+		Assert.Equal(1, GameStateController.instance.killed);
+		game.Seconds(0.5f);
+		Assert.False(laser.laser.gameObject.activeSelf);
+		Assert.InRange(UIPlaying.instance.uiGetter.imgAmmo2Progress.pixelInset.width, 130f, 150f);
+
+		game.Tap("btReload");
+		Assert.Equal(EmitterState.LOADING, laser.state);
+		game.Seconds(2.1f);
+		Assert.Equal(160f, UIPlaying.instance.uiGetter.imgAmmo2Progress.pixelInset.width);
+		Assert.Equal(160f * 9 / 10, UIPlaying.instance.uiGetter.imgAmmoProgress.pixelInset.width, 3);
 	}
 }
