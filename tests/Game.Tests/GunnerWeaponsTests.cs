@@ -54,23 +54,25 @@ public class GunnerWeaponsTests
 		return null;
 	}
 
-	/// <summary>Puts a walking zombie (not one already placed) at distance ahead of the camera, walking on to the point at "to" by the game's own path.</summary>
-	static Zombie placeAhead(Driver game, float distance, float to)
+	/// <summary>Puts walking zombies (from the far ones) at these distances ahead of the camera, walking away by the game's own path.</summary>
+	static Zombie[] placeAhead(Driver game, params float[] distances)
 	{
 		Vector3 f = CameraController.instance.transform.forward;
 		f = new Vector3(f.x, 0, f.z).normalized;
-		for (int i = 0; i < 40; i++)
+		System.Collections.Generic.List<Zombie> list = new System.Collections.Generic.List<Zombie>();
+		for (int i = 0; i < 40 && list.Count < distances.Length; i++)
 		{
-			foreach (Zombie z in ZombieListGetter.instance.getAllZombies())
-				if (!z.isBonusZombie && !z.hasDead && z.getPos().magnitude > 20)
-				{
-					z.transform.position = f * distance;
-					z.setPath(new Vector3[] { f * to });
-					return z;
-				}
 			game.Seconds(0.5f);
+			list.Clear();
+			foreach (Zombie z in ZombieListGetter.instance.getAllZombies())
+				if (!z.isBonusZombie && !z.hasDead && z.getPos().magnitude > 20 && list.Count < distances.Length) list.Add(z);
 		}
-		return null;
+		for (int i = 0; i < distances.Length; i++)
+		{
+			list[i].transform.position = f * distances[i];
+			list[i].setPath(new Vector3[] { f * 40 });
+		}
+		return list.ToArray();
 	}
 
 	[Fact]
@@ -115,7 +117,8 @@ public class GunnerWeaponsTests
 		Assert.Same(flame, WeaponController.instance.emitterInput.emitter);
 		Assert.True(AttackRange.instance.renderer.enabled);
 		Assert.Equal(Vector3.one * flame.property_attackRange * 2, AttackRange.instance.transform.localScale);
-		Zombie near = placeAhead(game, 5, 2), far = placeAhead(game, flame.property_attackRange + 3, 30);
+		Zombie[] zs = placeAhead(game, 5, flame.property_attackRange + 3);
+		Zombie near = zs[0], far = zs[1];
 		float farHealth = far.healthFlag;
 		game.Hold("btFire", 15);
 		Assert.True(near.hasDead);
@@ -140,7 +143,7 @@ public class GunnerWeaponsTests
 		game.Tap("btRocket");
 		LaserEmitter laser = (LaserEmitter)WeaponController.instance.greatWeaponEmitters[3];
 		Assert.Same(laser, WeaponController.instance.emitterInput.emitter);
-		Zombie z = placeAhead(game, 10, 30);
+		Zombie z = placeAhead(game, 10)[0];
 		aimAt(game, z.getPos() + Vector3.up);
 		game.Hold("btFire", 3);
 		Assert.True(laser.laser.gameObject.activeSelf);
@@ -156,5 +159,61 @@ public class GunnerWeaponsTests
 		game.Seconds(2.1f);
 		Assert.Equal(160f, UIPlaying.instance.uiGetter.imgAmmo2Progress.pixelInset.width);
 		Assert.Equal(160f * 9 / 10, UIPlaying.instance.uiGetter.imgAmmoProgress.pixelInset.width, 3);
+	}
+
+	[Fact]
+	public void ElectricityStrikesTheNearestVisibleZombiesInItsRangeOnly()
+	{
+		Driver game = play((int)GreatWeaponType.ELECTRICITY);
+		game.Tap("btRocket");
+		ElectricityEmitter emitter = (ElectricityEmitter)WeaponController.instance.greatWeaponEmitters[2];
+		Assert.Same(emitter, WeaponController.instance.emitterInput.emitter);
+		game.Tap("btFire");
+		Assert.Equal("No Available Target", InfoHintController.instance.txt.text);
+		Assert.Equal(EmitterState.NULL, emitter.state);
+
+		Zombie[] zs = placeAhead(game, 5, 8, emitter.property_attackRange + 4);
+		Zombie a = zs[0], b = zs[1], c = zs[2];
+		game.Frames(2);
+		float health = c.healthFlag;
+		game.Tap("btFire");
+		Assert.True(a.hasDead && b.hasDead);
+		Assert.Equal(health, c.healthFlag);
+		Assert.Equal(a.transform, emitter.electricity[0].target);
+		Assert.True(emitter.electricity[1].gameObject.activeSelf);
+		Assert.False(emitter.electricity[2].gameObject.activeSelf);
+		Assert.Equal(EmitterState.LOADING, emitter.state);
+		Assert.Equal(160f * 9 / 10, UIPlaying.instance.uiGetter.imgAmmoProgress.pixelInset.width, 3);
+		game.Seconds(1);
+		Assert.False(emitter.electricity[0].gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheShockWaveRingGrowsOutToItsRadiusMakingTheZombiesItReachesDizzy()
+	{
+		Driver game = play((int)GreatWeaponType.SHOCK_WAVE);
+		game.Tap("btRocket");
+		ShockWaveEmitter emitter = (ShockWaveEmitter)WeaponController.instance.greatWeaponEmitters[4];
+		ShockWave wave = emitter.shockWave;
+		Zombie[] zs = placeAhead(game, 6, 8, emitter.property_damageRadius + 3);
+		Zombie a = zs[0], b = zs[1], c = zs[2];
+		a.healthFlag = 100; // a sturdy one
+		float health = c.healthFlag;
+		game.Tap("btFire");
+		game.Frames(1);
+		Assert.True(wave.isShocking);
+		Assert.True(wave.renderer.enabled);
+		float scale = wave.transform.localScale.x;
+		Assert.False(a.hasDead);
+		game.Frames(3);
+		Assert.True(wave.transform.localScale.x > scale);
+		game.Seconds(0.3f);
+		Assert.True(a.stateMachine.isInState(ZombieStateDizzy.getInstance()));
+		Assert.Equal(100 - emitter.property_damage, a.healthFlag);
+		Assert.True(b.hasDead);
+		game.Seconds(1);
+		Assert.False(wave.isShocking);
+		Assert.False(wave.renderer.enabled);
+		Assert.Equal(health, c.healthFlag);
 	}
 }
