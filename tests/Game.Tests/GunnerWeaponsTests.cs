@@ -216,4 +216,57 @@ public class GunnerWeaponsTests
 		Assert.False(wave.renderer.enabled);
 		Assert.Equal(health, c.healthFlag);
 	}
+
+	static Vector3 screenOf(Vector3 p) { return Camera.main.WorldToScreenPoint(p); }
+
+	[Fact]
+	public void AHandGrenadeDraggedOntoTheZombiesExplodesThereAndCountsDown()
+	{
+		Driver game = play(0);
+		Assert.Equal("x1", UIPlaying.instance.uiGetter.txtHandGrenadeNum.text);
+		Zombie[] zs = placeAhead(game, 8, 9, 16);
+		float health = zs[2].healthFlag;
+		Vector2 bt = game.Center("btHandGrenade");
+		Vector3 p = screenOf(zs[0].getPos() + Vector3.up);
+		game.Drag(bt.x, bt.y, p.x, p.y, 6);
+		Assert.True(zs[0].hasDead && zs[1].hasDead);
+		Assert.Equal(ZombieDieType.HAND_GREADE, zs[1].dieType);
+		Assert.Equal(health, zs[2].healthFlag);
+		Assert.Equal(0, GameData.handGrenades);
+		Assert.Equal("+", UIPlaying.instance.uiGetter.txtHandGrenadeNum.text);
+		Assert.False(GameObject.Find("HandGrenadeSetter").GetComponent<HandGrenadeSetter>().target.gameObject.activeSelf);
+
+		game.Drag(bt.x, bt.y, p.x, p.y, 6);
+		game.Seconds(0.5f);
+		Assert.Same(UIItemStoreDialog.instance, MonoInstance<UISwitcher>.instance.getCurrentUI(true));
+	}
+
+	[Fact]
+	public void ALandmineDraggedToAValidPlaceLiesThereTillAZombieStepsOnIt()
+	{
+		Driver game = play(0);
+		Vector3 f = CameraController.instance.transform.forward;
+		f = new Vector3(f.x, 0, f.z).normalized;
+		Vector2 bt = game.Center("btLandmine");
+		Vector3 sky = screenOf(Camera.main.transform.position + f * 10 + Vector3.up * 10);
+		game.Drag(bt.x, bt.y, sky.x, sky.y, 6);
+		Assert.Equal(1, GameData.landmines);
+		FactoryBase mines = GameObject.Find("Factories").transform.Find("landmine").GetComponent<FactoryBase>();
+		Assert.Empty(mines.usingList);
+
+		Vector3 p = screenOf(f * 8);
+		game.Drag(bt.x, bt.y, p.x, p.y, 6);
+		Assert.Equal(0, GameData.landmines);
+		Assert.Equal("+", UIPlaying.instance.uiGetter.txtLandmineNum.text);
+		Landmine mine = mines.usingList[0].GetComponent<Landmine>();
+		Assert.Equal(8f, new Vector2(mine.transform.position.x, mine.transform.position.z).magnitude, 1);
+		Assert.True(mine.collider.enabled);
+
+		Zombie z = placeAhead(game, 12)[0];
+		z.setPath(new Vector3[] { f * 2 });
+		for (int i = 0; i < 60 && mines.usingList.Count > 0; i++) game.Seconds(0.2f);
+		Assert.Empty(mines.usingList);
+		Assert.True(z.hasDead);
+		Assert.Equal(ZombieDieType.LAND_MINE, z.dieType);
+	}
 }
