@@ -269,4 +269,81 @@ public class GunnerWeaponsTests
 		Assert.True(z.hasDead);
 		Assert.Equal(ZombieDieType.LAND_MINE, z.dieType);
 	}
+
+	static FactoryBase factory(string name) { return GameObject.Find("Factories").transform.Find(name).GetComponent<FactoryBase>(); }
+
+	[Fact]
+	public void TheLevelsPresetsArePlacedAndABrokenBonusBoxDropsHintsThatFlyToTheirButtonsAndAddUp()
+	{
+		Driver game = play(0);
+		// mission 1 presets {1,1,0}: one bonus zombie, one bonus box, no oil box, each on a preset place
+		FactoryBase boxes = factory("bonusBox"), bonusZombies = factory("bonusZombie");
+		Assert.Single(bonusZombies.usingList);
+		Assert.Single(boxes.usingList);
+		Assert.Empty(factory("oilBox").usingList);
+		Transform[] places = PresetObjectController.instance.presetPosList;
+		Assert.Contains(places, t => t.position == boxes.usingList[0].transform.position);
+		Zombie bonusZombie = bonusZombies.usingList[0].GetComponent<Zombie>();
+		Assert.Contains(places, t => t.position == bonusZombie.getPos());
+		Assert.True(bonusZombie.isBonusZombie && bonusZombie.stateMachine.isInState(ZombieStateBonusIdle.getInstance()));
+
+		GameObject box = boxes.usingList[0];
+		aimAt(game, box.transform.position);
+		Vector2 bt = game.Center("btHandGrenade");
+		Vector3 p = screenOf(box.transform.position + Vector3.up * 0.5f);
+		game.Drag(bt.x, bt.y, p.x, p.y, 6);
+		Assert.Empty(boxes.usingList);
+		int[] got = new int[5];
+		foreach (UIBonusHint hint in Object.FindObjectsOfType(typeof(UIBonusHint)))
+		{
+			got[(int)hint.bonusType] += int.Parse(hint.txtAdd.text.Substring(1));
+			if (hint.bonusType == BonusType.HEALTH_BAG) Assert.Equal((Vector2)UIPlaying.instance.uiGetter.btHealthBag.transform.position, hint.targetPos);
+		}
+		Assert.True(got[0] + got[1] + got[2] + got[3] + got[4] > 0);
+		Assert.Equal(got[0], GameStateController.instance.moneyAdd);
+		game.Seconds(1.5f);
+		Assert.Empty(Object.FindObjectsOfType(typeof(UIBonusHint)));
+		Assert.Equal(got[1], GameStateController.instance.healthBagsAdd);
+		Assert.Equal("x" + (1 + got[1]), UIPlaying.instance.uiGetter.txtHealthBagNum.text);
+		Assert.Equal(got[2] > 0 ? "x" + got[2] : "+", UIPlaying.instance.uiGetter.txtHandGrenadeNum.text);
+		Assert.Equal("x" + (1 + got[3]), UIPlaying.instance.uiGetter.txtLandmineNum.text);
+	}
+
+	[Fact]
+	public void ANightMissionStartsDarkAndNightVisionBeforePlayLightsItForPlay()
+	{
+		Driver game = new Driver(Setup.NewDataFolder());
+		game.Seconds(5);
+		for (int i = 0; i < GameData.tutorialCompleteList.Length; i++) GameData.tutorialCompleteList[i] = i != (int)TutorialType.HINT_NIGHT_VISION && i != (int)TutorialType.OPEN_NIGHT_VISION;
+		GameData.unlockedMission = 8;
+		game.Tap("btStoryMode");
+		game.Seconds(1);
+		Rect r = UIChapter.instance.uiGetter.missionItems[8].btMission.guiTexture.GetScreenRect();
+		game.TouchAt(r.x + r.width / 2, r.y + r.height / 2);	// mission 9, the chapter's night gunner mission
+		game.Seconds(3);
+		Assert.Equal(1, Application.loadedLevel);
+		game.Tap("btPlay");
+		game.Seconds(3);
+		Assert.Equal(3, Application.loadedLevel);
+		Assert.True(GameStateController.instance.isNightMode);
+		Assert.Same(UIPrepare.instance, MonoInstance<UISwitcher>.instance.getCurrentUI(true));
+		Assert.Equal(NightMode.instance.nightDarkColor, NightMode.instance.imgNight.color);
+		Assert.True(NightMode.instance.imgNight.enabled);
+		string screen = game.Screen();
+		Assert.Contains("btNightVision", screen);
+		Assert.DoesNotContain("btPlay", screen);
+		Assert.Equal(TutorialType.HINT_NIGHT_VISION, TutorialController.instance.currentTutorialType);
+		game.TouchAt(400, 300);
+		game.Seconds(1.5f);
+		Assert.Equal(TutorialType.OPEN_NIGHT_VISION, TutorialController.instance.currentTutorialType);
+
+		game.Tap("btNightVision");
+		game.Seconds(1.5f);
+		Assert.Equal(NightMode.instance.nightColor, NightMode.instance.imgNight.color);
+		Assert.True(GameData.tutorialCompleteList[(int)TutorialType.OPEN_NIGHT_VISION]);
+		game.Tap("btPlay");
+		game.Seconds(1);
+		Assert.Same(UIPlaying.instance, MonoInstance<UISwitcher>.instance.getCurrentUI(true));
+		Assert.Equal(NightMode.instance.nightColor, NightMode.instance.imgNight.color);
+	}
 }
