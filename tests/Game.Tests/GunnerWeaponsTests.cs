@@ -346,4 +346,49 @@ public class GunnerWeaponsTests
 		Assert.Same(UIPlaying.instance, MonoInstance<UISwitcher>.instance.getCurrentUI(true));
 		Assert.Equal(NightMode.instance.nightColor, NightMode.instance.imgNight.color);
 	}
+
+	/// <summary>Brings a walking zombie 6 m ahead and shoots its body with the gun till it dies.</summary>
+	static bool gunKill(Driver game)
+	{
+		foreach (Zombie z in ZombieListGetter.instance.getAllZombies())
+			if (!z.isBonusZombie && !z.hasDead)
+			{
+				Vector3 f = CameraController.instance.transform.forward;
+				f = new Vector3(f.x, 0, f.z).normalized;
+				z.transform.position = f * 6;
+				z.setPath(new Vector3[] { f * 40 });
+				aimAt(game, z.getPos() + Vector3.up * 0.8f);
+				for (int i = 0; i < 10 && !z.hasDead; i++) game.Hold("btFire", 4);
+				return true;
+			}
+		return false;
+	}
+
+	[Fact]
+	public void TheLevelsTasksAreTrackedInPlayShownWhenDoneAndGiveTheStars()
+	{
+		Driver game = play(0);
+		// mission 1: "Zombies killed by gun" 10, "No health bag used"
+		for (int i = 0; i < 100 && TaskSystem.instance.getCurrentCompleteCount() == 0; i++)
+			if (!gunKill(game)) game.Seconds(0.5f);
+		Assert.Equal(new bool[] { true, false }, TaskSystem.instance.getCurrentTaskCompleteFlags());
+		Assert.Equal("Gun kills", UIPlaying.instance.uiGetter.txtTaskHint.text);
+		Assert.True(UIPlaying.instance.uiGetter.txtTaskHint.gameObject.activeInHierarchy);
+		Assert.Equal("10/10", TaskSystem.instance.getCurrentTaskProgressStrs()[0]);
+
+		Car.instance.onAttacked(30);
+		game.Tap("btHealthBag");
+		Assert.Equal(0, GameData.healthBags);
+		for (int i = 0; i < 200 && !GameStateController.instance.hasOver; i++)
+			if (!gunKill(game)) game.Seconds(0.5f);
+		Assert.True(GameStateController.instance.isVictory);
+		game.Seconds(4);
+		Assert.Equal(new bool[] { true, false }, TaskSystem.instance.getCurrentTaskCompleteFlags());
+		Assert.Equal(2, GameController.getMissionStar(0));
+		UIGameCompleteGetter view = UIGameComplete.instance.uiGetter;
+		Assert.Equal("Gun kills 10/10", view.txtTaskNames[1].text);
+		Assert.Equal(view.texStarEnable, view.imgTaskStars[1].texture);
+		Assert.Equal("No health bag ", view.txtTaskNames[2].text);
+		Assert.Equal(view.texStarDisable, view.imgTaskStars[2].texture);
+	}
 }
