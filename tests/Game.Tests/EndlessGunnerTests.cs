@@ -74,6 +74,11 @@ public class EndlessGunnerTests
 		Assert.Equal("Stage Start", InfoHintController.instance.txt.text);
 		Assert.Equal(GameStateController.instance.isNightMode, NightMode.instance.imgNight.enabled);
 		Assert.False(night0 && GameStateController.instance.isNightMode);
+		int boxes = 0;
+		foreach (BonusBox box in Object.FindObjectsOfType(typeof(BonusBox)))
+			if (box.gameObject.activeSelf && ++boxes > 0)
+				Assert.Equal(Mathf.RoundToInt(OthersPropertyData.getG_bonusBoxPropertyByIndex(1).health), box.health);
+		Assert.True(boxes > 0);
 		game.Seconds(6);
 		Assert.Contains("\"WAVES:4\"", game.Screen());
 		int stage1 = presetOf(ZombieWave.instance.waveData, 0);
@@ -82,5 +87,49 @@ public class EndlessGunnerTests
 		foreach (Zombie z in ZombieListGetter.instance.getAllZombies())
 			if (!z.isBonusZombie)
 				Assert.Equal(PropertyData.getZombieProperty((int)z.type, z.type2, 1).health, z.property_health);
+	}
+
+	static void dieAndGiveUp(Driver game)
+	{
+		Car.instance.onAttacked(Car.instance.property_health);
+		game.Seconds(1.5f);
+		Assert.Same(UISureDialog.instance, current());
+		Assert.Equal("1000 Save Me?", UISureDialog.instance.uiGetter.txtDescribe.text);
+		game.Tap("btCancel");
+		game.Seconds(6);
+		Assert.Same(UIGameFailed.instance, current());
+	}
+
+	[Fact]
+	public void DeathGoesBySaveMeToTheWavesSurvivedAndANewBestIsSavedAndShownInTheModeSelect()
+	{
+		string data = Setup.NewDataFolder();
+		Driver game = playEndless(data);
+		game.Seconds(4);
+		clearWave(game);
+		dieAndGiveUp(game);
+		Assert.Equal("Waves Survived: 2", UIGameFailed.instance.uiGetter.txtRecordCurrent.text);
+		Assert.Equal("Best: 2", UIGameFailed.instance.uiGetter.txtRecordBest.text);
+		Assert.True(UIGameFailed.instance.isNewRecord);
+		Assert.Contains("endless_g_max_waves\t2\n", game.Prefs());
+		game.Tap("btExit");
+		game.Seconds(2);
+		Assert.Same(UIGameMode.instance, current());
+		Assert.Equal("Best: 2 waves", UIGameMode.instance.uiGetter.txtRecordGunner.text);
+
+		// a shorter run keeps the best, without the new-record mark
+		game.Tap("btEndless_G");
+		game.Seconds(1);
+		game.Tap("btPlay");
+		game.Seconds(2);
+		game.TouchAt(400, 300);
+		game.Seconds(2);
+		game.Tap("btPlay");
+		game.Seconds(4);
+		dieAndGiveUp(game);
+		Assert.Equal("Waves Survived: 1", UIGameFailed.instance.uiGetter.txtRecordCurrent.text);
+		Assert.Equal("Best: 2", UIGameFailed.instance.uiGetter.txtRecordBest.text);
+		Assert.False(UIGameFailed.instance.isNewRecord);
+		Assert.Contains("endless_g_max_waves\t2\n", game.Prefs());
 	}
 }
