@@ -89,12 +89,12 @@ public class EndlessGunnerTests
 				Assert.Equal(PropertyData.getZombieProperty((int)z.type, z.type2, 1).health, z.property_health);
 	}
 
-	static void dieAndGiveUp(Driver game)
+	static void dieAndGiveUp(Driver game, string price = "1000")
 	{
 		Car.instance.onAttacked(Car.instance.property_health);
 		game.Seconds(1.5f);
 		Assert.Same(UISureDialog.instance, current());
-		Assert.Equal("1000 Save Me?", UISureDialog.instance.uiGetter.txtDescribe.text);
+		Assert.Equal(price + " Save Me?", UISureDialog.instance.uiGetter.txtDescribe.text);
 		game.Tap("btCancel");
 		game.Seconds(6);
 		Assert.Same(UIGameFailed.instance, current());
@@ -107,7 +107,14 @@ public class EndlessGunnerTests
 		Driver game = playEndless(data);
 		game.Seconds(4);
 		clearWave(game);
-		dieAndGiveUp(game);
+		Car.instance.onAttacked(Car.instance.property_health);
+		game.Seconds(1.5f);
+		GameData.money = 1000;
+		game.Tap("btOk");
+		game.Seconds(1);
+		Assert.Same(UIPlaying.instance, current());
+		Assert.Equal(Car.instance.property_health, Car.instance.healFlag);
+		dieAndGiveUp(game, "2000");
 		Assert.Equal("Waves Survived: 2", UIGameFailed.instance.uiGetter.txtRecordCurrent.text);
 		Assert.Equal("Best: 2", UIGameFailed.instance.uiGetter.txtRecordBest.text);
 		Assert.True(UIGameFailed.instance.isNewRecord);
