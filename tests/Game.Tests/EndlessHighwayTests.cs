@@ -137,4 +137,42 @@ public class EndlessHighwayTests
 		new Driver(data).Seconds(1);
 		Assert.Equal(distance, GameData.endless_H_max_distance);
 	}
+
+	[Fact]
+	public void PastTheLastStageTheLastTwoStagesTakeTurns()
+	{
+		Driver game = startEndless(Setup.NewDataFolder(), 0);
+		int last = H_Data.endless_DataList.Length - 1;
+		while (controller.endlessStage <= last) endStage(game);
+		Assert.Same(H_Data.getEndlessSections(last - 1)[0], H_SectionController.instance.currentSection);
+		endStage(game);
+		Assert.Same(H_Data.getEndlessSections(last)[0], H_SectionController.instance.currentSection);
+		endStage(game);
+		Assert.Same(H_Data.getEndlessSections(last - 1)[0], H_SectionController.instance.currentSection);
+	}
+
+	[Fact]
+	public void AShortRunKeepsTheBestWithoutTheRecordMarksAndRestartDrivesAFreshRun()
+	{
+		Driver game = startEndless(Setup.NewDataFolder(), 5000);
+		game.Seconds(3);
+		Assert.DoesNotContain("New Record!", game.Screen());
+		H_Car.instance.stateMachine.changeState(H_CarStateDie.getInstance());
+		game.Seconds(3);
+		game.Key(KeyCode.Escape);
+		game.Seconds(6);
+		Assert.Same(UIGameFailed.instance, current());
+		Assert.False(UIGameFailed.instance.isNewRecord);
+		Assert.Equal(5000, GameData.endless_H_max_distance);
+		Assert.Contains("\"Best: 5.00KM\"", game.Screen());
+
+		game.Tap("btRestart");
+		game.Seconds(3);
+		game.Tap("btPlay");
+		game.Seconds(3);
+		Assert.Equal(4, Application.loadedLevel);
+		Assert.True(controller.isEndless);
+		Assert.Equal(0, controller.endlessStage);
+		Assert.Same(H_Data.getEndlessSections(0)[0], H_SectionController.instance.currentSection);
+	}
 }
