@@ -4,7 +4,7 @@ using com.offsdk;
 using UnityEngine;
 using Xunit;
 
-// The menu's side of the ad and pay bridge (jobs 4, 10, 35).
+// The ad and pay bridge (jobs 4, 10, 35): the menu's side, then the game's (ads "12" and "11", the double reward).
 public class AdsTests
 {
 	// the game's log while run runs
@@ -119,5 +119,101 @@ public class AdsTests
 		new Driver(data);
 		GameController.init();
 		Assert.Equal(1000, GameData.money);
+	}
+
+	static UIBase current() { return MonoInstance<UISwitcher>.instance.getCurrentUI(true); }
+
+	/// <summary>Mission 2, the first highway mission, from the chapter screen, for a player past the tutorials.</summary>
+	static Driver playHighway(string data, bool passedHighwayTutorial)
+	{
+		Driver game = new Driver(data);
+		game.Seconds(5);
+		for (int i = 0; i < GameData.tutorialCompleteList.Length; i++) GameData.tutorialCompleteList[i] = true;
+		GameData.hasPassHighwayTutorial = passedHighwayTutorial;
+		GameData.unlockedMission = 1;
+		game.Tap("btStoryMode");
+		game.Seconds(1);
+		game.TouchAt(280, 288);
+		game.Seconds(3);
+		game.Tap("btPlay");
+		return game;
+	}
+
+	static void until(Driver game, Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds * 10 && !done(); i++) game.Seconds(0.1f);
+		Assert.True(done());
+	}
+
+	[Fact]
+	public void TheFailedScreenAsksForAd12()
+	{
+		Driver game = playHighway(Setup.NewDataFolder(), true);
+		GameData.isHighwayButtonCtrl = false;
+		game.Tilt(0, 0.3f, 0);
+		game.Frames(10);
+		game.Tilt(0, 0, 0);
+		until(game, () => current() == UISureDialog.instance, 60);
+		game.Seconds(1);
+		Assert.Equal(new[] { "10" }, OffSdkApi.shownFullAds);
+		game.Tap("btCancel");
+		game.Seconds(3);
+		Assert.Same(UIGameFailed.instance, current());
+		Assert.Equal(new[] { "10", "12" }, OffSdkApi.shownFullAds);
+	}
+
+	[Fact]
+	public void PausedFiveSecondsWithoutATouchAsksForAd11OnceAndATouchRestartsTheWait()
+	{
+		Driver game = new Driver(Setup.NewDataFolder());
+		game.Seconds(5);
+		for (int i = 0; i < GameData.tutorialCompleteList.Length; i++) GameData.tutorialCompleteList[i] = true;
+		game.Tap("btStoryMode");
+		game.Seconds(1);
+		game.Tap("btMission");
+		game.Seconds(1);
+		game.TouchAt(400, 300);
+		game.Seconds(2);
+		game.Tap("btPlay");
+		game.Seconds(1);
+		game.Tap("btPause");
+		game.Seconds(4);
+		game.TouchAt(100, 100);
+		game.Seconds(4);
+		Assert.Equal(new[] { "10" }, OffSdkApi.shownFullAds);
+		game.Seconds(1.5f);
+		Assert.Equal(new[] { "10", "11" }, OffSdkApi.shownFullAds);
+		game.Seconds(3);
+		Assert.Equal(new[] { "10", "11" }, OffSdkApi.shownFullAds);
+
+		game.Tap("btResume");
+		game.Seconds(1);
+		game.Tap("btPause");
+		game.Seconds(3);
+		game.Tap("btResume");
+		game.Seconds(3);
+		Assert.Equal(new[] { "10", "11" }, OffSdkApi.shownFullAds);
+		Assert.Same(UIPlaying.instance, current());
+	}
+
+	[Fact]
+	public void TheResultScreensDoubleRewardVideoPaysTheLevelRewardAgainOnceAndSaves()
+	{
+		string data = Setup.NewDataFolder();
+		Driver game = playHighway(data, false);
+		List<string> log = logOf(() => { until(game, () => current() == UIGameComplete.instance, 80); game.Seconds(1); });
+		Assert.Contains(log, s => s.StartsWith("OffSdkApi showVideoIcon: doublereward_icon"));
+		Assert.Equal(new[] { "10", "12" }, OffSdkApi.shownFullAds);
+		int reward = H_GameStateController.instance.moneyAdd;
+		Assert.Equal(reward, GameData.money);
+
+		// the icon: its own 200 x 200 at the screen centre
+		log = logOf(() => { game.TouchAt(400, 240); game.TouchAt(400, 240); });
+		Assert.Single(log, "OffSdkApi showVideo: 14");
+		Assert.Contains("OffSdkApi showAlertDialog: Double Reward Get!\n+$" + 2 * reward + "at this level!", log);
+		Assert.Equal(2 * reward, GameData.money);
+		new Driver(data);
+		GameController.init();
+		Assert.Equal(2 * reward, GameData.money);
 	}
 }
