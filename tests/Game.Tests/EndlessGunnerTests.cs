@@ -7,9 +7,9 @@ public class EndlessGunnerTests
 	static UIBase current() { return MonoInstance<UISwitcher>.instance.getCurrentUI(true); }
 
 	/// <summary>A returning player (endless unlocked, tutorials done) picks the endless gunner and taps Play.</summary>
-	static Driver playEndless(string data = null)
+	static Driver playEndless()
 	{
-		Driver game = new Driver(data ?? Setup.NewDataFolder());
+		Driver game = new Driver(Setup.NewDataFolder());
 		game.Seconds(5);
 		for (int i = 0; i < GameData.tutorialCompleteList.Length; i++) GameData.tutorialCompleteList[i] = true;
 		GameData.unlockedMission = 10;
@@ -76,8 +76,11 @@ public class EndlessGunnerTests
 		Assert.False(night0 && GameStateController.instance.isNightMode);
 		int boxes = 0;
 		foreach (BonusBox box in Object.FindObjectsOfType(typeof(BonusBox)))
-			if (box.gameObject.activeSelf && ++boxes > 0)
-				Assert.Equal(Mathf.RoundToInt(OthersPropertyData.getG_bonusBoxPropertyByIndex(1).health), box.health);
+		{
+			if (!box.gameObject.activeSelf) continue;
+			boxes++;
+			Assert.Equal(Mathf.RoundToInt(OthersPropertyData.getG_bonusBoxPropertyByIndex(1).health), box.health);
+		}
 		Assert.True(boxes > 0);
 		game.Seconds(6);
 		Assert.Contains("\"WAVES:4\"", game.Screen());
@@ -103,8 +106,7 @@ public class EndlessGunnerTests
 	[Fact]
 	public void DeathGoesBySaveMeToTheWavesSurvivedAndANewBestIsSavedAndShownInTheModeSelect()
 	{
-		string data = Setup.NewDataFolder();
-		Driver game = playEndless(data);
+		Driver game = playEndless();
 		game.Seconds(4);
 		clearWave(game);
 		Car.instance.onAttacked(Car.instance.property_health);
