@@ -165,17 +165,7 @@ public class AdsTests
 	[Fact]
 	public void PausedFiveSecondsWithoutATouchAsksForAd11OnceAndATouchRestartsTheWait()
 	{
-		Driver game = new Driver(Setup.NewDataFolder());
-		game.Seconds(5);
-		for (int i = 0; i < GameData.tutorialCompleteList.Length; i++) GameData.tutorialCompleteList[i] = true;
-		game.Tap("btStoryMode");
-		game.Seconds(1);
-		game.Tap("btMission");
-		game.Seconds(1);
-		game.TouchAt(400, 300);
-		game.Seconds(2);
-		game.Tap("btPlay");
-		game.Seconds(1);
+		Driver game = GunnerTests.playMission();
 		game.Tap("btPause");
 		game.Seconds(4);
 		game.TouchAt(100, 100);

@@ -7,7 +7,7 @@ public class GunnerTests
 	static UIBase current() { return MonoInstance<UISwitcher>.instance.getCurrentUI(true); }
 
 	/// <summary>Menu, chapter, mission 1 into the Gunner scene (a returning player: the tutorials are done).</summary>
-	static Driver enterMission(string data = null)
+	internal static Driver enterMission(string data = null)
 	{
 		Driver game = new Driver(data ?? Setup.NewDataFolder());
 		game.Seconds(5);
@@ -20,7 +20,7 @@ public class GunnerTests
 		return game;
 	}
 
-	static Driver playMission(string data = null)
+	internal static Driver playMission(string data = null)
 	{
 		Driver game = enterMission(data);
 		game.TouchAt(400, 300);
@@ -31,7 +31,7 @@ public class GunnerTests
 	}
 
 	/// <summary>Turns the camera by drags on the screen until its centre looks at p.</summary>
-	static void aimAt(Driver game, Vector3 p)
+	internal static void aimAt(Driver game, Vector3 p)
 	{
 		CameraController cam = CameraController.instance;
 		for (int i = 0; i < 6; i++)

@@ -24,24 +24,6 @@ public class GunnerWeaponsTests
 		return game;
 	}
 
-	/// <summary>Turns the camera by drags on the screen until its centre looks at p.</summary>
-	static void aimAt(Driver game, Vector3 p)
-	{
-		CameraController cam = CameraController.instance;
-		for (int i = 0; i < 6; i++)
-		{
-			Vector3 d = p - Camera.main.transform.position;
-			float yaw = (float)(System.Math.Atan2(d.x, d.z) * 180 / System.Math.PI), pitch = (float)(-System.Math.Atan2(d.y, new Vector2(d.x, d.z).magnitude) * 180 / System.Math.PI);
-			float dYaw = delta(cam.transform.eulerAngles.y, yaw), dPitch = delta(cam.transform.eulerAngles.x, pitch);
-			if (Mathf.Abs(dYaw) < 0.3f && Mathf.Abs(dPitch) < 0.3f) return;
-			int n = 1 + (int)(Mathf.Max(Mathf.Abs(dYaw), Mathf.Abs(dPitch)) / 8);
-			float dx = dYaw / cam.rotateSensitivity_X * Screen.dpi, dy = -dPitch / cam.rotateSensitivity_Y * Screen.dpi;
-			game.Drag(400, 240, 400 + dx, 240 + dy, n);
-		}
-	}
-
-	static float delta(float from, float to) { return ((to - from) % 360 + 540) % 360 - 180; }
-
 	/// <summary>Waits for the first walking zombie.</summary>
 	static Zombie firstZombie(Driver game)
 	{
@@ -83,7 +65,7 @@ public class GunnerWeaponsTests
 		RocketEmitter rocket = (RocketEmitter)WeaponController.instance.greatWeaponEmitters[0];
 		Assert.Same(rocket, WeaponController.instance.emitterInput.emitter);
 		Zombie z = firstZombie(game);
-		aimAt(game, z.getPos() + Vector3.up);
+		GunnerTests.aimAt(game, z.getPos() + Vector3.up);
 		game.Tap("btFire");
 		Assert.Equal(EmitterState.LOADING, rocket.state);
 		Assert.Equal(ButtonState.Disable, UIPlaying.instance.uiGetter.btFire.state);
@@ -144,7 +126,7 @@ public class GunnerWeaponsTests
 		LaserEmitter laser = (LaserEmitter)WeaponController.instance.greatWeaponEmitters[3];
 		Assert.Same(laser, WeaponController.instance.emitterInput.emitter);
 		Zombie z = placeAhead(game, 10)[0];
-		aimAt(game, z.getPos() + Vector3.up);
+		GunnerTests.aimAt(game, z.getPos() + Vector3.up);
 		game.Hold("btFire", 3);
 		Assert.True(laser.laser.gameObject.activeSelf);
 		game.Hold("btFire", 15);
@@ -288,7 +270,7 @@ public class GunnerWeaponsTests
 		Assert.True(bonusZombie.isBonusZombie && bonusZombie.stateMachine.isInState(ZombieStateBonusIdle.getInstance()));
 
 		GameObject box = boxes.usingList[0];
-		aimAt(game, box.transform.position);
+		GunnerTests.aimAt(game, box.transform.position);
 		Vector2 bt = game.Center("btHandGrenade");
 		Vector3 p = screenOf(box.transform.position + Vector3.up * 0.5f);
 		game.Drag(bt.x, bt.y, p.x, p.y, 6);
@@ -357,7 +339,7 @@ public class GunnerWeaponsTests
 				f = new Vector3(f.x, 0, f.z).normalized;
 				z.transform.position = f * 6;
 				z.setPath(new Vector3[] { f * 40 });
-				aimAt(game, z.getPos() + Vector3.up * 0.8f);
+				GunnerTests.aimAt(game, z.getPos() + Vector3.up * 0.8f);
 				for (int i = 0; i < 10 && !z.hasDead; i++) game.Hold("btFire", 4);
 				return true;
 			}
