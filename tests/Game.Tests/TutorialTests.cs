@@ -21,6 +21,45 @@ public class TutorialTests
 		return game;
 	}
 
+	// does what the shown step asks for: a touch, its button(s), a tilt both ways; otherwise waits
+	static void answer(Driver game)
+	{
+		TutorialController tc = TutorialController.instance;
+		if (tc.tutorialState == TutorialController.TutorialState.TUTORIAL_SHOW) game.Seconds(0.9f);
+		if (tc.tutorialState == TutorialController.TutorialState.TUTORIAL_ING)
+			switch (tc.currentTutotialData.operationType)
+			{
+				case TutorialOperationType.TAP_SCEEN: game.TouchAt(400, 240); break;
+				case TutorialOperationType.BUTTON_CLICK:
+					game.Tap(tc.currentBt.name);
+					if (tc.currentBt2 != null) game.Tap(tc.currentBt2.name);
+					break;
+				case TutorialOperationType.TILT:
+					game.Tilt(0, 0.3f, 0);
+					game.Seconds(0.2f);
+					game.Tilt(0, -0.3f, 0);
+					game.Seconds(0.2f);
+					game.Tilt(0, 0, 0);
+					break;
+				case TutorialOperationType.OTHER:
+					if (step() == TutorialType.H_CHOOSE_CONTROL) game.Tap("btButtonCtrl");
+					break;
+			}
+		game.Seconds(0.6f);
+	}
+
+	// a new player's first highway mission (mission 2), as the chapter screen starts it
+	static Driver firstHighwayMission(string data)
+	{
+		Driver game = launch(data, () => GameData.unlockedMission = 1);
+		game.Tap("btStoryMode");
+		game.Seconds(1);
+		game.TouchAt(280, 288);
+		game.Seconds(5);
+		Assert.Equal(4, Application.loadedLevel);
+		return game;
+	}
+
 	[Fact]
 	public void TheMenuPointsAtTheEndlessModeOnceItUnlocksAndExplainsTheModeSelect()
 	{
@@ -88,5 +127,70 @@ public class TutorialTests
 		for (int i = 0; i < 60 && !Array.TrueForAll(hints, done); i++) game.Hold("btFire", 40);
 		Assert.True(Array.TrueForAll(hints, done));
 		Assert.Equal(3, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void TheFirstHighwayMissionLetsChooseTiltThenTeachesSteeringBlocksZombiesNitroAndFire()
+	{
+		string data = Setup.NewDataFolder();
+		Driver game = firstHighwayMission(data);
+		Assert.Equal(TutorialType.H_WELCOM, step());
+		game.TouchAt(400, 240);
+		game.Seconds(1);
+		Assert.Equal(TutorialType.H_CHOOSE_CONTROL, step());
+		game.Tap("btTiltCtrl");
+		game.Seconds(2);
+		Assert.False(GameData.isHighwayButtonCtrl);
+		Assert.Equal(TutorialType.H_PRESS_TO_START, step());
+		game.Tap("btPlay");
+		game.Seconds(2);
+		Assert.Equal(TutorialType.H_TILT, step());
+		Assert.True(H_GameStateController.instance.isPauseGameProgress);
+		answer(game);
+		Assert.False(H_GameStateController.instance.isPauseGameProgress);
+
+		TutorialType[] hints = { TutorialType.H_HINT_ZOMBIE_BONUS, TutorialType.H_HINT_BLOCK, TutorialType.H_HINT_ZOMBIE_ATTACK, TutorialType.H_SPEED_UP, TutorialType.H_HINT_FIRE };
+		for (int i = 0; i < 200 && !Array.TrueForAll(hints, done); i++) answer(game);
+		Assert.True(Array.TrueForAll(hints, done));
+		Assert.False(done(TutorialType.H_LEFT_RIGHT_BUTTON));
+
+		for (int i = 0; i < 200 && current() != UIGameComplete.instance; i++) game.Seconds(0.5f);
+		Assert.Same(UIGameComplete.instance, current());
+		new Driver(data).Seconds(1);	// the choice was saved with the result
+		Assert.False(GameData.isHighwayButtonCtrl);
+		Assert.True(done(TutorialType.H_HINT_FIRE));
+	}
+
+	[Fact]
+	public void TheFirstResultScreenExplainsStarsAndLotteryAndTheLotteryItsSpinClaimAndBuyingMore()
+	{
+		Driver game = firstHighwayMission(Setup.NewDataFolder());
+		for (int i = 0; i < 400 && step() != TutorialType.GAME_COMPLETE; i++) answer(game);
+		Assert.Same(UIGameComplete.instance, current());
+		Assert.Contains("Each TASK completed", game.Screen());
+		answer(game);
+		Assert.Equal(TutorialType.GET_THREE_STARS_LOTTERY, step());
+		game.Tap("btRetry");	// locked: only the lottery button goes on
+		answer(game);
+		game.Seconds(1);
+		Assert.Same(UILottery.instance, current());
+		Assert.Equal(TutorialType.LOTTERY_ENTER, step());
+		answer(game);
+		Assert.Equal(TutorialType.LOTTERY_SLIDE_ROTATE, step());
+		game.Drag(620, 240, 400, 460, 4);
+		for (int i = 0; i < 30 && step() != TutorialType.LOTTERY_CLAIM; i++) game.Seconds(0.5f);
+		answer(game);
+		Assert.True(done(TutorialType.LOTTERY_CLAIM));
+		while (GameData.remainRotateTableCount > 0)
+		{
+			game.Drag(620, 240, 400, 460, 4);
+			game.Seconds(12);
+			game.Tap("btClaim");
+			game.Seconds(1);
+		}
+		Assert.Equal(TutorialType.LOTTERY_NEED_NOCE_MORE, step());
+		Assert.Contains("Opportunities have been used up", game.Screen());
+		answer(game);
+		Assert.True(done(TutorialType.LOTTERY_NEED_NOCE_MORE));
 	}
 }
