@@ -43,9 +43,17 @@ public class TutorialTests
 					break;
 				case TutorialOperationType.OTHER:
 					if (step() == TutorialType.H_CHOOSE_CONTROL) game.Tap("btButtonCtrl");
+					if (step() == TutorialType.G_HAND_GRENADE) dragFrom(game, "btHandGrenade");
+					if (step() == TutorialType.G_LANDMIND) dragFrom(game, "btLandmine");
 					break;
 			}
 		game.Seconds(0.6f);
+	}
+
+	static void dragFrom(Driver game, string bt)
+	{
+		Vector2 p = game.Center(bt);
+		game.Drag(p.x, p.y, 400, 150, 10);
 	}
 
 	// a new player's first highway mission (mission 2), as the chapter screen starts it
@@ -192,5 +200,70 @@ public class TutorialTests
 		Assert.Contains("Opportunities have been used up", game.Screen());
 		answer(game);
 		Assert.True(done(TutorialType.LOTTERY_NEED_NOCE_MORE));
+	}
+
+	// a player past the first gunner mission's and the carport's steps, with the first heavy weapon, from the chapter
+	// screen through the carport into the gunner mission given
+	static Driver laterGunnerMission(int mission)
+	{
+		Driver game = launch(Setup.NewDataFolder(), () => {
+			GameData.unlockedMission = mission;
+			GameData.boughtRocketList[0] = true;
+			for (int t = (int)TutorialType.G_WELCOM; t <= (int)TutorialType.G_RELOAD; t++) GameData.tutorialCompleteList[t] = t != (int)TutorialType.G_USE_ADD_HEALTH;
+			for (int t = (int)TutorialType.CARPORT_ENTER; t <= (int)TutorialType.CARPORT_PLAY; t++) GameData.tutorialCompleteList[t] = true;
+		});
+		game.Tap("btStoryMode");
+		game.Seconds(1);
+		game.TouchAt(160 + 120 * (mission % 5), mission < 5 ? 288 : 168);
+		game.Seconds(3);
+		game.Tap("btPlay");
+		game.Seconds(5);
+		Assert.Equal(3, Application.loadedLevel);
+		if (current() == UICarIn.instance) game.TouchAt(400, 240);	// skips the car-in (night missions have none)
+		game.Seconds(2);
+		return game;
+	}
+
+	[Fact]
+	public void FromMission3TheGunnerPointsAtTheHeavyWeaponButton()
+	{
+		Driver game = laterGunnerMission(2);
+		game.Tap("btPlay");
+		game.Seconds(1);
+		Assert.Equal(TutorialType.G_SWITCH_WEAPON, step());
+		Assert.Equal(0, Time.timeScale);
+		game.Tap("btGun");	// locked: only the heavy weapon button goes on
+		answer(game);
+		Assert.True(done(TutorialType.G_SWITCH_WEAPON));
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(WeaponController.instance.isGunEmitter);
+	}
+
+	[Fact]
+	public void TheFirstNightMissionAsksForNightVisionAndFromMission5TheItemsAreTaught()
+	{
+		Driver game = laterGunnerMission(8);
+		Assert.Equal(TutorialType.HINT_NIGHT_VISION, step());
+		answer(game);
+		Assert.Equal(TutorialType.OPEN_NIGHT_VISION, step());
+		answer(game);
+		Assert.True(done(TutorialType.OPEN_NIGHT_VISION));
+		Assert.Contains("txtTaskName0", game.Screen());
+
+		game.Tap("btPlay");
+		game.Seconds(1);
+		int grenades = GameData.handGrenades, mines = GameData.landmines;
+		foreach (TutorialType t in new[] { TutorialType.G_HINT_ITEM, TutorialType.G_HINT_BLOOD, TutorialType.G_USE_ADD_HEALTH, TutorialType.G_HAND_GRENADE, TutorialType.G_LANDMIND })
+		{
+			Assert.Equal(t, step());
+			if (t == TutorialType.G_USE_ADD_HEALTH) Assert.Equal(0.5f * Car.instance.property_health, Car.instance.healFlag);
+			answer(game);
+		}
+		Assert.Equal(TutorialType.NULL_STAR, step());
+		Assert.Equal(Car.instance.property_health, Car.instance.healFlag);
+		Assert.Equal(grenades - 1, GameData.handGrenades);
+		Assert.Equal(mines - 1, GameData.landmines);
+		Assert.False(GameStateController.instance.isPauseCreateZombie);
+		Assert.True(CameraController.instance.enabled);
 	}
 }
