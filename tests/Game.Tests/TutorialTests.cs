@@ -266,4 +266,28 @@ public class TutorialTests
 		Assert.False(GameStateController.instance.isPauseCreateZombie);
 		Assert.True(CameraController.instance.enabled);
 	}
+
+	[Fact]
+	public void OnceTheHighwayTutorialIsPassedTheFirstCrashPointsAtTheDurability()
+	{
+		Driver game = launch(Setup.NewDataFolder(), () => {
+			GameData.unlockedMission = 3;
+			GameData.hasPassHighwayTutorial = true;
+			for (int t = 0; t < TutorialController.TUTURIAL_AMOUNTS; t++) GameData.tutorialCompleteList[t] = t != (int)TutorialType.H_HINT_CAR_COLLIDE;
+		});
+		game.Tap("btStoryMode");
+		game.Seconds(1);
+		game.TouchAt(520, 288);	// mission 4, through the carport
+		game.Seconds(3);
+		game.Tap("btPlay");
+		game.Seconds(5);
+		game.Tap("btPlay");
+		for (int i = 0; i < 200 && step() != TutorialType.H_HINT_CAR_COLLIDE; i++) game.Seconds(0.5f);
+		Assert.Contains("Crash reduces the vehicle's durability", game.Screen());
+		Assert.True(H_UIPlaying.instance.uiGetter.imgHealthProgress.animation.IsPlaying("tutorial_img_highlight"));
+		Assert.Equal(0, Time.timeScale);
+		answer(game);
+		Assert.True(done(TutorialType.H_HINT_CAR_COLLIDE));
+		Assert.Equal(1, Time.timeScale);
+	}
 }
