@@ -31,7 +31,7 @@ public class GunnerTests
 	}
 
 	/// <summary>Turns the camera by drags on the screen until its centre looks at p.</summary>
-	static void aimAt(Driver game, Vector3 p)
+	internal static void aimAt(Driver game, Vector3 p)
 	{
 		CameraController cam = CameraController.instance;
 		for (int i = 0; i < 6; i++)

@@ -209,7 +209,7 @@ public class TutorialTests
 		Driver game = launch(Setup.NewDataFolder(), () => {
 			GameData.unlockedMission = mission;
 			GameData.boughtRocketList[0] = true;
-			for (int t = (int)TutorialType.G_WELCOM; t <= (int)TutorialType.G_RELOAD; t++) GameData.tutorialCompleteList[t] = t != (int)TutorialType.G_USE_ADD_HEALTH;
+			for (int t = (int)TutorialType.G_WELCOM; t <= (int)TutorialType.G_RELOAD; t++) GameData.tutorialCompleteList[t] = t != (int)TutorialType.G_USE_ADD_HEALTH && t != (int)TutorialType.G_HINT_BONUS_ZOMBIE;
 			for (int t = (int)TutorialType.CARPORT_ENTER; t <= (int)TutorialType.CARPORT_PLAY; t++) GameData.tutorialCompleteList[t] = true;
 		});
 		game.Tap("btStoryMode");
@@ -290,4 +290,38 @@ public class TutorialTests
 		Assert.True(done(TutorialType.H_HINT_CAR_COLLIDE));
 		Assert.Equal(1, Time.timeScale);
 	}
+
+	[Fact]
+	public void HittingAFemaleOrFatZombieAndKillingTheBonusZombieShowTheirHints()
+	{
+		Driver game = laterGunnerMission(2);
+		game.Tap("btPlay");
+		game.Seconds(1);
+		answer(game);	// the heavy weapon button, then back to the gun
+		game.Tap("btGun");
+		game.Seconds(1);
+		TutorialType[] hints = { TutorialType.G_HINT_BONUS_ZOMBIE, TutorialType.G_HINT_FEMALE_ZOMBIE, TutorialType.G_HINT_FAT_ZOMBIE };
+		for (int i = 0; i < 300 && !Array.TrueForAll(hints, done); i++)
+		{
+			if (step() != TutorialType.NULL_STAR)
+			{
+				Assert.Contains(step(), hints);
+				answer(game);
+				continue;
+			}
+			// the bonus zombie first, then a female or fat one (type2 1, 2), else the nearest
+			Zombie target = null;
+			foreach (Zombie z in ZombieListGetter.instance.getAllZombies())
+				if (!z.hasDead && (target == null || rank(z) > rank(target) || rank(z) == rank(target) && z.getPos().sqrMagnitude < target.getPos().sqrMagnitude)) target = z;
+			if (target == null) game.Seconds(0.5f);
+			else
+			{
+				GunnerTests.aimAt(game, target.getPos() + Vector3.up * 0.8f);
+				game.Hold("btFire", 6);
+			}
+		}
+		Assert.True(Array.TrueForAll(hints, done));
+	}
+
+	static int rank(Zombie z) { return z.isBonusZombie ? 2 : z.type2 > 0 && !done(z.type2 == NorType.FEMALE ? TutorialType.G_HINT_FEMALE_ZOMBIE : TutorialType.G_HINT_FAT_ZOMBIE) ? 1 : 0; }
 }
