@@ -216,4 +216,179 @@ public class GunnerWeaponsTests
 		Assert.False(wave.renderer.enabled);
 		Assert.Equal(health, c.healthFlag);
 	}
+
+	static Vector3 screenOf(Vector3 p) { return Camera.main.WorldToScreenPoint(p); }
+
+	[Fact]
+	public void AHandGrenadeDraggedOntoTheZombiesExplodesThereAndCountsDown()
+	{
+		Driver game = play(0);
+		Assert.Equal("x1", UIPlaying.instance.uiGetter.txtHandGrenadeNum.text);
+		Zombie[] zs = placeAhead(game, 8, 9, 16);
+		float health = zs[2].healthFlag;
+		Vector2 bt = game.Center("btHandGrenade");
+		Vector3 p = screenOf(zs[0].getPos() + Vector3.up);
+		game.Drag(bt.x, bt.y, p.x, p.y, 6);
+		Assert.True(zs[0].hasDead && zs[1].hasDead);
+		Assert.Equal(ZombieDieType.HAND_GREADE, zs[1].dieType);
+		Assert.Equal(health, zs[2].healthFlag);
+		Assert.Equal(0, GameData.handGrenades);
+		Assert.Equal("+", UIPlaying.instance.uiGetter.txtHandGrenadeNum.text);
+		Assert.False(GameObject.Find("HandGrenadeSetter").GetComponent<HandGrenadeSetter>().target.gameObject.activeSelf);
+
+		game.Drag(bt.x, bt.y, p.x, p.y, 6);
+		game.Seconds(0.5f);
+		Assert.Same(UIItemStoreDialog.instance, MonoInstance<UISwitcher>.instance.getCurrentUI(true));
+	}
+
+	[Fact]
+	public void ALandmineDraggedToAValidPlaceLiesThereTillAZombieStepsOnIt()
+	{
+		Driver game = play(0);
+		Vector3 f = CameraController.instance.transform.forward;
+		f = new Vector3(f.x, 0, f.z).normalized;
+		Vector2 bt = game.Center("btLandmine");
+		Vector3 sky = screenOf(Camera.main.transform.position + f * 10 + Vector3.up * 10);
+		game.Drag(bt.x, bt.y, sky.x, sky.y, 6);
+		Assert.Equal(1, GameData.landmines);
+		FactoryBase mines = GameObject.Find("Factories").transform.Find("landmine").GetComponent<FactoryBase>();
+		Assert.Empty(mines.usingList);
+
+		Vector3 p = screenOf(f * 8);
+		game.Drag(bt.x, bt.y, p.x, p.y, 6);
+		Assert.Equal(0, GameData.landmines);
+		Assert.Equal("+", UIPlaying.instance.uiGetter.txtLandmineNum.text);
+		Landmine mine = mines.usingList[0].GetComponent<Landmine>();
+		Assert.Equal(8f, new Vector2(mine.transform.position.x, mine.transform.position.z).magnitude, 1);
+		Assert.True(mine.collider.enabled);
+
+		Zombie z = placeAhead(game, 12)[0];
+		z.setPath(new Vector3[] { f * 2 });
+		for (int i = 0; i < 60 && mines.usingList.Count > 0; i++) game.Seconds(0.2f);
+		Assert.Empty(mines.usingList);
+		Assert.True(z.hasDead);
+		Assert.Equal(ZombieDieType.LAND_MINE, z.dieType);
+	}
+
+	static FactoryBase factory(string name) { return GameObject.Find("Factories").transform.Find(name).GetComponent<FactoryBase>(); }
+
+	[Fact]
+	public void TheLevelsPresetsArePlacedAndABrokenBonusBoxDropsHintsThatFlyToTheirButtonsAndAddUp()
+	{
+		Driver game = play(0);
+		// mission 1 presets {1,1,0}: one bonus zombie, one bonus box, no oil box, each on a preset place
+		FactoryBase boxes = factory("bonusBox"), bonusZombies = factory("bonusZombie");
+		Assert.Single(bonusZombies.usingList);
+		Assert.Single(boxes.usingList);
+		Assert.Empty(factory("oilBox").usingList);
+		Transform[] places = PresetObjectController.instance.presetPosList;
+		Assert.Contains(places, t => t.position == boxes.usingList[0].transform.position);
+		Zombie bonusZombie = bonusZombies.usingList[0].GetComponent<Zombie>();
+		Assert.Contains(places, t => t.position == bonusZombie.getPos());
+		Assert.True(bonusZombie.isBonusZombie && bonusZombie.stateMachine.isInState(ZombieStateBonusIdle.getInstance()));
+
+		GameObject box = boxes.usingList[0];
+		aimAt(game, box.transform.position);
+		Vector2 bt = game.Center("btHandGrenade");
+		Vector3 p = screenOf(box.transform.position + Vector3.up * 0.5f);
+		game.Drag(bt.x, bt.y, p.x, p.y, 6);
+		Assert.Empty(boxes.usingList);
+		int[] got = new int[5];
+		foreach (UIBonusHint hint in Object.FindObjectsOfType(typeof(UIBonusHint)))
+		{
+			got[(int)hint.bonusType] += int.Parse(hint.txtAdd.text.Substring(1));
+			if (hint.bonusType == BonusType.HEALTH_BAG) Assert.Equal((Vector2)UIPlaying.instance.uiGetter.btHealthBag.transform.position, hint.targetPos);
+		}
+		Assert.True(got[0] + got[1] + got[2] + got[3] + got[4] > 0);
+		Assert.Equal(got[0], GameStateController.instance.moneyAdd);
+		game.Seconds(1.5f);
+		Assert.Empty(Object.FindObjectsOfType(typeof(UIBonusHint)));
+		Assert.Equal(got[1], GameStateController.instance.healthBagsAdd);
+		Assert.Equal("x" + (1 + got[1]), UIPlaying.instance.uiGetter.txtHealthBagNum.text);
+		Assert.Equal(got[2] > 0 ? "x" + got[2] : "+", UIPlaying.instance.uiGetter.txtHandGrenadeNum.text);
+		Assert.Equal("x" + (1 + got[3]), UIPlaying.instance.uiGetter.txtLandmineNum.text);
+	}
+
+	[Fact]
+	public void ANightMissionStartsDarkAndNightVisionBeforePlayLightsItForPlay()
+	{
+		Driver game = new Driver(Setup.NewDataFolder());
+		game.Seconds(5);
+		for (int i = 0; i < GameData.tutorialCompleteList.Length; i++) GameData.tutorialCompleteList[i] = i != (int)TutorialType.HINT_NIGHT_VISION && i != (int)TutorialType.OPEN_NIGHT_VISION;
+		GameData.unlockedMission = 8;
+		game.Tap("btStoryMode");
+		game.Seconds(1);
+		Rect r = UIChapter.instance.uiGetter.missionItems[8].btMission.guiTexture.GetScreenRect();
+		game.TouchAt(r.x + r.width / 2, r.y + r.height / 2);	// mission 9, the chapter's night gunner mission
+		game.Seconds(3);
+		Assert.Equal(1, Application.loadedLevel);
+		game.Tap("btPlay");
+		game.Seconds(3);
+		Assert.Equal(3, Application.loadedLevel);
+		Assert.True(GameStateController.instance.isNightMode);
+		Assert.Same(UIPrepare.instance, MonoInstance<UISwitcher>.instance.getCurrentUI(true));
+		Assert.Equal(NightMode.instance.nightDarkColor, NightMode.instance.imgNight.color);
+		Assert.True(NightMode.instance.imgNight.enabled);
+		string screen = game.Screen();
+		Assert.Contains("btNightVision", screen);
+		Assert.DoesNotContain("btPlay", screen);
+		Assert.Equal(TutorialType.HINT_NIGHT_VISION, TutorialController.instance.currentTutorialType);
+		game.TouchAt(400, 300);
+		game.Seconds(1.5f);
+		Assert.Equal(TutorialType.OPEN_NIGHT_VISION, TutorialController.instance.currentTutorialType);
+
+		game.Tap("btNightVision");
+		game.Seconds(1.5f);
+		Assert.Equal(NightMode.instance.nightColor, NightMode.instance.imgNight.color);
+		Assert.True(GameData.tutorialCompleteList[(int)TutorialType.OPEN_NIGHT_VISION]);
+		game.Tap("btPlay");
+		game.Seconds(1);
+		Assert.Same(UIPlaying.instance, MonoInstance<UISwitcher>.instance.getCurrentUI(true));
+		Assert.Equal(NightMode.instance.nightColor, NightMode.instance.imgNight.color);
+	}
+
+	/// <summary>Brings a walking zombie 6 m ahead and shoots its body with the gun till it dies.</summary>
+	static bool gunKill(Driver game)
+	{
+		foreach (Zombie z in ZombieListGetter.instance.getAllZombies())
+			if (!z.isBonusZombie && !z.hasDead)
+			{
+				Vector3 f = CameraController.instance.transform.forward;
+				f = new Vector3(f.x, 0, f.z).normalized;
+				z.transform.position = f * 6;
+				z.setPath(new Vector3[] { f * 40 });
+				aimAt(game, z.getPos() + Vector3.up * 0.8f);
+				for (int i = 0; i < 10 && !z.hasDead; i++) game.Hold("btFire", 4);
+				return true;
+			}
+		return false;
+	}
+
+	[Fact]
+	public void TheLevelsTasksAreTrackedInPlayShownWhenDoneAndGiveTheStars()
+	{
+		Driver game = play(0);
+		// mission 1: "Zombies killed by gun" 10, "No health bag used"
+		for (int i = 0; i < 100 && TaskSystem.instance.getCurrentCompleteCount() == 0; i++)
+			if (!gunKill(game)) game.Seconds(0.5f);
+		Assert.Equal(new bool[] { true, false }, TaskSystem.instance.getCurrentTaskCompleteFlags());
+		Assert.Equal("Gun kills", UIPlaying.instance.uiGetter.txtTaskHint.text);
+		Assert.True(UIPlaying.instance.uiGetter.txtTaskHint.gameObject.activeInHierarchy);
+		Assert.Equal("10/10", TaskSystem.instance.getCurrentTaskProgressStrs()[0]);
+
+		Car.instance.onAttacked(30);
+		game.Tap("btHealthBag");
+		Assert.Equal(0, GameData.healthBags);
+		for (int i = 0; i < 200 && !GameStateController.instance.hasOver; i++)
+			if (!gunKill(game)) game.Seconds(0.5f);
+		Assert.True(GameStateController.instance.isVictory);
+		game.Seconds(4);
+		Assert.Equal(new bool[] { true, false }, TaskSystem.instance.getCurrentTaskCompleteFlags());
+		Assert.Equal(2, GameController.getMissionStar(0));
+		UIGameCompleteGetter view = UIGameComplete.instance.uiGetter;
+		Assert.Equal("Gun kills 10/10", view.txtTaskNames[1].text);
+		Assert.Equal(view.texStarEnable, view.imgTaskStars[1].texture);
+		Assert.Equal("No health bag ", view.txtTaskNames[2].text);
+		Assert.Equal(view.texStarDisable, view.imgTaskStars[2].texture);
+	}
 }
