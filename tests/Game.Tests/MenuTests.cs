@@ -9,7 +9,7 @@ public class MenuTests
 	static UIBase current() { return MonoInstance<UISwitcher>.instance.getCurrentUI(true); }
 
 	// a save left by earlier runs, then a launch on it past the fake loading
-	static Driver launch(string data, Action save)
+	internal static Driver launch(string data, Action save)
 	{
 		new Driver(data);
 		GameController.init();

@@ -9,17 +9,7 @@ public class TutorialTests
 	static TutorialType step() { return TutorialController.instance.currentTutorialType; }
 	static bool done(TutorialType t) { return GameData.tutorialCompleteList[(int)t]; }
 
-	// a save left by earlier runs, then a launch on it past the fake loading
-	static Driver launch(string data, Action save)
-	{
-		new Driver(data);
-		GameController.init();
-		save();
-		GameData.saveAllData();
-		Driver game = new Driver(data);
-		game.Seconds(5);
-		return game;
-	}
+	static Driver launch(string data, Action save) { return MenuTests.launch(data, save); }
 
 	// does what the shown step asks for: a touch, its button(s), a tilt both ways; otherwise waits
 	static void answer(Driver game)
