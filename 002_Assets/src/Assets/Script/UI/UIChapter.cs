@@ -78,13 +78,15 @@ public class UIChapter : UIBase {
 
 	private void Update() {
 		// the rate dialog, back from a mission, once at each of the first chapters' ends (GameData.hasMissionRateList)
-		int rateIndex = GameController.getUnlockedMission()/10-1;
-		if(!hasCheckRate && GameController.mainMenuOutMode==GameController.MainMenuOutMode.TO_CHAPTER
-			&& rateIndex>=0 && rateIndex<GameData.hasMissionRateList.Length && !GameData.hasMissionRateList[rateIndex]) {
-			GameData.hasMissionRateList[rateIndex] = true;
-			MonoInstance<UISwitcher>.instance.changeUI(UIRateDialog.instance);
+		if(!hasCheckRate) {
+			hasCheckRate = true;
+			int rateIndex = GameController.getUnlockedMission()/10-1;
+			if(GameController.mainMenuOutMode==GameController.MainMenuOutMode.TO_CHAPTER
+				&& rateIndex>=0 && rateIndex<GameData.hasMissionRateList.Length && !GameData.hasMissionRateList[rateIndex]) {
+				GameData.hasMissionRateList[rateIndex] = true;
+				MonoInstance<UISwitcher>.instance.changeUI(UIRateDialog.instance);
+			}
 		}
-		hasCheckRate = true;
 		if(Input.GetMouseButtonDown(0)&&uiGetter.txtHintCollectStar.enabled && !uiGetter.animHintCollectStar.isPlaying) {
 			uiGetter.animHintCollectStar.Play("ui_chapter_star_hint_hide");
 		}
