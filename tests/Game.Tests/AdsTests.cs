@@ -88,15 +88,13 @@ public class AdsTests
 	public void AStoreWithoutTheHeadBarShowsTheCashVideoWhoseWatchedAnswerCreditsCoins()
 	{
 		string data = Setup.NewDataFolder();
-		new Driver(data);
-		GameController.init();
-		for (int t = 0; t < GameData.tutorialCompleteList.Length; t++) GameData.tutorialCompleteList[t] = true;
-		GameData.hasPassHighwayTutorial = true;
-		GameData.unlockedMission = 2;
-		GameData.healthBags = 0;
-		GameData.saveAllData();
-		Driver game = new Driver(data);
-		game.Seconds(5);
+		Driver game = MenuTests.launch(data, () =>
+		{
+			for (int t = 0; t < GameData.tutorialCompleteList.Length; t++) GameData.tutorialCompleteList[t] = true;
+			GameData.hasPassHighwayTutorial = true;
+			GameData.unlockedMission = 2;
+			GameData.healthBags = 0;
+		});
 		game.Tap("btStoryMode");
 		game.Seconds(1);
 		// mission 2 is a highway mission, whose scene has no head bar: its item store's "no cash" opens the store
@@ -123,37 +121,16 @@ public class AdsTests
 
 	static UIBase current() { return MonoInstance<UISwitcher>.instance.getCurrentUI(true); }
 
-	/// <summary>Mission 2, the first highway mission, from the chapter screen, for a player past the tutorials.</summary>
-	static Driver playHighway(string data, bool passedHighwayTutorial)
-	{
-		Driver game = new Driver(data);
-		game.Seconds(5);
-		for (int i = 0; i < GameData.tutorialCompleteList.Length; i++) GameData.tutorialCompleteList[i] = true;
-		GameData.hasPassHighwayTutorial = passedHighwayTutorial;
-		GameData.unlockedMission = 1;
-		game.Tap("btStoryMode");
-		game.Seconds(1);
-		game.TouchAt(280, 288);
-		game.Seconds(3);
-		game.Tap("btPlay");
-		return game;
-	}
-
-	static void until(Driver game, Func<bool> done, float seconds)
-	{
-		for (int i = 0; i < seconds * 10 && !done(); i++) game.Seconds(0.1f);
-		Assert.True(done());
-	}
-
 	[Fact]
 	public void TheFailedScreenAsksForAd12()
 	{
-		Driver game = playHighway(Setup.NewDataFolder(), true);
+		Driver game = HighwayTests.startHighway(Setup.NewDataFolder());
+		game.Tap("btPlay");
 		GameData.isHighwayButtonCtrl = false;
 		game.Tilt(0, 0.3f, 0);
 		game.Frames(10);
 		game.Tilt(0, 0, 0);
-		until(game, () => current() == UISureDialog.instance, 60);
+		HighwayTests.until(game, () => current() == UISureDialog.instance, 60);
 		game.Seconds(1);
 		Assert.Equal(new[] { "10" }, OffSdkApi.shownFullAds);
 		game.Tap("btCancel");
@@ -190,8 +167,9 @@ public class AdsTests
 	public void TheResultScreensDoubleRewardVideoPaysTheLevelRewardAgainOnceAndSaves()
 	{
 		string data = Setup.NewDataFolder();
-		Driver game = playHighway(data, false);
-		List<string> log = logOf(() => { until(game, () => current() == UIGameComplete.instance, 80); game.Seconds(1); });
+		Driver game = HighwayTests.startHighway(data, false);
+		game.Tap("btPlay");
+		List<string> log = logOf(() => { HighwayTests.until(game, () => current() == UIGameComplete.instance, 80); game.Seconds(1); });
 		Assert.Contains(log, s => s.StartsWith("OffSdkApi showVideoIcon: doublereward_icon"));
 		Assert.Equal(new[] { "10", "12" }, OffSdkApi.shownFullAds);
 		int reward = H_GameStateController.instance.moneyAdd;

@@ -13,15 +13,13 @@ public class EndlessHighwayTests
 	/// tutorials with the given best distance; the run is driving when it returns.</summary>
 	static Driver startEndless(string data, int best)
 	{
-		new Driver(data);
-		GameController.init();
-		for (int i = 0; i < GameData.tutorialCompleteList.Length; i++) GameData.tutorialCompleteList[i] = true;
-		GameData.hasPassHighwayTutorial = true;
-		GameData.unlockedMission = 10;
-		GameData.endless_H_max_distance = best;
-		GameData.saveAllData();
-		Driver game = new Driver(data);
-		game.Seconds(5);
+		Driver game = MenuTests.launch(data, () =>
+		{
+			for (int i = 0; i < GameData.tutorialCompleteList.Length; i++) GameData.tutorialCompleteList[i] = true;
+			GameData.hasPassHighwayTutorial = true;
+			GameData.unlockedMission = 10;
+			GameData.endless_H_max_distance = best;
+		});
 		game.Tap("btEndlessMode");
 		game.Seconds(1);
 		game.Tap("btEndless_H");

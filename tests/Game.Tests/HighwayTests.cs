@@ -9,23 +9,23 @@ public class HighwayTests
 	static UIBase current() { return MonoInstance<UISwitcher>.instance.getCurrentUI(true); }
 	static H_Car car { get { return H_Car.instance; } }
 
-	/// <summary>Mission 2 (the first highway mission) as the chapter screen starts it, for a player past the tutorials.</summary>
-	static Driver startHighway(string data, bool passedHighwayTutorial = true)
+	/// <summary>Mission 2 (the first highway mission) picked in the chapter screen, for a player past the tutorials.</summary>
+	internal static Driver startHighway(string data, bool passedHighwayTutorial = true)
 	{
 		Driver game = new Driver(data);
 		game.Seconds(5);
 		for (int i = 0; i < GameData.tutorialCompleteList.Length; i++) GameData.tutorialCompleteList[i] = true;
 		GameData.hasPassHighwayTutorial = passedHighwayTutorial;
 		GameData.unlockedMission = 1;
-		GameController.gameMode = GameMode.CAREER;
-		GameController.setCareerLevel(1);
-		Application.LoadLevel(2);
-		game.Seconds(2);
+		game.Tap("btStoryMode");
+		game.Seconds(1);
+		game.TouchAt(280, 288);
+		game.Seconds(3);
 		Assert.Equal(4, Application.loadedLevel);
 		return game;
 	}
 
-	static void until(Driver game, Func<bool> done, float seconds)
+	internal static void until(Driver game, Func<bool> done, float seconds)
 	{
 		for (int i = 0; i < seconds * 10 && !done(); i++) game.Seconds(0.1f);
 		Assert.True(done());
