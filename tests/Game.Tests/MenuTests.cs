@@ -97,24 +97,40 @@ public class MenuTests
 	[Fact]
 	public void TheHighwayPauseSettingsChooseTheControlAndTheGunnerPauseTheSensitivity()
 	{
-		Driver game = new Driver(Setup.NewDataFolder());
-		game.Seconds(5);
-		// as H_GameStatePause and GameStatePause set it before opening the settings
-		UISetting.instance.showState = UISetting.ShowState.HIGHWAY_SETTING;
-		game.Tap("btSetting");
+		string data = Setup.NewDataFolder();
+		Driver game = HighwayTests.startHighway(data);
+		game.Tap("btPlay");
+		game.Seconds(2);
+		game.Tap("btPause");
+		game.Seconds(0.5f);
+		game.Tap("btOption");
 		game.Seconds(1);
+		Assert.Same(UISetting.instance, current());
 		Assert.DoesNotContain("btSensitivityHolder", game.Screen());
 		game.Tap("btCtrlGravity");
-		Assert.False(GameData.isHighwayButtonCtrl);
 		Assert.Equal("ctrl_gravity_on", UISetting.instance.uiGetter.btCtrlGravity.guiTexture.texture.name);
 		Assert.Equal("ctrl_button_off", UISetting.instance.uiGetter.btCtrlButton.guiTexture.texture.name);
-		game.Tap("btExit");
+		game.Key(KeyCode.Escape);
 		game.Seconds(1);
+		Assert.Same(UIPause.instance, current());
+		game.Tap("btResume");
+		game.Seconds(0.5f);
+		Assert.Same(H_UIPlaying.instance, current());
+		Assert.DoesNotContain("btLeft", game.Screen());
+		float x = H_Car.instance.transform.position.x;
+		game.Tilt(0, 0.5f, 0);
+		game.Seconds(1);
+		Assert.True(H_Car.instance.transform.position.x < x - 1);
 
-		UISetting.instance.showState = UISetting.ShowState.GUNNER_SETTING;
-		game.Tap("btSetting");
-		game.Seconds(1);
-		Assert.DoesNotContain("btResetData", game.Screen());
+		new Driver(data).Seconds(5);
+		Assert.False(GameData.isHighwayButtonCtrl);
+
+		game = GunnerTests.playMission();
+		game.Tap("btPause");
+		game.Seconds(0.5f);
+		game.Tap("btOption");
+		game.Seconds(0.5f);
+		Assert.DoesNotContain("btCtrlGravity", game.Screen());
 		Vector2 p = game.Center("btSensitivityHolder");
 		game.Drag(p.x, p.y, p.x + 30, p.y, 3);
 		Assert.Equal(60, GameData.gunnerSensitivity);
