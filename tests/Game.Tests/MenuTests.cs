@@ -131,6 +131,7 @@ public class MenuTests
 		game.Tap("btOption");
 		game.Seconds(0.5f);
 		Assert.DoesNotContain("btCtrlGravity", game.Screen());
+		Assert.DoesNotContain("btResetData", game.Screen());
 		Vector2 p = game.Center("btSensitivityHolder");
 		game.Drag(p.x, p.y, p.x + 30, p.y, 3);
 		Assert.Equal(60, GameData.gunnerSensitivity);
