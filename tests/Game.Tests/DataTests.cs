@@ -50,6 +50,21 @@ public class DataTests
 	}
 
 	[Fact]
+	public void TheFilesReadTheSameOnADeviceWithACommaDecimalLocale()
+	{
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo comma = (System.Globalization.CultureInfo)culture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		System.Globalization.CultureInfo.CurrentCulture = comma;
+		try
+		{
+			Assert.Equal(3.5f, DataParser.parseCar()[0, 1].H_weight);
+		}
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+	}
+
+	[Fact]
 	public void ItemAndBoxPropertiesComeFromTheOthersFile()
 	{
 		Assert.True(OthersPropertyData.getCareerHandGrenadeProperty().damage > 0);

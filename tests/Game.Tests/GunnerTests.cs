@@ -291,6 +291,22 @@ public class GunnerTests
 		game.Tap("btHealthBag");
 		Assert.Equal(Car.instance.property_health, Car.instance.healFlag);
 		Assert.Equal(0, GameData.healthBags);
+
+		// no cash: the store over the dialog and back leave the head bar, whose store button opens the store
+		game.Tap("btHealthBag");
+		game.Seconds(0.5f);
+		game.Tap("btItemBuy0");
+		game.Seconds(0.5f);
+		game.Tap("btOk");
+		game.Seconds(0.5f);
+		game.Tap("btBack");
+		game.Seconds(0.5f);
+		Assert.Same(UIItemStoreDialog.instance, current());
+		game.Tap("btStore");
+		game.Seconds(1);
+		Assert.Same(UIStore.instance, current());
+		Assert.False(MonoInstance<UISwitcher>.instance.isUIChanging);
+		Assert.Contains("button btBuy0 ", game.Screen());
 	}
 
 	[Fact]
@@ -329,5 +345,24 @@ public class GunnerTests
 		game.Tap("btOnceMore");
 		Assert.Equal(400, GameData.money);
 		Assert.Equal(1, GameData.remainRotateTableCount);
+
+		// a quarter turn in one frame inside the table's radius turns it 45 degrees that way round, and back again
+		RotateTable table = UILottery.instance.uiGetter.rotateTable;
+		Vector2 c = table.sceenCenter;
+		float start = table.tableHolder.localEulerAngles.y;
+		turnTable(game, TouchPhase.Began, c + new Vector2(40, 0));
+		turnTable(game, TouchPhase.Moved, c + new Vector2(0, 40));
+		float turned = delta(start, table.tableHolder.localEulerAngles.y);
+		Assert.Equal(45f, Mathf.Abs(turned), 2);
+		turnTable(game, TouchPhase.Moved, c + new Vector2(40, 0));
+		Assert.Equal(-turned, delta(start + turned, table.tableHolder.localEulerAngles.y), 2);
+		turnTable(game, TouchPhase.Ended, c + new Vector2(40, 0));
+		Assert.Equal(1, GameData.remainRotateTableCount);
+	}
+
+	static void turnTable(Driver game, TouchPhase phase, Vector2 p)
+	{
+		Input.AddTouch(new UnityEngine.Touch { fingerId = 0, position = p, phase = phase });
+		game.Frames(1);
 	}
 }

@@ -116,6 +116,18 @@ public class GunnerWeaponsTests
 		Assert.Equal(EmitterState.NULL, flame.state);
 		Assert.Equal(160f, UIPlaying.instance.uiGetter.imgAmmo2Progress.pixelInset.width);
 		Assert.Equal(160f * 9 / 10, UIPlaying.instance.uiGetter.imgAmmoProgress.pixelInset.width, 3);
+
+		// the flame's sound stopped with the fire stays off when the sound is switched off and on again
+		game.Hold("btFire", 5);
+		Assert.False(AudioController.instance.audioFlameFire.isPlaying);
+		game.Tap("btPause");
+		game.Seconds(1);
+		game.Tap("btOption");
+		game.Seconds(1);
+		game.Tap("btSound");
+		game.Tap("btSound");
+		Assert.True(GameData.isSoundOn);
+		Assert.False(AudioController.instance.audioFlameFire.isPlaying);
 	}
 
 	[Fact]
@@ -197,6 +209,16 @@ public class GunnerWeaponsTests
 		Assert.False(wave.isShocking);
 		Assert.False(wave.renderer.enabled);
 		Assert.Equal(health, c.healthFlag);
+
+		// ammo picked up while it reloads leaves fire off till the reload is over
+		game.Seconds(1);
+		game.Tap("btFire");
+		Assert.Equal(EmitterState.LOADING, emitter.state);
+		WeaponController.instance.addAmmo(1);
+		Assert.Equal(ButtonState.Disable, UIPlaying.instance.uiGetter.btFire.state);
+		game.Seconds(emitter.loadingTime + 0.1f);
+		Assert.Equal(EmitterState.NULL, emitter.state);
+		Assert.Equal(ButtonState.Normal, UIPlaying.instance.uiGetter.btFire.state);
 	}
 
 	static Vector3 screenOf(Vector3 p) { return Camera.main.WorldToScreenPoint(p); }

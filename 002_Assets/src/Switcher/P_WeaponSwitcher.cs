@@ -49,7 +49,7 @@ public class P_WeaponSwitcher : P_SwitcherBase {
 		index = _index;
 		swtichTo(currentShow, prefabList[index]);
 		
-		MonoInstance<AudioController>.instance.play(AudioType.SWITCH_CAR);
+		MonoInstance<AudioController>.instance.play(AudioType.SWITCH_WEAPON);
 		
 		if (needSwtichFeature) {
 			Renderer ren = currentShow.GetComponentInChildren<Renderer>();

@@ -127,7 +127,7 @@ public class FlameEmitter : Emitter
         } else {
             timeFlag = 0;
             changeState(EmitterState.NULL);
-            if (remainAmounts < 0) {
+            if (remainAmounts <= 0 && remainMagazineSize <= 0) {
                 emitterInput.disableInput();
             } else {
                 emitterInput.enableInput();
@@ -145,6 +145,7 @@ public class FlameEmitter : Emitter
             flame.particleSystem.Stop();
             flame.enabled = false;
             changeState(EmitterState.NULL);
+            MonoInstance<AudioController>.instance.stop(AudioType.FLAME_FIRE);
         }
         MonoInstance<AttackRange>.instance.hide();
     }
@@ -174,7 +175,7 @@ public class FlameEmitter : Emitter
     }
     
     public override void onAddAmmo(int count) {
-        if (remainAmounts <= 0 && -0.0001 < remainMagazineSize && remainMagazineSize < 0.0001) {
+        if (state != EmitterState.LOADING && remainAmounts <= 0 && -0.0001 < remainMagazineSize && remainMagazineSize < 0.0001) {
             remainAmounts += count;
             if (remainAmounts > 0) {
                 remainAmounts -= 1;
@@ -188,7 +189,9 @@ public class FlameEmitter : Emitter
             remainAmounts = property_amounts;
         }
         if (emitterInput != null && emitterInput.emitter == this) {
-            emitterInput.enableInput(); 
+            if (state != EmitterState.LOADING) {
+                emitterInput.enableInput();
+            }
             UIPlaying.instance.updateMagazine(remainAmounts, property_amounts);
             UIPlaying.instance.updateSecondMagazine(remainMagazineSize, property_magazineSize);
         }

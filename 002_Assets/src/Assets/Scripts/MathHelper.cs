@@ -416,8 +416,7 @@ public class MathHelper {
 	}
 
 	public static Vector2 getRandomPosInRect( Rect rect ){
-		float random = Random.Range(0f , 1f);
-		return new Vector2(rect.x , rect.y) * random + new Vector2(rect.xMax , rect.yMax) * (1 - random);
+		return new Vector2(Random.Range(rect.x , rect.xMax) , Random.Range(rect.y , rect.yMax));
 	}
 
 	/// <summary>

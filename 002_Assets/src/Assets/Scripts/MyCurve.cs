@@ -67,10 +67,16 @@ public class MyCurve {
 	/// <returns>The first time by value.</returns>
 	/// <param name="val">Value.</param>
 	public float getFirstTimeByValue( float val ){
+		if( !isCurveAvailable){
+			return -1;
+		}
 		for( int i = 0 ; i < values.Length - 1 ; i++ ){
 			if( val >= values[i] ){
 				if( val <= values[i+1]){
 					float valTimeBase = startTime + i * divideUnitTime;
+					if( values[i+1] == values[i] ){
+						return valTimeBase;
+					}
 					return valTimeBase +  (val - values[i]) / ( values[i+1] - values[i]) * divideUnitTime;
 				}
 			}else{

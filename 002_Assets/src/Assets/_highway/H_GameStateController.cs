@@ -272,6 +272,11 @@ public class H_GameStateController : MonoInstance<H_GameStateController>
         saveMeCount = 0;
         endlessStage = 0;
 
+        remainTimeList.Clear();
+        btList.Clear();
+        bonusAddCountList.Clear();
+        bonusTypeList.Clear();
+
         hasOver = false;
     }
 

@@ -57,6 +57,8 @@ public class H_Taximeter : MonoInstance<H_Taximeter>
 
         distance = 0;
         deltaMove = 0;
+        currentFlagBase_3DNotice = -FINNAL_NEED_EMPTY_DISTANCE;
+        currentFlagBase_uiNotice = 0;
 
         bounsBox.hide();
         for (int i = distanceEventOjList.Count - 1; i >= 0; i--)

@@ -87,8 +87,8 @@ public class UIHead : UIBase
 		}
 		else
 		{
-			this.uiGetter.unityAdsEnableBtn.gameObject.SetActiveRecursively(true);
-			this.uiGetter.unityAdsDisableBtn.gameObject.SetActiveRecursively(false);
+			this.uiGetter.unityAdsEnableBtn.gameObject.SetActiveRecursively(false);
+			this.uiGetter.unityAdsDisableBtn.gameObject.SetActiveRecursively(true);
 		}
 	}
 

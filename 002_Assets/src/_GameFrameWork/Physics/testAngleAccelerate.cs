@@ -22,6 +22,7 @@ public class testAngleAccelerate : MonoBehaviour {
 		float time = 0.02f * Time.timeScale;
 		float curAngle = rigidbody.rotation.eulerAngles.z;
 		float curSpeed = (curAngle - preAngle) / time;
+		preAngle = curAngle;
 		float curAccelerate = (curSpeed - speed);
 		speed = curSpeed;
 		Debug.Log("speed:" + speed + "\t\taccelerate:" + accelerate + "\t\taccelerate^:" + (curAccelerate - accelerate));

@@ -263,6 +263,7 @@ public class H_TaskSystem : MonoInstance<H_TaskSystem>{
 	
 	public void onStartGame()
 	{
+		maxDistanceNoCollision = 0;
 		for(int i = 0; i < currentTaskFlags.Length; i++)
 		{
 			if(currentTaskFlags[i])

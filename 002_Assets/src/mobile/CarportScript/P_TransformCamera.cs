@@ -243,7 +243,7 @@ public class P_TransformCamera : MonoInstance<P_TransformCamera>
 	public void toNextFeature(Vector3 pos, Quaternion q)
 	{
 		featurePos = pos;
-		featureRotation =  transform.rotation;
+		featureRotation =  q;
 		
 		isSmoothToNextFeature = true;
 		smoothToNextFeatureTimeFlag = 0;

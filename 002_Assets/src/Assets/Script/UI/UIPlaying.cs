@@ -78,6 +78,7 @@ public class UIPlaying : UIBase {
 		updateKilled(killed);
 		lockRocketButton(isRocketLocked);
 		hideItemPack(isItemPackHide);
+		enableSecondMagazine(isSecondMagzineEnabled);
 		if(totalWaves == 0) updateWaves(currentWave);
 		else updateWaves(currentWave, totalWaves);
 		if(taskState == TaskHintState.HIDED) {

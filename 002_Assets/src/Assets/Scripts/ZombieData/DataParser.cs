@@ -49,13 +49,14 @@ public class DataParser
                 Debug.LogError("no file:" + fileName);
                 if (Application.platform == RuntimePlatform.Android)
                 {
-                    File.CreateText(fileName);
+                    File.CreateText(fileName).Close();
                 }
                 return;
             }
             sr = new StreamReader(fileName);
 
             string line;
+            using (sr)
             while ((line = sr.ReadLine()) != null)
             {
                 if (deserializeEvent != null && isLineValideData(ref line))
@@ -307,7 +308,7 @@ public class DataParser
     //=========================================================================
     public static T[,] convert2DList2Array<T>(List<List<T>> twoDList)
     {
-        T[,] data = new T[twoDList.Count, twoDList[0].Count];
+        T[,] data = new T[twoDList.Count, twoDList.Count > 0 ? twoDList[0].Count : 0];
         for (int i = 0; i < data.GetLength(0); i++)
         {
             for (int j = 0; j < data.GetLength(1); j++)
@@ -324,8 +325,8 @@ public class DataParser
         int charIndex = str.IndexOf('f');
         if (charIndex >= 0)
         {
-            return float.Parse(str.Remove(charIndex));
+            return float.Parse(str.Remove(charIndex), System.Globalization.CultureInfo.InvariantCulture);
         }
-        return float.Parse(str);
+        return float.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
     }
 }

@@ -16,9 +16,7 @@ public class OthersPropertyData
             return;
         isInit = true;
 
-        if (!GameController.isParseData)
-            return;
-
+        // no built-in properties: the data file is read even when isParseData is off
         DataParser.parseOthers();
     }
 

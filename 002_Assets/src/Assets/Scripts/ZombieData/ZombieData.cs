@@ -14,9 +14,7 @@ public class ZombieData
             return;
         isLevelInit = true;
 
-        if (!GameController.isParseData)
-            return;
-
+        // no built-in levels: the data file is read even when isParseData is off
         levelList = DataParser.parseLevel();
     }
 

@@ -373,18 +373,23 @@ public class AudioController : MonoInstance<AudioController> {
 
 		case AudioType.CAR_ENGINE:
 			this.audioCarEngine.Stop();
+			fixAudio = this.audioCarEngine;
 			break;
 		case AudioType.FLAME_FIRE:
 			this.audioFlameFire.Stop();;
+			fixAudio = this.audioFlameFire;
 			break;
 		case AudioType.LASER:
 			this.audioLaser.Stop();
+			fixAudio = this.audioLaser;
 			break;
 		case AudioType.NUM_UP:
 			this.audioNumUp.Stop();;
+			fixAudio = this.audioNumUp;
 			break;
 		case AudioType.ROTATE_TABLE:
 			this.audioRotateTable.Stop();
+			fixAudio = this.audioRotateTable;
 			break;
 		}
 

@@ -30,6 +30,7 @@ public class LightmapTest : MonoBehaviour {
 				this.lmpDatas[i].lightmapNear = null;
 				this.lightMapScaleTexs[i] = this.lmpDatas[i].lightmapNear;
 			}
+			LightmapSettings.lightmaps = this.lmpDatas;
 		}
 	}
 }

@@ -61,9 +61,13 @@ public class UIBase : MonoBehaviour
             if (this.isLoadAtStart)
             {
                 this.internalCreateUI();
-                if (this.internalGetUIGetter() == null && GameController.isLogWarning)
+                if (this.internalGetUIGetter() == null)
                 {
-                    Debug.LogWarning("fail to create " + this.prefabName);
+                    if (GameController.isLogWarning)
+                    {
+                        Debug.LogWarning("fail to create " + this.prefabName);
+                    }
+                    return;
                 }
                 this.internalGetUIGetter().gameObject.SetActiveRecursively(false);
                 if (!this.hasInit)

@@ -238,6 +238,10 @@ public class H_Car : MonoInstance<H_Car>
         {
             this.maxSpeed = this.normalSpeed + 5;
         }
+        else
+        {
+            this.maxSpeed = this.oringinMaxSpeed;
+        }
         hasSpeedUpToNormal = false;
     }
 

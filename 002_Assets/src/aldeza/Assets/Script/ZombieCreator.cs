@@ -66,10 +66,10 @@ public class ZombieCreator : MonoBehaviour {
             {
                 createAlgorithmList.RemoveAt(i);
                 MonoInstance<ZombieWave>.instance.onCreatorOver(ID);
-                this.isCreating = false;
+                this.isCreating = createAlgorithmList.Count > 0;
 
                 //若是L1僵尸类型
-                if (ca.objectType == ObjectType.ZOMBIE_L1) 
+                if (ca.objectType == ObjectType.ZOMBIE_L1 && !createAlgorithmList.Exists(a => a.objectType == ObjectType.ZOMBIE_L1)) 
                 {
                     isL1ZombieCreating = false;
                 }

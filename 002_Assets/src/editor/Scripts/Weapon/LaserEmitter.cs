@@ -263,7 +263,7 @@ public class LaserEmitter : Emitter
             changeState(EmitterState.NULL);//默认状态
 
 
-            if (remainAmounts < 0)
+            if (remainAmounts <= 0 && remainMagazineSize <= 0)
             {
                 emitterInput.disableInput();
             }
@@ -293,6 +293,7 @@ public class LaserEmitter : Emitter
             laser.hide();
 
             changeState(EmitterState.NULL);
+            MonoInstance<AudioController>.instance.stop(AudioType.LASER);
         }
 
 
@@ -345,7 +346,7 @@ public class LaserEmitter : Emitter
     {
 
 
-        if (remainAmounts <= 0 && Mathf.Abs(remainMagazineSize) < 0.0001f)
+        if (state != EmitterState.LOADING && remainAmounts <= 0 && Mathf.Abs(remainMagazineSize) < 0.0001f)
         {
             //如果无子弹时加弹,则当前弹匣补充，方便玩家
             this.remainAmounts += count;
@@ -377,7 +378,10 @@ public class LaserEmitter : Emitter
         //UI 显示更新
         if (this.emitterInput != null && emitterInput.emitter == this)
         {
-            emitterInput.enableInput();
+            if (state != EmitterState.LOADING)
+            {
+                emitterInput.enableInput();
+            }
             UIPlaying.instance.updateMagazine(this.remainAmounts, property_amounts);
             UIPlaying.instance.updateSecondMagazine(this.remainMagazineSize, property_magazineSize);
 

@@ -180,7 +180,10 @@ public class RocketEmitter : Emitter
 
         if (this.emitterInput != null && emitterInput.emitter == this)
         {
-            emitterInput.enableInput();
+            if (state != EmitterState.LOADING)
+            {
+                emitterInput.enableInput();
+            }
             UIPlaying.instance.updateMagazine(this.remainAmounts, property_amounts);
         }
 

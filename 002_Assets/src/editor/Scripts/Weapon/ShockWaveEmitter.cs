@@ -298,7 +298,10 @@ public class ShockWaveEmitter : Emitter
 
         if (this.emitterInput != null && emitterInput.emitter == this)
         {
-            emitterInput.enableInput();
+            if (state != EmitterState.LOADING)
+            {
+                emitterInput.enableInput();
+            }
             UIPlaying.instance.updateMagazine(this.remainAmounts, property_amounts);
         }
 

@@ -33,7 +33,7 @@ public class ZombieWaveData{
         amountsList=_amountsList;
         totalCreateTimeList=_totalCreateTimeList;
         creatorCount=amountsList.Length;
-        if(creatorCount!=startTimeList.Length||creatorCount!=amountsList.Length||creatorCount!=totalCreateTimeList.Length){
+        if(creatorCount!=startTimeList.Length||creatorCount!=zombieTypeList.Length||creatorCount!=totalCreateTimeList.Length){
             Debug.LogError("creator count in wave not fit");
         }
     }

@@ -262,7 +262,7 @@ public class Aim : MonoInstance<Aim> {
 
 		aimState = newState;
 		
-		if (!enabled)
+		if (!enabled || !isShow)
 			return;
 
 		//有效状态下才可触发

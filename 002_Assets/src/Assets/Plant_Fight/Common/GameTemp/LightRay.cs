@@ -27,6 +27,7 @@ public class LightRay : MonoBehaviour {
 		float xColorFector = 1;
 		if (xAngle < xLookAtEndAngle)
 		{
+			flare.brightness = 1;
 		}
 		else if (xAngle < xAlphaLerpEndAngle)
 		{

@@ -69,6 +69,7 @@ public class H_UIPlaying : UIBase
 			uiGetter.ojCareerProgress.SetActiveRecursively(false);
 		}
 		refreshDistance(distance);
+		uiGetter.txtDistance.text = distance2Str(distance);
 		refreshKilledZombie(killed);
 		refreshCollectProgress(collectProgress);
 		refreshHealthProgressImp(healtProgress);

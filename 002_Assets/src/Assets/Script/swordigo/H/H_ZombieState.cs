@@ -225,7 +225,7 @@ public class H_ZombieStateFailCatch : State<H_Zombie>
 	public override void update(H_Zombie owner, float deltaTime)
 	{
 		owner.speedFlag = Mathf.Lerp(owner.jumpSpeed, 0f, owner.timeRegulator.getNormalizedTime());
-		owner.transform.position += owner.direction * owner.jumpSpeed * deltaTime;
+		owner.transform.position += owner.direction * owner.speedFlag * deltaTime;
 		owner.transform.position = new Vector3(owner.transform.position.x, Mathf.Lerp(owner.transform.position.y, 0f, owner.timeRegulator.getNormalizedTime() * 2f), owner.transform.position.z);
 		if (owner.timeRegulator.getNormalizedTime() > 0.5f)
 		{

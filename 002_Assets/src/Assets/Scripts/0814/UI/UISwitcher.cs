@@ -267,13 +267,16 @@ public class UISwitcher : MonoInstance<UISwitcher>
 		{
 			countSwithFrame=0;
 			uiFrom.hideImp();
-			state=SwitchState.switching;
-			if(uiFrom.isDialog)
+			if(uiFrom.isDialog&&state!=SwitchState.hiding)
 			{
 				state=SwitchState.NULL;
 				isUIChanging=false;
 				UIWidget.isAllIgnoreInput=false;
 				uiTo.enableUpdate();
+			}
+			else
+			{
+				state=SwitchState.switching;
 			}
 		}
 	}
@@ -333,12 +336,17 @@ public class UISwitcher : MonoInstance<UISwitcher>
 		uiFrom=getTopUI();
 		
 		//如果当前UI的范围不在UIStack中，则清空堆栈再开始
-		if(!uiFrom.isAddToUIStack)
+		if(uiFrom!=null&&!uiFrom.isAddToUIStack)
 		{
 			popUI();
 			commonSwitchAnimTypeList.RemoveAt(commonSwitchAnimTypeList.Count-1);
 			uiFrom.hideImp();
 			uiFrom=getTopUI();
+		}
+		if(uiFrom==null)
+		{
+			initUIImp(ui,commonSwitchAnim);
+			return;
 		}
 		
 		uiTo=ui;
@@ -373,6 +381,11 @@ public class UISwitcher : MonoInstance<UISwitcher>
 		}
 		else
 		{
+			if(uiFrom.isDialog)
+			{
+				state=SwitchState.hiding;
+				acceptStableUIInput();
+			}
 			startHideCommonSwitchAnim();
 			uiFrom.hide();
 		}

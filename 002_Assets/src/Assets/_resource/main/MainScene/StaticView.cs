@@ -1,7 +1,7 @@
 using UnityEngine;
 
 //管理场景中背景杂物的动态显示
-public class SceneStaticView : MonoBehaviour {
+public class StaticView : MonoBehaviour {
 
     public GameObject prefab ;
 

@@ -237,7 +237,7 @@ public class RotateTable : MonoBehaviour
                 {
                     angle = 45f;
                 }
-                else if (!MathHelper.isDirectionAtDirecitonRight(v1, v2))
+                if (!MathHelper.isDirectionAtDirecitonRight(v1, v2))
                 {
                     angle *= -1;
                 }
@@ -359,7 +359,7 @@ public class RotateTable : MonoBehaviour
         bool isRotating = false;
         if (this.state == State.HAND_HOLDING)
         {
-            if (this.flickSpeedQueue.getSpeed() > 100f)
+            if (Mathf.Abs(this.flickSpeedQueue.getSpeed()) > 100f)
             {
                 isRotating = true;
             }

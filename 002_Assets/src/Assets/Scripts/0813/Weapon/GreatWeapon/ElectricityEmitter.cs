@@ -168,7 +168,10 @@ public class ElectricityEmitter : Emitter
 		
 		if(emitterInput!=null&&emitterInput.emitter==this)
 		{
-			emitterInput.enableInput();
+			if(state!=EmitterState.LOADING)
+			{
+				emitterInput.enableInput();
+			}
 			UIPlaying.instance.updateMagazine(remainAmounts,property_amounts);
 		}
 	}

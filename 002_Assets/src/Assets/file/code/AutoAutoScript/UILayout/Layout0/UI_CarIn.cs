@@ -18,7 +18,10 @@ public class UICarIn : UIBase
 
     public void OnDestroy()
     {
-        UICarIn.instance = null;
+        if (UICarIn.instance == this)
+        {
+            UICarIn.instance = null;
+        }
     }
 
     protected override void onInternalUIInit()
