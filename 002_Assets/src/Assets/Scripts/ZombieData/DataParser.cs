@@ -64,7 +64,6 @@ public class DataParser
                     deserializeEvent(line);
                 }
             }
-            sr.Close();
             Debug.Log("parse over!!!");
         }
         else
