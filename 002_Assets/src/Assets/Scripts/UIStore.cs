@@ -73,8 +73,8 @@ public class UIStore : UIBase {
 		}
 		else {
 			Debug.Log("+++++++");
-			Adunion4Unity.Instance.ShowVideoIcon2();
-            AdVedioCallBack.Instance.SetCallback(AdVedioCallBack.Instance.videoFinish2);
+			Adunion4Unity.Instance.ShowCashVideoIcon();
+            AdVedioCallBack.Instance.SetCallback(AdVedioCallBack.Instance.cashVideoFinish);
 		}
 	}
 	

@@ -41,7 +41,7 @@ public class AdVedioCallBack : MonoBehaviour {
         callback = action;
     }
 
-    IEnumerator delayNomal(String index)
+    IEnumerator delayNormal(String index)
     {
         UnityEngine.Debug.Log("+++ Ready To Show Nomal Delay");
 
@@ -61,13 +61,13 @@ public class AdVedioCallBack : MonoBehaviour {
 
     public void showDelayFull(String index)
     {
-        StartCoroutine("delayNomal", index);
+        StartCoroutine("delayNormal", index);
     }
     public void showDelayOver()
     {
         StartCoroutine("delayOver");
     }
-    public void stratPauseTimer()
+    public void startPauseTimer()
     {
         UnityEngine.Debug.Log("+++ PauseAd Timer Started!");
         timeAtPauseStart = Time.realtimeSinceStartup;
@@ -89,7 +89,7 @@ public class AdVedioCallBack : MonoBehaviour {
         Adunion4Unity.Instance.Toast("Double Reward Get!\n+$"+ recentLevelReward*2 + "at this level!" );
     }
 
-    public void videoFinish2(String s)
+    public void cashVideoFinish(String s)
     {
         GameData.money += 1000;
         GameData.saveAllData();

@@ -1,10 +1,9 @@
 using System;
-using System.Diagnostics;
 using UnityEngine;
 
 public class Adunion4Unity
 {
-    private readonly string AdndroidAdPackageName = "com.offsdk.OffSdkApi";
+    private readonly string AndroidAdClassName = "com.offsdk.OffSdkApi";
 
     private readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
 
@@ -15,7 +14,7 @@ public class Adunion4Unity
     private AndroidJavaClass mAndroidAdClass;
     private AndroidJavaClass mAndroidPayClass;
     //安卓实例
-    private AndroidJavaObject mAdnroidGameObj;
+    private AndroidJavaObject mMaskView;
 
     private AndroidJavaObject mActivity;
     private AndroidJavaObject mWindow;
@@ -45,7 +44,7 @@ public class Adunion4Unity
         //生成安卓原生静态类链接
         if (null == mAndroidAdClass)
         {
-            mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+            mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName);
         }
 
         if (null == mAndroidPayClass)
@@ -162,27 +161,27 @@ public class Adunion4Unity
 
     private void ShowMask()
     {
-        if (null == mAdnroidGameObj)
+        if (null == mMaskView)
         {
-            mAdnroidGameObj = new AndroidJavaObject("com.lt.simpleimage.SimpleView", mActivity);
+            mMaskView = new AndroidJavaObject("com.lt.simpleimage.SimpleView", mActivity);
         }
 
-        if (mAdnroidGameObj != null)
+        if (mMaskView != null)
         {
-            mAdnroidGameObj.Call("Show", mWindow);
+            mMaskView.Call("Show", mWindow);
         }
     }
 
     private void HideMask()
     {
-        if (null == mAdnroidGameObj)
+        if (null == mMaskView)
         {
-            mAdnroidGameObj = new AndroidJavaObject("com.lt.simpleimage.SimpleView", mActivity);
+            mMaskView = new AndroidJavaObject("com.lt.simpleimage.SimpleView", mActivity);
         }
 
-        if (mAdnroidGameObj != null)
+        if (mMaskView != null)
         {
-            mAdnroidGameObj.Call("Hide", mWindow);
+            mMaskView.Call("Hide", mWindow);
         }
     }
 
@@ -234,7 +233,7 @@ public class Adunion4Unity
     {
         DateTime dtStart = new DateTime(1970, 1, 1);//当地时区
         TimeSpan toNow = DateTime.Now - dtStart;
-        long timeStamp = toNow.Ticks / 10000000;        //到秒
+        long timeStamp = toNow.Ticks / TimeSpan.TicksPerSecond;        //到秒
         return timeStamp;
     }
 
@@ -285,7 +284,7 @@ public class Adunion4Unity
         ShowVideoIcon("doublereward_icon", "14", 0, 0, 0, 0, true);
     }                
 
-    public void ShowVideoIcon2()
+    public void ShowCashVideoIcon()
     {
         ShowVideoIcon("cash_icon", "14", 70, -80, 300, 270, true);
     }

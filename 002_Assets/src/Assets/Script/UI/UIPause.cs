@@ -30,7 +30,7 @@ public class UIPause : UIBase
 
 	public override void show()
 	{
-		AdVedioCallBack.Instance.stratPauseTimer();
+		AdVedioCallBack.Instance.startPauseTimer();
 		Debug.Log("+++ UIPause.show");
 		base.show();
 		Platform.showFeatureView();
