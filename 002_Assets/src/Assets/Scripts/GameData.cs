@@ -231,7 +231,7 @@ public class GameData
 		
 		saveHasMissionRateList();
 		
-		PlayerPrefs1.Flush();
+		PlayerPrefs.Flush();
 	}
 	
 	public static void resetData()
@@ -254,12 +254,12 @@ public class GameData
 	
 	private static bool util_readBool(string name, bool defaultValue)
 	{
-		return PlayerPrefs1.GetInt(name, defaultValue ? 1 : 0) == 1 ? true : false;
+		return PlayerPrefs.GetInt(name, defaultValue ? 1 : 0) == 1 ? true : false;
 	}
 	
 	private static void util_saveBool(string name, bool v)
 	{
-		PlayerPrefs1.SetInt(name, v ? 1 : 0);
+		PlayerPrefs.SetInt(name, v ? 1 : 0);
 	}
 	
 	private static void util_read2DIntArray(int[,] list, string name)
@@ -268,7 +268,7 @@ public class GameData
 		{
 			for(int j = 0; j < list.GetLength(1); j++)
 			{
-				list[i, j] = PlayerPrefs1.GetInt(name + i + "_" + j, list[i, j]);
+				list[i, j] = PlayerPrefs.GetInt(name + i + "_" + j, list[i, j]);
 			}
 		}
 	}
@@ -279,7 +279,7 @@ public class GameData
 		{
 			for(int j = 0; j < list.GetLength(1); j++)
 			{
-				PlayerPrefs1.SetInt(name + i + "_" + j,  list[i, j]);
+				PlayerPrefs.SetInt(name + i + "_" + j,  list[i, j]);
 			}
 		}
 	}
@@ -288,7 +288,7 @@ public class GameData
 	{
 		for(int i = 0; i < list.GetLength(0); i++)
 		{
-			list[i] = PlayerPrefs1.GetInt(name + i, list[i]);
+			list[i] = PlayerPrefs.GetInt(name + i, list[i]);
 		}
 	}
 	
@@ -296,7 +296,7 @@ public class GameData
 	{
 		for(int i = 0; i < list.GetLength(0); i++)
 		{
-			PlayerPrefs1.SetInt(name + i,  list[i]);
+			PlayerPrefs.SetInt(name + i,  list[i]);
 		}
 	}
 	
@@ -318,22 +318,22 @@ public class GameData
 	
 	private static void readCurrentMission()
 	{
-		currentMission = PlayerPrefs1.GetInt(CURRENT_MISSION, currentMission);
+		currentMission = PlayerPrefs.GetInt(CURRENT_MISSION, currentMission);
 	}
 	
 	private static void saveCurrentMission()
 	{
-		PlayerPrefs1.SetInt(CURRENT_MISSION, currentMission);
+		PlayerPrefs.SetInt(CURRENT_MISSION, currentMission);
 	}
 	
 	private static void readUnlockedMission()
 	{
-		unlockedMission = PlayerPrefs1.GetInt(UNLOCKED_MISSION_NAME, unlockedMission);
+		unlockedMission = PlayerPrefs.GetInt(UNLOCKED_MISSION_NAME, unlockedMission);
 	}
 
 	private static void saveUnlockedMission()
 	{
-		PlayerPrefs1.SetInt(UNLOCKED_MISSION_NAME, unlockedMission);
+		PlayerPrefs.SetInt(UNLOCKED_MISSION_NAME, unlockedMission);
 	}
 
 	private static void readMissionStarList()
@@ -365,7 +365,7 @@ public class GameData
 		}
 		else
 		{
-			money = PlayerPrefs1.GetInt(MONEY_NAME, money);
+			money = PlayerPrefs.GetInt(MONEY_NAME, money);
 		}
 	}
 	
@@ -373,38 +373,38 @@ public class GameData
 	{
 		if(!Platform.saveCoins(money))
 		{
-			PlayerPrefs1.SetInt(MONEY_NAME, money);
+			PlayerPrefs.SetInt(MONEY_NAME, money);
 		}
 	}
 
 	private static void readHealthBags()
 	{
-		healthBags = PlayerPrefs1.GetInt(HEALTH_BAGS_NAME, healthBags);
+		healthBags = PlayerPrefs.GetInt(HEALTH_BAGS_NAME, healthBags);
 	}
 
 	private static void saveHealthBags()
 	{
-		PlayerPrefs1.SetInt(HEALTH_BAGS_NAME, healthBags);
+		PlayerPrefs.SetInt(HEALTH_BAGS_NAME, healthBags);
 	}
 
 	private static void readHandGrenades()
 	{
-		handGrenades = PlayerPrefs1.GetInt(HAND_GRENADES_NAME, handGrenades);
+		handGrenades = PlayerPrefs.GetInt(HAND_GRENADES_NAME, handGrenades);
 	}
 	
 	private static void saveHandGrenades()
 	{
-		PlayerPrefs1.SetInt(HAND_GRENADES_NAME, handGrenades);
+		PlayerPrefs.SetInt(HAND_GRENADES_NAME, handGrenades);
 	}
 
 	private static void readLandmines()
 	{
-		landmines = PlayerPrefs1.GetInt(LANDMINES_NAME, landmines);
+		landmines = PlayerPrefs.GetInt(LANDMINES_NAME, landmines);
 	}
 	
 	private static void saveLandmines()
 	{
-		PlayerPrefs1.SetInt(LANDMINES_NAME, landmines);
+		PlayerPrefs.SetInt(LANDMINES_NAME, landmines);
 	}
 	
 	private static void readGunnerSensitivity()
@@ -414,12 +414,12 @@ public class GameData
 			gunnerSensitivity = 1;
 		}
 		
-		gunnerSensitivity = PlayerPrefs1.GetInt(GUNNER_SENSITIVITY_NAME, gunnerSensitivity);
+		gunnerSensitivity = PlayerPrefs.GetInt(GUNNER_SENSITIVITY_NAME, gunnerSensitivity);
 	}
 	
 	private static void saveGunnerSensitivity()
 	{
-		PlayerPrefs1.SetInt(GUNNER_SENSITIVITY_NAME, gunnerSensitivity);
+		PlayerPrefs.SetInt(GUNNER_SENSITIVITY_NAME, gunnerSensitivity);
 	}
 
 	private static void readIsHighwayButtonCtrl()
@@ -434,12 +434,12 @@ public class GameData
 	
 	private static void readCurrentCarType()
 	{
-		currentCarType = PlayerPrefs1.GetInt(CURRENT_CAR_TYPE_NAME, currentCarType);
+		currentCarType = PlayerPrefs.GetInt(CURRENT_CAR_TYPE_NAME, currentCarType);
 	}
 	
 	private static void saveCurrentCarType()
 	{
-		PlayerPrefs1.SetInt(CURRENT_CAR_TYPE_NAME, currentCarType);
+		PlayerPrefs.SetInt(CURRENT_CAR_TYPE_NAME, currentCarType);
 	}
 	
 	private static void readCarLevelList()
@@ -454,12 +454,12 @@ public class GameData
 	
 	private static void readCurrentGunType()
 	{
-		currentGunType = PlayerPrefs1.GetInt(CURRENT_GUN_TYPE_NAME, currentGunType);
+		currentGunType = PlayerPrefs.GetInt(CURRENT_GUN_TYPE_NAME, currentGunType);
 	}
 	
 	private static void saveCurrentGunType()
 	{
-		PlayerPrefs1.SetInt(CURRENT_GUN_TYPE_NAME, currentGunType);
+		PlayerPrefs.SetInt(CURRENT_GUN_TYPE_NAME, currentGunType);
 	}
 	
 	private static void readGunLevelList()
@@ -474,12 +474,12 @@ public class GameData
 	
 	private static void readCurrentRocketType()
 	{
-		currentRocketType = PlayerPrefs1.GetInt(CURRENT_ROCKET_TYPE_NAME, currentRocketType);
+		currentRocketType = PlayerPrefs.GetInt(CURRENT_ROCKET_TYPE_NAME, currentRocketType);
 	}
 	
 	private static void saveCurrentRocketType()
 	{
-		PlayerPrefs1.SetInt(CURRENT_ROCKET_TYPE_NAME, currentRocketType);
+		PlayerPrefs.SetInt(CURRENT_ROCKET_TYPE_NAME, currentRocketType);
 	}
 	
 	private static void readRocketLevelList()
@@ -554,22 +554,22 @@ public class GameData
 
 	private static void readMusicVolum()
 	{
-		musicVolum = PlayerPrefs1.GetInt(MUSIC_VOLUM_NAME, musicVolum);
+		musicVolum = PlayerPrefs.GetInt(MUSIC_VOLUM_NAME, musicVolum);
 	}
 
 	private static void saveMusicVolum()
 	{
-		PlayerPrefs1.SetInt(MUSIC_VOLUM_NAME, musicVolum);
+		PlayerPrefs.SetInt(MUSIC_VOLUM_NAME, musicVolum);
 	}
 
 	private static void readSoundVolum()
 	{
-		soundVolum = PlayerPrefs1.GetInt(SOUND_VOLUM_NAME, soundVolum);
+		soundVolum = PlayerPrefs.GetInt(SOUND_VOLUM_NAME, soundVolum);
 	}
 
 	private static void saveSoundVolum()
 	{
-		PlayerPrefs1.SetInt(SOUND_VOLUM_NAME, soundVolum);
+		PlayerPrefs.SetInt(SOUND_VOLUM_NAME, soundVolum);
 	}
 
 	private static void readTutorialCompleteList()
@@ -599,22 +599,22 @@ public class GameData
 
 	private static void read_endless_H_max_distance()
 	{
-		endless_H_max_distance = PlayerPrefs1.GetInt(ENDLESS_H_MAX_DISTANCE_NAME, endless_H_max_distance);
+		endless_H_max_distance = PlayerPrefs.GetInt(ENDLESS_H_MAX_DISTANCE_NAME, endless_H_max_distance);
 	}
 	
 	private static void save_endless_H_max_distance()
 	{
-		PlayerPrefs1.SetInt(ENDLESS_H_MAX_DISTANCE_NAME, endless_H_max_distance);
+		PlayerPrefs.SetInt(ENDLESS_H_MAX_DISTANCE_NAME, endless_H_max_distance);
 	}
 	
 	private static void read_endless_G_max_waves()
 	{
-		endless_G_max_waves = PlayerPrefs1.GetInt(ENDLESS_G_MAX_WAVES_NAME, endless_G_max_waves);
+		endless_G_max_waves = PlayerPrefs.GetInt(ENDLESS_G_MAX_WAVES_NAME, endless_G_max_waves);
 	}
 	
 	private static void save_endless_G_max_waves()
 	{
-		PlayerPrefs1.SetInt(ENDLESS_G_MAX_WAVES_NAME, endless_G_max_waves);
+		PlayerPrefs.SetInt(ENDLESS_G_MAX_WAVES_NAME, endless_G_max_waves);
 	}
 	
 	private static void readHasLimitedTimeOfferShowedList()
@@ -639,12 +639,12 @@ public class GameData
 	
 	private static void readRemainRotateTableCount()
 	{
-		remainRotateTableCount = PlayerPrefs1.GetInt(REMAIN_ROTATE_TABLE_COUNT_NAME, remainRotateTableCount);
+		remainRotateTableCount = PlayerPrefs.GetInt(REMAIN_ROTATE_TABLE_COUNT_NAME, remainRotateTableCount);
 	}
 	
 	private static void saveRemainRotateTableCount()
 	{
-		PlayerPrefs1.SetInt(REMAIN_ROTATE_TABLE_COUNT_NAME, remainRotateTableCount);
+		PlayerPrefs.SetInt(REMAIN_ROTATE_TABLE_COUNT_NAME, remainRotateTableCount);
 	}
 	
 	private static void readHasUnlockFinalMission()

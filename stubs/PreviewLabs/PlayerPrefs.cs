@@ -1,4 +1,4 @@
-// Stands in for the third-party PreviewLabs PlayerPrefs (PlayerPrefs1): ints kept in memory, Flush writes them as
+// Stands in for the third-party PreviewLabs PlayerPrefs: ints kept in memory, Flush writes them as
 // "key\tvalue" lines to persistentDataPath/playerprefs1.txt.
 using System.Collections.Generic;
 using System.IO;
@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace PreviewLabs
 {
-    public static class PlayerPrefs1
+    public static class PlayerPrefs
     {
         const string FILE_NAME = "playerprefs1.txt";
 
