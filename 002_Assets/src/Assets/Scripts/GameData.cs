@@ -584,17 +584,17 @@ public class GameData
 	
 	public static float getNormalizeMusicVolum()
 	{
-		return UnityEngine.Mathf.Clamp01(musicVolum / 100.0f);
+		return UnityEngine.Mathf.Clamp01(musicVolum / (float)MAX_VOLUM);
 	}
 	
 	public static float getNormalizeSoundVolum()
 	{
-		return UnityEngine.Mathf.Clamp01(soundVolum / 100.0f);
+		return UnityEngine.Mathf.Clamp01(soundVolum / (float)MAX_VOLUM);
 	}
 	
 	public static float getNormalizeGunnerSensitivity()
 	{
-		return UnityEngine.Mathf.Clamp01(gunnerSensitivity / 100.0f);
+		return UnityEngine.Mathf.Clamp01(gunnerSensitivity / (float)MAX_SENSITIVITY);
 	}
 
 	private static void read_endless_H_max_distance()

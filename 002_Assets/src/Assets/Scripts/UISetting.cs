@@ -154,15 +154,15 @@ public class UISetting : UIBase {
 	private void onSliderUpdate(MySlider slider, float factor) {
 		
 		if (slider == uiGetter.sliderMusic) {
-			GameData.musicVolum = Mathf.RoundToInt(factor * 100);
+			GameData.musicVolum = Mathf.RoundToInt(factor * GameData.MAX_VOLUM);
 			MonoInstance<AudioController>.instance.updateMusicVolume(factor);
 		}
 		else if (slider == uiGetter.sliderSound) {
-			GameData.soundVolum = Mathf.RoundToInt(factor * 100);
+			GameData.soundVolum = Mathf.RoundToInt(factor * GameData.MAX_VOLUM);
 			MonoInstance<AudioController>.instance.updateSoundVolume(factor);
 		}
 		else if (slider == uiGetter.silderSensitivity) {
-			GameData.gunnerSensitivity = Mathf.RoundToInt(factor * 100);
+			GameData.gunnerSensitivity = Mathf.RoundToInt(factor * GameData.MAX_SENSITIVITY);
 		}
 	}
 	

@@ -40,10 +40,10 @@ public class UIDailyBonus : UIBase
 	protected override void internalCreateUI()
 	{
 		base.internalCreateUI();
-		GameObject gameObject = this.creator.createUI(base.transform, this.prefabName);
-		if (gameObject != null)
+		GameObject uiObject = this.creator.createUI(base.transform, this.prefabName);
+		if (uiObject != null)
 		{
-			this.uiGetter = gameObject.GetComponent<UIDailyBonusGetter>();
+			this.uiGetter = uiObject.GetComponent<UIDailyBonusGetter>();
 		}
 	}
 

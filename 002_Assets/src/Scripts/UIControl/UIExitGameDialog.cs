@@ -33,10 +33,10 @@ public class UIExitGameDialog : UIDialogBase
 
 	protected override void internalCreateUI()
 	{
-		GameObject gameObject = base.creator.createUI(base.transform, base.prefabName);
-		if (gameObject != null)
+		GameObject uiObject = base.creator.createUI(base.transform, base.prefabName);
+		if (uiObject != null)
 		{
-			this.uiGetter = gameObject.GetComponent<UIExitGameDialogGetter>();
+			this.uiGetter = uiObject.GetComponent<UIExitGameDialogGetter>();
 		}
 	}
 

@@ -33,10 +33,10 @@ public class UIGameMode : UIBase
 
 	protected override void internalCreateUI()
 	{
-		GameObject gameObject = this.creator.createUI(base.transform, this.prefabName);
-		if (gameObject != null)
+		GameObject uiObject = this.creator.createUI(base.transform, this.prefabName);
+		if (uiObject != null)
 		{
-			this.uiGetter = gameObject.GetComponent<UIGameModeGetter>();
+			this.uiGetter = uiObject.GetComponent<UIGameModeGetter>();
 		}
 	}
 
@@ -67,13 +67,13 @@ public class UIGameMode : UIBase
 		base.onButtonClick(bt);
 		if (bt == this.uiGetter.btEndless_G)
 		{
-			GameController.mainMenuOutMode = 2;
+			GameController.mainMenuOutMode = GameController.MainMenuOutMode.TO_GAME_MODE;
 			GameController.gameMode = GameMode.ENDLESS_G;
 			GameController.loadNextScene();
 		}
 		else if (bt == this.uiGetter.btEndless_H)
 		{
-			GameController.mainMenuOutMode = 2;
+			GameController.mainMenuOutMode = GameController.MainMenuOutMode.TO_GAME_MODE;
 			GameController.gameMode = GameMode.ENDLESS_H;
 			GameController.loadNextScene();
 		}

@@ -36,10 +36,10 @@ public class UIHead : UIBase
 
 	protected override void internalCreateUI()
 	{
-		GameObject gameObject = this.creator.createUI(base.transform, this.prefabName);
-		if (gameObject != null)
+		GameObject uiObject = this.creator.createUI(base.transform, this.prefabName);
+		if (uiObject != null)
 		{
-			this.uiGetter = gameObject.GetComponent<UIHeadGetter>();
+			this.uiGetter = uiObject.GetComponent<UIHeadGetter>();
 		}
 	}
 
@@ -78,9 +78,9 @@ public class UIHead : UIBase
 		this.ResetUnityAdsBtn(GameController.isUnityAdsFetchCompleted);
 	}
 
-	public void ResetUnityAdsBtn(bool flag)
+	public void ResetUnityAdsBtn(bool canShowAds)
 	{
-		if (flag)
+		if (canShowAds)
 		{
 			this.uiGetter.unityAdsEnableBtn.gameObject.SetActiveRecursively(true);
 			this.uiGetter.unityAdsDisableBtn.gameObject.SetActiveRecursively(false);

@@ -95,10 +95,10 @@ public class UILottery : UIBase
 
 	protected override void internalCreateUI()
 	{
-		GameObject gameObject = this.creator.createUI(base.transform, this.prefabName);
-		if (gameObject != null)
+		GameObject uiObject = this.creator.createUI(base.transform, this.prefabName);
+		if (uiObject != null)
 		{
-			this.uiGetter = gameObject.GetComponent<UILotteryGetter>();
+			this.uiGetter = uiObject.GetComponent<UILotteryGetter>();
 		}
 	}
 
@@ -181,8 +181,7 @@ public class UILottery : UIBase
 		if (isSmoothShow)
 		{
 			this.uiGetter.ojResultHolders[this.resultIndex].animation.Play();
-			MyText component = this.uiGetter.txtResultNums[this.resultIndex].GetComponent<MyText>();
-			component.setAlpha(0f);
+			this.uiGetter.txtResultNums[this.resultIndex].GetComponent<MyText>().setAlpha(0f);
 		}
 	}
 
@@ -447,7 +446,7 @@ public class UILottery : UIBase
 	private void lerpRotateTableLight(float t)
 	{
 		Color color = Color.white * t;
-		Color color2 = new Color(1f, 1f, 1f, t);
+		Color lightColor = new Color(1f, 1f, 1f, t);
 		for (int i = 0; i < this.uiGetter.otherRenders.Length; i++)
 		{
 			this.uiGetter.otherRenders[i].sharedMaterial.color = color;
@@ -466,7 +465,7 @@ public class UILottery : UIBase
 				this.uiGetter.itemIconRenders[k].sharedMaterial.color = color;
 			}
 		}
-		this.uiGetter.rotateTableLight.sharedMaterial.color = color2;
+		this.uiGetter.rotateTableLight.sharedMaterial.color = lightColor;
 	}
 
 	private void lerpCurrentResultTableLight(float t)
@@ -497,8 +496,8 @@ public class UILottery : UIBase
 		{
 			return;
 		}
-		int num = (this.resultIndex + 1) % this.uiGetter.rotateTablePlaneList.Length;
-		this.uiGetter.rotateTablePlaneList[this.resultIndex].sharedMaterial = this.uiGetter.rotateTablePlaneList[num].sharedMaterial;
+		int nextIndex = (this.resultIndex + 1) % this.uiGetter.rotateTablePlaneList.Length;
+		this.uiGetter.rotateTablePlaneList[this.resultIndex].sharedMaterial = this.uiGetter.rotateTablePlaneList[nextIndex].sharedMaterial;
 	}
 
 	private void claimBonus()
@@ -508,20 +507,20 @@ public class UILottery : UIBase
 			return;
 		}
 		BonusType bonusType = UILottery.bonusList[this.resultIndex];
-		int num = UILottery.bonusNumList[this.resultIndex];
+		int bonusNum = UILottery.bonusNumList[this.resultIndex];
 		switch (bonusType)
 		{
 		case BonusType.MONEY:
-			GameData.money += num;
+			GameData.money += bonusNum;
 			break;
 		case BonusType.HEALTH_BAG:
-			GameData.healthBags += num;
+			GameData.healthBags += bonusNum;
 			break;
 		case BonusType.HAND_GRENADE:
-			GameData.handGrenades += num;
+			GameData.handGrenades += bonusNum;
 			break;
 		case BonusType.LAND_MINE:
-			GameData.landmines += num;
+			GameData.landmines += bonusNum;
 			break;
 		}
 		GameData.saveAllData();

@@ -61,10 +61,10 @@ public class P_CarSwitcher : P_SwitcherBase
 			currentShow.transform.localPosition = Vector3.zero;
 			currentShow.transform.localRotation = Quaternion.identity;
 			
-			P_WeaponHolderPointGetter idGetter = currentShow.GetComponent<P_WeaponHolderPointGetter>();
-			if (idGetter != null)
+			P_WeaponHolderPointGetter holderPointGetter = currentShow.GetComponent<P_WeaponHolderPointGetter>();
+			if (holderPointGetter != null)
 			{
-				weaponHolder.parent = idGetter.holderPoint;
+				weaponHolder.parent = holderPointGetter.holderPoint;
 				weaponHolder.localPosition = Vector3.zero;
 				weaponHolder.localRotation = Quaternion.identity;
 			}	
@@ -85,12 +85,12 @@ public class P_CarSwitcher : P_SwitcherBase
 	{
 		if (isInFeature)
 		{
-			float dit = Time.deltaTime;
-			if (dit > P_TransformCamera.MAX_DELTA_TIME)
+			float deltaTime = Time.deltaTime;
+			if (deltaTime > P_TransformCamera.MAX_DELTA_TIME)
 			{
-				dit = P_TransformCamera.MAX_DELTA_TIME;
+				deltaTime = P_TransformCamera.MAX_DELTA_TIME;
 			}
-			MonoInstance<P_TransformCamera>.instance.updateRotateInput(new Vector2(1, 0) * dit, dit);
+			MonoInstance<P_TransformCamera>.instance.updateRotateInput(new Vector2(1, 0) * deltaTime, deltaTime);
 		}
 	}
 }

@@ -126,16 +126,16 @@ public class P_UICarport : UIBase
 	
 	private static int getCanBuyNum(bool[] boughtList, int[] missionLockList, int currentUnlockMission)
 	{
-		int num = 0;
+		int count = 0;
 		
 		for (int i = 0; i < boughtList.Length; i++)
 		{
 			if (!boughtList[i] && ((missionLockList[i] + 1) <= currentUnlockMission))
 			{
-				num ++;
+				count ++;
 			}
 		}
 		
-		return num;
+		return count;
 	}
 }

@@ -142,8 +142,8 @@ public class H_UIPlaying : UIBase
 		{
 		case TaskHintState.SHOWING:
 			timeFlag += Time.deltaTime;
-			uiGetter.transTaskHint.position = new Vector3(Mathf.Lerp(-0.65f, targetTaskShowPos, curveTaskShow.Evaluate(timeFlag / 1f)), 0f, 0f);
-			if (timeFlag > 1f)
+			uiGetter.transTaskHint.position = new Vector3(Mathf.Lerp(UIPlaying.TASK_HIDE_POS, targetTaskShowPos, curveTaskShow.Evaluate(timeFlag / UIPlaying.TASK_SHOW_HIDE_TIME)), 0f, 0f);
+			if (timeFlag > UIPlaying.TASK_SHOW_HIDE_TIME)
 			{
 				timeFlag = 0f;
 				taskState = TaskHintState.STAY;
@@ -151,7 +151,7 @@ public class H_UIPlaying : UIBase
 			break;
 		case TaskHintState.STAY:
 			timeFlag += Time.deltaTime;
-			if (timeFlag > 2f)
+			if (timeFlag > UIPlaying.TASK_STAY_TIME)
 			{
 				timeFlag = 0f;
 				taskState = TaskHintState.HIDING;
@@ -159,8 +159,8 @@ public class H_UIPlaying : UIBase
 			break;
 		case TaskHintState.HIDING:
 			timeFlag += Time.deltaTime;
-			uiGetter.transTaskHint.position = new Vector3(Mathf.Lerp(targetTaskShowPos, -0.65f, curveTaskHide.Evaluate(timeFlag / 1f)), 0f, 0f);
-			if (timeFlag > 1f)
+			uiGetter.transTaskHint.position = new Vector3(Mathf.Lerp(targetTaskShowPos, UIPlaying.TASK_HIDE_POS, curveTaskHide.Evaluate(timeFlag / UIPlaying.TASK_SHOW_HIDE_TIME)), 0f, 0f);
+			if (timeFlag > UIPlaying.TASK_SHOW_HIDE_TIME)
 			{
 				timeFlag = 0f;
 				taskState = TaskHintState.HIDED;
@@ -411,9 +411,9 @@ public class H_UIPlaying : UIBase
 		if (uiGetter != null)
 		{
 			uiGetter.transTaskHint.gameObject.SetActiveRecursively(true);
-			uiGetter.transTaskHint.localPosition = new Vector3(-0.65f, 0f, 0);
+			uiGetter.transTaskHint.localPosition = new Vector3(UIPlaying.TASK_HIDE_POS, 0f, 0);
 			uiGetter.txtTaskHint.text = taskName;
-			targetTaskShowPos = Mathf.Lerp(-0.51f, 0f, taskName.Length / 28f);
+			targetTaskShowPos = Mathf.Lerp(UIPlaying.MIN_TASK_SHOW_POS, UIPlaying.MAX_TASK_SHOW_POS, (float)taskName.Length / UIPlaying.MAX_TASK_NAME_CHAR_COUNT);
 		}
 	}
 	

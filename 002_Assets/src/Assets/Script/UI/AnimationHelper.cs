@@ -35,19 +35,19 @@ public class AnimationHelper
 		animNameQueue = _animNameQueue;
 		isAnim = true;
 		timeDelayList.Clear();
-		float num = 0f;
+		float delay = 0f;
 		timeDelayList.Add(0f);
 		for (int i = 1; i < animQueue.Count; i++)
 		{
-			num += animQueue[i - 1][animNameQueue[i - 1]].length;
-			timeDelayList.Add(num);
+			delay += animQueue[i - 1][animNameQueue[i - 1]].length;
+			timeDelayList.Add(delay);
 			if (GameController.isLog)
 			{
-				Debug.Log("delay:" + num);
+				Debug.Log("delay:" + delay);
 			}
 		}
 		int index = animQueue.Count - 1;
-		return num + animQueue[index][animNameQueue[index]].length;
+		return delay + animQueue[index][animNameQueue[index]].length;
 	}
 
 	public void playAnimQueue(List<Animation> _animQueue, List<string> _animNameQueue, List<float> _timeDelayList)
@@ -74,17 +74,17 @@ public class AnimationHelper
 		{
 			return;
 		}
-		for (int num = animQueue.Count - 1; num >= 0; num--)
+		for (int i = animQueue.Count - 1; i >= 0; i--)
 		{
-			if (timeDelayList[num] < 0f)
+			if (timeDelayList[i] < 0f)
 			{
-				if (animQueue[num].IsPlaying(animNameQueue[num]))
+				if (animQueue[i].IsPlaying(animNameQueue[i]))
 				{
 					continue;
 				}
-				animQueue.RemoveAt(num);
-				animNameQueue.RemoveAt(num);
-				timeDelayList.RemoveAt(num);
+				animQueue.RemoveAt(i);
+				animNameQueue.RemoveAt(i);
+				timeDelayList.RemoveAt(i);
 				if (animQueue.Count == 0)
 				{
 					isAnim = false;
@@ -96,14 +96,14 @@ public class AnimationHelper
 			}
 			else
 			{
-				timeDelayList[num] -= deltaTime;
-				if (timeDelayList[num] < 0f)
+				timeDelayList[i] -= deltaTime;
+				if (timeDelayList[i] < 0f)
 				{
-					timeDelayList[num] = -1f;
-					animQueue[num].Play(animNameQueue[num]);
+					timeDelayList[i] = -1f;
+					animQueue[i].Play(animNameQueue[i]);
 					if (onAnimStart != null)
 					{
-						onAnimStart(animQueue[num][animNameQueue[num]]);
+						onAnimStart(animQueue[i][animNameQueue[i]]);
 					}
 				}
 			}

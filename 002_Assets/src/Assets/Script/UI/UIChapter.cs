@@ -143,7 +143,7 @@ public class UIChapter : UIBase {
 							return;
 						}
 					}
-					GameController.mainMenuOutMode = 1;
+					GameController.mainMenuOutMode = GameController.MainMenuOutMode.TO_CHAPTER;
 					GameController.setCareerLevel(i);
 					GameController.loadNextScene();
 					return;

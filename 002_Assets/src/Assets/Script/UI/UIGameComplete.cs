@@ -106,13 +106,13 @@ public class UIGameComplete : UIBase
         Platform.showFeatureView();
         if (willShowFreeLottery)
         {
-            uiGetter.txtLotteryCount.text = ((int)GameData.remainRotateTableCount - 1).ToString();
+            uiGetter.txtLotteryCount.text = (GameData.remainRotateTableCount - 1).ToString();
             uiGetter.imgFreeLottery.enabled = true;
             uiGetter.imgFreeLottery.color = new Color(0.5f, 0.5f, 0.5f, 0f);
         }
         else
         {
-            uiGetter.txtLotteryCount.text = ((int)GameData.remainRotateTableCount).ToString();
+            uiGetter.txtLotteryCount.text = GameData.remainRotateTableCount.ToString();
             uiGetter.imgFreeLottery.enabled = false;
         }
         if (hasShowAnim)
@@ -142,7 +142,7 @@ public class UIGameComplete : UIBase
         refreshTasks(taskNames, taskProgressStrs, taskCompleteFlags);
         if (!isShowDistance)
         {
-            uiGetter.resultAnims[2].gameObject.SetActiveRecursively(false);
+            uiGetter.resultAnims[DISTANCE_INDEX].gameObject.SetActiveRecursively(false);
         }
     }
 
@@ -154,64 +154,63 @@ public class UIGameComplete : UIBase
         }
         isAnimEnd = false;
         isNumUpEnd = false;
-        List<Animation> list = new List<Animation>();
-        List<string> list2 = new List<string>();
-        List<float> list3 = new List<float>();
-        float num = 0f;
-        float num2 = 0f;
-        num2 = 0.2f;
+        List<Animation> anims = new List<Animation>();
+        List<string> animNames = new List<string>();
+        List<float> delays = new List<float>();
+        float time = 0f;
+        float interval = 0.2f;
         for (int i = 0; i < uiGetter.taskAnims.Length; i++)
         {
-            list.Add(uiGetter.taskAnims[i]);
-            list2.Add(uiGetter.taskAnims[i].clip.name);
-            list3.Add(num + num2 * (float)i);
+            anims.Add(uiGetter.taskAnims[i]);
+            animNames.Add(uiGetter.taskAnims[i].clip.name);
+            delays.Add(time + interval * (float)i);
         }
-        num += num2 * (float)(uiGetter.taskAnims.Length - 1) + uiGetter.taskAnims[0].clip.length;
+        time += interval * (float)(uiGetter.taskAnims.Length - 1) + uiGetter.taskAnims[0].clip.length;
         if (GameController.isLog)
         {
-            Debug.Log("task over time:" + num);
+            Debug.Log("task over time:" + time);
         }
-        num2 = 0.05f;
+        interval = 0.05f;
         for (int j = 0; j < uiGetter.resultAnims.Length; j++)
         {
-            if (isShowDistance || j != 2)
+            if (isShowDistance || j != DISTANCE_INDEX)
             {
-                list.Add(uiGetter.resultAnims[j]);
-                list2.Add(uiGetter.resultAnims[j].clip.name);
-                list3.Add(num + (float)j * num2);
+                anims.Add(uiGetter.resultAnims[j]);
+                animNames.Add(uiGetter.resultAnims[j].clip.name);
+                delays.Add(time + (float)j * interval);
             }
         }
-        num += num2 * (float)(uiGetter.resultAnims.Length - 1) + uiGetter.resultAnims[0].clip.length;
-        updateNumDelayTime = num;
+        time += interval * (float)(uiGetter.resultAnims.Length - 1) + uiGetter.resultAnims[0].clip.length;
+        updateNumDelayTime = time;
         if (GameController.isLog)
         {
-            Debug.Log("results over time:" + num);
+            Debug.Log("results over time:" + time);
         }
-        num2 = 0.3f;
+        interval = 0.3f;
         for (int k = 0; k < starCount; k++)
         {
-            list.Add(uiGetter.ojStarContainers[k].animation);
-            list2.Add(uiGetter.ojStarContainers[k].animation.clip.name);
-            list3.Add(num + ((float)uiGetter.ojStarContainers[k].animation.clip.length + num2) * (float)k);
+            anims.Add(uiGetter.ojStarContainers[k].animation);
+            animNames.Add(uiGetter.ojStarContainers[k].animation.clip.name);
+            delays.Add(time + (uiGetter.ojStarContainers[k].animation.clip.length + interval) * (float)k);
         }
-        num += (float)uiGetter.ojStarContainers[0].animation.clip.length * (float)starCount + (float)(starCount - 1) * num2;
+        time += uiGetter.ojStarContainers[0].animation.clip.length * (float)starCount + (float)(starCount - 1) * interval;
         if (GameController.isLog)
         {
-            Debug.Log("stars over time:" + num);
+            Debug.Log("stars over time:" + time);
         }
         if (willShowFreeLottery)
         {
-            list.Add(uiGetter.txtLotteryCount.animation);
-            list2.Add(uiGetter.txtLotteryCount.animation.clip.name);
-            list3.Add(num + (float)uiGetter.ojStarContainers[0].animation.clip.length);
+            anims.Add(uiGetter.txtLotteryCount.animation);
+            animNames.Add(uiGetter.txtLotteryCount.animation.clip.name);
+            delays.Add(time + uiGetter.ojStarContainers[0].animation.clip.length);
         }
-        animationHelper.playAnimQueue(list, list2, list3);
+        animationHelper.playAnimQueue(anims, animNames, delays);
         hasNumUpdateDelayOver = false;
         if (onResultAnimStart != null)
         {
             onResultAnimStart();
         }
-        if ((int)GameData.remainRotateTableCount > 0)
+        if (GameData.remainRotateTableCount > 0)
         {
             uiGetter.btLottery.animation.Play();
         }
@@ -227,7 +226,7 @@ public class UIGameComplete : UIBase
             }
             else if (uiGetter.txtLotteryCount.animation[uiGetter.txtLotteryCount.animation.clip.name] == anim)
             {
-                uiGetter.txtLotteryCount.text = ((int)GameData.remainRotateTableCount).ToString();
+                uiGetter.txtLotteryCount.text = GameData.remainRotateTableCount.ToString();
             }
         }
     }
@@ -283,10 +282,10 @@ public class UIGameComplete : UIBase
 
     protected override void internalCreateUI()
     {
-        GameObject gameObject = creator.createUI(base.transform, prefabName);
-        if (gameObject != null)
+        GameObject uiObject = creator.createUI(base.transform, prefabName);
+        if (uiObject != null)
         {
-            uiGetter = gameObject.GetComponent<UIGameCompleteGetter>();
+            uiGetter = uiObject.GetComponent<UIGameCompleteGetter>();
         }
     }
 
@@ -307,8 +306,8 @@ public class UIGameComplete : UIBase
         if (isNumUpdating)
         {
             timeFlag += Time.deltaTime;
-            lerpResultNum(timeFlag / 2f);
-            if (timeFlag > 2f)
+            lerpResultNum(timeFlag / NUM_UPDATE_TIME);
+            if (timeFlag > NUM_UPDATE_TIME)
             {
                 isNumUpdating = false;
                 MonoInstance<AudioController>.instance.stop(AudioType.NUM_UP);
@@ -427,7 +426,7 @@ public class UIGameComplete : UIBase
         hasNumUpdateDelayOver = true;
         isNumUpdating = false;
         MonoInstance<AudioController>.instance.stop(AudioType.NUM_UP);
-        uiGetter.txtLotteryCount.text = ((int)GameData.remainRotateTableCount).ToString();
+        uiGetter.txtLotteryCount.text = GameData.remainRotateTableCount.ToString();
     }
 
     public delegate void OnAnimEvent();

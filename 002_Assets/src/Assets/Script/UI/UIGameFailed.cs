@@ -89,7 +89,7 @@ public class UIGameFailed : UIBase
 		}
 		if (!isShowDistance)
 		{
-			uiGetter.resultAnims[2].gameObject.SetActiveRecursively(false);
+			uiGetter.resultAnims[DISTANCE_INDEX].gameObject.SetActiveRecursively(false);
 		}
 		for (int i = 0; i < uiGetter.imgResultIcons.Length; i++)
 		{
@@ -117,38 +117,38 @@ public class UIGameFailed : UIBase
 		base.onShowOver();
 		if (!hasShowAnim)
 		{
-			List<Animation> list = new List<Animation>();
-			List<string> list2 = new List<string>();
-			List<float> list3 = new List<float>();
-			float num = 0.05f;
-			float num2 = 0f;
+			List<Animation> anims = new List<Animation>();
+			List<string> animNames = new List<string>();
+			List<float> delays = new List<float>();
+			float interval = 0.05f;
+			float startDelay = 0f;
 			if (isShowRecord)
 			{
-				list.Add(uiGetter.txtRecordBest.animation);
-				list2.Add(uiGetter.txtRecordBest.animation.clip.name);
-				list3.Add(0f);
-				list.Add(uiGetter.animRecordCurrent);
-				list2.Add(uiGetter.animRecordCurrent.clip.name);
-				list3.Add(num);
-				num2 = num * 2f;
+				anims.Add(uiGetter.txtRecordBest.animation);
+				animNames.Add(uiGetter.txtRecordBest.animation.clip.name);
+				delays.Add(0f);
+				anims.Add(uiGetter.animRecordCurrent);
+				animNames.Add(uiGetter.animRecordCurrent.clip.name);
+				delays.Add(interval);
+				startDelay = interval * 2f;
 			}
 			for (int i = 0; i < uiGetter.resultAnims.Length; i++)
 			{
-				if (isShowDistance || i != 2)
+				if (isShowDistance || i != DISTANCE_INDEX)
 				{
-					list.Add(uiGetter.resultAnims[i]);
-					list2.Add(uiGetter.resultAnims[i].clip.name);
-					list3.Add(num2 + (float)i * num);
+					anims.Add(uiGetter.resultAnims[i]);
+					animNames.Add(uiGetter.resultAnims[i].clip.name);
+					delays.Add(startDelay + (float)i * interval);
 				}
 			}
-			updateNumDelayTime = uiGetter.resultAnims[0].clip.length + num * (float)(uiGetter.resultAnims.Length - 1) + num2;
+			updateNumDelayTime = uiGetter.resultAnims[0].clip.length + interval * (float)(uiGetter.resultAnims.Length - 1) + startDelay;
 			if (isShowRecord && isNewRecord)
 			{
-				list.Add(uiGetter.imgNewRecord.animation);
-				list2.Add(uiGetter.imgNewRecord.animation.clip.name);
-				list3.Add(updateNumDelayTime + 2f);
+				anims.Add(uiGetter.imgNewRecord.animation);
+				animNames.Add(uiGetter.imgNewRecord.animation.clip.name);
+				delays.Add(updateNumDelayTime + NUM_UPDATE_TIME);
 			}
-			animationHelper.playAnimQueue(list, list2, list3);
+			animationHelper.playAnimQueue(anims, animNames, delays);
 			hasNumUpdateDelayOver = false;
 		}
 	}
@@ -177,10 +177,10 @@ public class UIGameFailed : UIBase
 
 	protected override void internalCreateUI()
 	{
-		GameObject gameObject = creator.createUI(base.transform, prefabName);
-		if (gameObject != null)
+		GameObject uiObject = creator.createUI(base.transform, prefabName);
+		if (uiObject != null)
 		{
-			uiGetter = gameObject.GetComponent<UIGameFailedGetter>();
+			uiGetter = uiObject.GetComponent<UIGameFailedGetter>();
 		}
 	}
 
@@ -201,8 +201,8 @@ public class UIGameFailed : UIBase
 		if (isNumUpdating)
 		{
 			timeFlag += Time.deltaTime;
-			lerpResultNum(timeFlag / 2f);
-			if (timeFlag > 2f)
+			lerpResultNum(timeFlag / NUM_UPDATE_TIME);
+			if (timeFlag > NUM_UPDATE_TIME)
 			{
 				isNumUpdating = false;
 				MonoInstance<AudioController>.instance.stop(AudioType.NUM_UP);

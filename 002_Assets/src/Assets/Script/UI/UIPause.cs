@@ -8,7 +8,7 @@ public class UIPause : UIBase
 
 	public void Awake()
 	{
-		if (!(instance != null) || !(instance != this))
+		if (instance == null || instance == this)
 		{
 			instance = this;
 			return;
@@ -61,10 +61,10 @@ public class UIPause : UIBase
 
 	protected override void internalCreateUI()
 	{
-		GameObject gameObject = creator.createUI(base.transform, prefabName);
-		if (gameObject != null)
+		GameObject uiObject = creator.createUI(base.transform, prefabName);
+		if (uiObject != null)
 		{
-			uiGetter = gameObject.GetComponent<UIPauseGetter>();
+			uiGetter = uiObject.GetComponent<UIPauseGetter>();
 		}
 	}
 }

@@ -14,7 +14,7 @@ public class UIItemStoreDialog : UIDialogBase
 
 	protected void Awake()
 	{
-		if (!(instance != null) || !(instance != this))
+		if (instance == null || instance == this)
 		{
 			instance = this;
 			return;
@@ -39,10 +39,10 @@ public class UIItemStoreDialog : UIDialogBase
 
 	protected override void internalCreateUI()
 	{
-		GameObject gameObject = creator.createUI(base.transform, prefabName);
-		if (gameObject != null)
+		GameObject uiObject = creator.createUI(base.transform, prefabName);
+		if (uiObject != null)
 		{
-			uiGetter = gameObject.GetComponent<UIItemStoreDialogGetter>();
+			uiGetter = uiObject.GetComponent<UIItemStoreDialogGetter>();
 		}
 	}
 
@@ -108,32 +108,32 @@ public class UIItemStoreDialog : UIDialogBase
 
 	private void refreshItemsView()
 	{
-		GUIText[] array = null;
+		GUIText[] txtCountList = null;
 		if (itemType == ItemType.HEALTH_BAG)
 		{
 			hideAll(uiGetter.ojHandGrenades);
 			hideAll(uiGetter.ojLandmins);
-			array = uiGetter.txtHealthBagNumList;
+			txtCountList = uiGetter.txtHealthBagNumList;
 		}
 		else if (itemType == ItemType.HAND_GRENADE)
 		{
 			hideAll(uiGetter.ojHealthBags);
 			hideAll(uiGetter.ojLandmins);
-			array = uiGetter.txtHandGrenadeNumList;
+			txtCountList = uiGetter.txtHandGrenadeNumList;
 		}
 		else if (itemType == ItemType.LANDMINE)
 		{
 			hideAll(uiGetter.ojHealthBags);
 			hideAll(uiGetter.ojHandGrenades);
-			array = uiGetter.txtLandmineNumList;
+			txtCountList = uiGetter.txtLandmineNumList;
 		}
-		int num = (int)itemType;
+		int itemIndex = (int)itemType;
 		for (int i = 0; i < uiGetter.txtPriceList.Length; i++)
 		{
-			uiGetter.txtPriceList[i].text = GameController.itemPriceList[num, i].ToString();
-			if (array != null)
+			uiGetter.txtPriceList[i].text = GameController.itemPriceList[itemIndex, i].ToString();
+			if (txtCountList != null)
 			{
-				array[i].text = "x" + GameController.itemBuyCountList[num, i];
+				txtCountList[i].text = "x" + GameController.itemBuyCountList[itemIndex, i];
 			}
 		}
 	}

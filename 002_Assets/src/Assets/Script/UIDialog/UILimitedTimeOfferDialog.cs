@@ -18,7 +18,7 @@ public class UILimitedTimeOfferDialog : UIDialogBase
 
 	protected void Awake()
 	{
-		if (!(instance != null) || !(instance != this))
+		if (instance == null || instance == this)
 		{
 			instance = this;
 			return;
@@ -43,10 +43,10 @@ public class UILimitedTimeOfferDialog : UIDialogBase
 
 	protected override void internalCreateUI()
 	{
-		GameObject gameObject = creator.createUI(base.transform, prefabName);
-		if (gameObject != null)
+		GameObject uiObject = creator.createUI(base.transform, prefabName);
+		if (uiObject != null)
 		{
-			uiGetter = gameObject.GetComponent<UILimitedTimeOfferDialogGetter>();
+			uiGetter = uiObject.GetComponent<UILimitedTimeOfferDialogGetter>();
 		}
 	}
 
@@ -220,10 +220,10 @@ public class UILimitedTimeOfferDialog : UIDialogBase
 
 	public string getRemainTimeStr(int remainSeconds)
 	{
-		int num = remainSeconds / 3600;
-		int num2 = remainSeconds % 3600 / 60;
-		int num3 = remainSeconds % 60;
-		return formatTime(num) + ":" + formatTime(num2) + ":" + formatTime(num3);
+		int hours = remainSeconds / 3600;
+		int minutes = remainSeconds % 3600 / 60;
+		int seconds = remainSeconds % 60;
+		return formatTime(hours) + ":" + formatTime(minutes) + ":" + formatTime(seconds);
 	}
 
 	private string formatTime(int time)

@@ -366,9 +366,9 @@ public class RotateTable : MonoBehaviour
         }
         else if (this.state == State.ROTATING)
         {
-            float preAngle = this.tableHolder.localEulerAngles.y - this.preAngle;
+            float deltaAngle = this.tableHolder.localEulerAngles.y - this.preAngle;
             this.preAngle = this.tableHolder.localEulerAngles.y;
-            if (Mathf.Abs(preAngle / Time.deltaTime) > 100f)
+            if (Mathf.Abs(deltaAngle / Time.deltaTime) > 100f)
             {
                 isRotating = true;
             }

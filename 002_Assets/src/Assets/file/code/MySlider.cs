@@ -87,8 +87,8 @@ public class MySlider : UIWidget
 
     private void refreshView()
     {
-        Vector2 vector = this.startSlidePos + new Vector2(this.currentProgress * this.maxSlideWidth, 0f);
-        this.btHolder.transform.position = new Vector3(vector.x, vector.y, this.btHolder.transform.position.z);
+        Vector2 slidePos = this.startSlidePos + new Vector2(this.currentProgress * this.maxSlideWidth, 0f);
+        this.btHolder.transform.position = new Vector3(slidePos.x, slidePos.y, this.btHolder.transform.position.z);
         this.imgProgress.guiTexture.pixelInset = new Rect(this.imgProgress.guiTexture.pixelInset.x, this.imgProgress.guiTexture.pixelInset.y, this.maxSlideWidth * this.currentProgress * (float)Screen.width, this.imgProgress.guiTexture.pixelInset.height);
     }
 

@@ -42,8 +42,8 @@ public class MyText : UIWidget
     public void setAlpha(float alpha)
     {
         this.initMat();
-        Color color = base.guiText.material.color;
-        base.guiText.material.color = new Color(color.r, color.g, color.b, alpha);
+        Color currentColor = base.guiText.material.color;
+        base.guiText.material.color = new Color(currentColor.r, currentColor.g, currentColor.b, alpha);
     }
 
     private void initMat()
@@ -51,8 +51,7 @@ public class MyText : UIWidget
         if (!this.isInitMat)
         {
             this.isInitMat = true;
-            Material material = new Material(base.guiText.font.material);
-            base.guiText.material = material;
+            base.guiText.material = new Material(base.guiText.font.material);
         }
     }
 }

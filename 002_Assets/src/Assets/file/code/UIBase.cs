@@ -100,8 +100,8 @@ public class UIBase : MonoBehaviour
         }
         for (int i = 0; i < this.allWidgets.Length; i++)
         {
-            UIWidget uIWidget = this.allWidgets[i];
-            uIWidget.onHide();
+            UIWidget widget = this.allWidgets[i];
+            widget.onHide();
         }
         if (!this.startHideAnim())
         {
@@ -113,11 +113,11 @@ public class UIBase : MonoBehaviour
     {
         if (this.allWidgets != null)
         {
-            UIWidget[] array = this.allWidgets;
-            for (int i = 0; i < array.Length; i++)
+            UIWidget[] widgets = this.allWidgets;
+            for (int i = 0; i < widgets.Length; i++)
             {
-                UIWidget uIWidget = array[i];
-                uIWidget.isExtraIgnoreInput = true;
+                UIWidget widget = widgets[i];
+                widget.isExtraIgnoreInput = true;
             }
         }
     }
@@ -126,11 +126,11 @@ public class UIBase : MonoBehaviour
     {
         if (this.allWidgets != null)
         {
-            UIWidget[] array = this.allWidgets;
-            for (int i = 0; i < array.Length; i++)
+            UIWidget[] widgets = this.allWidgets;
+            for (int i = 0; i < widgets.Length; i++)
             {
-                UIWidget uIWidget = array[i];
-                uIWidget.isExtraIgnoreInput = false;
+                UIWidget widget = widgets[i];
+                widget.isExtraIgnoreInput = false;
             }
         }
     }
@@ -139,11 +139,11 @@ public class UIBase : MonoBehaviour
     {
         if (this.allWidgets != null)
         {
-            UIWidget[] array = this.allWidgets;
-            for (int i = 0; i < array.Length; i++)
+            UIWidget[] widgets = this.allWidgets;
+            for (int i = 0; i < widgets.Length; i++)
             {
-                UIWidget uIWidget = array[i];
-                uIWidget.isIgnoreInput = true;
+                UIWidget widget = widgets[i];
+                widget.isIgnoreInput = true;
             }
         }
         else
@@ -159,11 +159,11 @@ public class UIBase : MonoBehaviour
     {
         if (this.allWidgets != null)
         {
-            UIWidget[] array = this.allWidgets;
-            for (int i = 0; i < array.Length; i++)
+            UIWidget[] widgets = this.allWidgets;
+            for (int i = 0; i < widgets.Length; i++)
             {
-                UIWidget uIWidget = array[i];
-                uIWidget.isIgnoreInput = false;
+                UIWidget widget = widgets[i];
+                widget.isIgnoreInput = false;
             }
         }
     }
@@ -181,23 +181,19 @@ public class UIBase : MonoBehaviour
     protected virtual void onInternalUIInit()
     {
         this.genAllWidgets();
-        UIWidget[] array = this.allWidgets;
-        for (int i = 0; i < array.Length; i++)
+        UIWidget[] widgets = this.allWidgets;
+        for (int i = 0; i < widgets.Length; i++)
         {
-            UIWidget uIWidget = array[i];
-            uIWidget.init();
-            Transform widgetTransform = uIWidget.transform;
-            float num = uIWidget.transform.position.x;
-            float num2 = uIWidget.transform.position.y;
-            float z = uIWidget.transform.position.z;
-            int num3 = this.uiDepth;
-            widgetTransform.position = new Vector3(num, num2, z + (float)num3);
+            UIWidget widget = widgets[i];
+            widget.init();
+            Transform widgetTransform = widget.transform;
+            widgetTransform.position = new Vector3(widgetTransform.position.x, widgetTransform.position.y, widgetTransform.position.z + this.uiDepth);
         }
-        UIWidget[] array2 = this.allWidgets;
-        for (int j = 0; j < array2.Length; j++)
+        UIWidget[] initedWidgets = this.allWidgets;
+        for (int j = 0; j < initedWidgets.Length; j++)
         {
-            UIWidget uIWidget = array2[j];
-            uIWidget.postInit();
+            UIWidget widget = initedWidgets[j];
+            widget.postInit();
         }
         if (this.onUIInit != null)
         {
@@ -205,10 +201,10 @@ public class UIBase : MonoBehaviour
         }
         if (this.allButtons != null)
         {
-            MyButton[] array3 = this.allButtons;
-            for (int k = 0; k < array3.Length; k++)
+            MyButton[] buttons = this.allButtons;
+            for (int k = 0; k < buttons.Length; k++)
             {
-                MyButton bt = array3[k];
+                MyButton bt = buttons[k];
                 this.registerButtonEvent(bt);
             }
         }
@@ -225,16 +221,12 @@ public class UIBase : MonoBehaviour
         {
             return;
         }
-        UIWidget[] array = this.allWidgets;
-        for (int i = 0; i < array.Length; i++)
+        UIWidget[] widgets = this.allWidgets;
+        for (int i = 0; i < widgets.Length; i++)
         {
-            UIWidget uIWidget = array[i];
-            Transform widgetTransform = uIWidget.transform;
-            float num = uIWidget.transform.position.x;
-            float num2 = uIWidget.transform.position.y;
-            float z = uIWidget.transform.position.z;
-            int num3 = this.uiDepth;
-            widgetTransform.position = new Vector3(num, num2, z + (float)num3);
+            UIWidget widget = widgets[i];
+            Transform widgetTransform = widget.transform;
+            widgetTransform.position = new Vector3(widgetTransform.position.x, widgetTransform.position.y, widgetTransform.position.z + this.uiDepth);
         }
     }
 
@@ -259,25 +251,25 @@ public class UIBase : MonoBehaviour
     protected virtual void genAllWidgets()
     {
         this.allWidgets = base.GetComponentsInChildren<UIWidget>(true);
-        List<MyButton> list = new List<MyButton>();
-        UIWidget[] array = this.allWidgets;
-        for (int i = 0; i < array.Length; i++)
+        List<MyButton> buttonList = new List<MyButton>();
+        UIWidget[] widgets = this.allWidgets;
+        for (int i = 0; i < widgets.Length; i++)
         {
-            UIWidget uIWidget = array[i];
-            MyButton myButton = uIWidget as MyButton;
+            UIWidget widget = widgets[i];
+            MyButton myButton = widget as MyButton;
             if (myButton != null)
             {
-                list.Add(myButton);
+                buttonList.Add(myButton);
             }
         }
-        this.allButtons = list.ToArray();
+        this.allButtons = buttonList.ToArray();
     }
 
     public virtual void showImp()
     {
         if (this.internalGetUIGetter() == null)
         {
-            float realtimeSinceStartup = Time.realtimeSinceStartup;
+            float startTime = Time.realtimeSinceStartup;
             if (GameController.isLog)
             {
                 Debug.Log("#" + base.name + " load# start time:" + Time.realtimeSinceStartup);
@@ -292,7 +284,7 @@ public class UIBase : MonoBehaviour
                     " load# end time:",
                     Time.realtimeSinceStartup,
                     " | load time:",
-                    Time.realtimeSinceStartup - realtimeSinceStartup
+                    Time.realtimeSinceStartup - startTime
                 }));
             }
             if (this.internalGetUIGetter() == null)
@@ -341,12 +333,12 @@ public class UIBase : MonoBehaviour
         bool result = false;
         if (this.showHideAnimList != null)
         {
-            UIShowHideAnimBase[] array = this.showHideAnimList;
-            for (int i = 0; i < array.Length; i++)
+            UIShowHideAnimBase[] anims = this.showHideAnimList;
+            for (int i = 0; i < anims.Length; i++)
             {
-                UIShowHideAnimBase uIShowHideAnimBase = array[i];
-                uIShowHideAnimBase.onShowAnimOver = new UIShowHideAnimBase.ShowHideAnimEvent(this.onOneAnimShowOver);
-                uIShowHideAnimBase.startShow();
+                UIShowHideAnimBase anim = anims[i];
+                anim.onShowAnimOver = new UIShowHideAnimBase.ShowHideAnimEvent(this.onOneAnimShowOver);
+                anim.startShow();
                 result = true;
             }
         }
@@ -358,12 +350,12 @@ public class UIBase : MonoBehaviour
         bool result = false;
         if (this.showHideAnimList != null)
         {
-            UIShowHideAnimBase[] array = this.showHideAnimList;
-            for (int i = 0; i < array.Length; i++)
+            UIShowHideAnimBase[] anims = this.showHideAnimList;
+            for (int i = 0; i < anims.Length; i++)
             {
-                UIShowHideAnimBase uIShowHideAnimBase = array[i];
-                uIShowHideAnimBase.onHideAnimOver = new UIShowHideAnimBase.ShowHideAnimEvent(this.onOneAnimHideOver);
-                uIShowHideAnimBase.startHide();
+                UIShowHideAnimBase anim = anims[i];
+                anim.onHideAnimOver = new UIShowHideAnimBase.ShowHideAnimEvent(this.onOneAnimHideOver);
+                anim.startHide();
                 result = true;
             }
         }
@@ -372,11 +364,11 @@ public class UIBase : MonoBehaviour
 
     private void onOneAnimShowOver(UIShowHideAnimBase showHideAnim)
     {
-        UIShowHideAnimBase[] array = this.showHideAnimList;
-        for (int i = 0; i < array.Length; i++)
+        UIShowHideAnimBase[] anims = this.showHideAnimList;
+        for (int i = 0; i < anims.Length; i++)
         {
-            UIShowHideAnimBase uIShowHideAnimBase = array[i];
-            if (uIShowHideAnimBase.isAnimating())
+            UIShowHideAnimBase anim = anims[i];
+            if (anim.isAnimating())
             {
                 return;
             }
@@ -386,11 +378,11 @@ public class UIBase : MonoBehaviour
 
     private void onOneAnimHideOver(UIShowHideAnimBase showHideAnim)
     {
-        UIShowHideAnimBase[] array = this.showHideAnimList;
-        for (int i = 0; i < array.Length; i++)
+        UIShowHideAnimBase[] anims = this.showHideAnimList;
+        for (int i = 0; i < anims.Length; i++)
         {
-            UIShowHideAnimBase uIShowHideAnimBase = array[i];
-            if (uIShowHideAnimBase.isAnimating())
+            UIShowHideAnimBase anim = anims[i];
+            if (anim.isAnimating())
             {
                 return;
             }

@@ -41,10 +41,10 @@ public class UICarIn : UIBase
 
     protected override void internalCreateUI()
     {
-        GameObject gameObject = this.creator.createUI(base.transform, this.prefabName);
-        if (gameObject != null)
+        GameObject uiObject = this.creator.createUI(base.transform, this.prefabName);
+        if (uiObject != null)
         {
-            this.uiGetter = gameObject.GetComponent<UICarInGetter>();
+            this.uiGetter = uiObject.GetComponent<UICarInGetter>();
         }
     }
 }

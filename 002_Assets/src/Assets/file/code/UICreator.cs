@@ -7,12 +7,12 @@ public class UICreator
 
     public GameObject createUI(Transform parent, string UIPrefabName)
     {
-        float realtimeSinceStartup = Time.realtimeSinceStartup;
+        float startTime = Time.realtimeSinceStartup;
         if (GameController.isLog)
         {
-            Debug.Log("resouce load start time:" + realtimeSinceStartup);
+            Debug.Log("resouce load start time:" + startTime);
         }
-        UnityEngine.Object @object = Resources.Load(UIPrefabName, typeof(GameObject));
+        UnityEngine.Object prefab = Resources.Load(UIPrefabName, typeof(GameObject));
         if (GameController.isLog)
         {
             Debug.Log(string.Concat(new object[]
@@ -20,20 +20,20 @@ public class UICreator
                 "resouce load end time:",
                 Time.realtimeSinceStartup,
                 " | time:",
-                Time.realtimeSinceStartup - realtimeSinceStartup
+                Time.realtimeSinceStartup - startTime
             }));
         }
-        if (@object == null)
+        if (prefab == null)
         {
             Debug.LogWarning("forget make a " + UIPrefabName + " prefab in Resources folder");
             return null;
         }
-        realtimeSinceStartup = Time.realtimeSinceStartup;
+        startTime = Time.realtimeSinceStartup;
         if (GameController.isLog)
         {
-            Debug.Log("Instantiate start time:" + realtimeSinceStartup);
+            Debug.Log("Instantiate start time:" + startTime);
         }
-        this.ojUI = (UnityEngine.Object.Instantiate(@object) as GameObject);
+        this.ojUI = (UnityEngine.Object.Instantiate(prefab) as GameObject);
         if (GameController.isLog)
         {
             Debug.Log(string.Concat(new object[]
@@ -41,7 +41,7 @@ public class UICreator
                 "Instantiate end time:",
                 Time.realtimeSinceStartup,
                 " | time:",
-                Time.realtimeSinceStartup - realtimeSinceStartup
+                Time.realtimeSinceStartup - startTime
             }));
         }
         if (this.ojUI != null)

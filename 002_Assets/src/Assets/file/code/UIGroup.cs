@@ -11,21 +11,21 @@ public class UIGroup : MonoBehaviour
 
     public void onStartAnim()
     {
-        UIWidget[] array = this.allWidgets;
-        for (int i = 0; i < array.Length; i++)
+        UIWidget[] widgets = this.allWidgets;
+        for (int i = 0; i < widgets.Length; i++)
         {
-            UIWidget uIWidget = array[i];
-            uIWidget.onStartAnim();
+            UIWidget widget = widgets[i];
+            widget.onStartAnim();
         }
     }
 
     public void onEndAnim()
     {
-        UIWidget[] array = this.allWidgets;
-        for (int i = 0; i < array.Length; i++)
+        UIWidget[] widgets = this.allWidgets;
+        for (int i = 0; i < widgets.Length; i++)
         {
-            UIWidget uIWidget = array[i];
-            uIWidget.onEndAnim();
+            UIWidget widget = widgets[i];
+            widget.onEndAnim();
         }
     }
 }

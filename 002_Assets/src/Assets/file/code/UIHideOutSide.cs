@@ -38,7 +38,7 @@ public class UIHideOutSide : MonoBehaviour
         }
         else
         {
-            this.relativeWidthHeight = new Vector2(this.mainChildTexture.pixelInset.width / (float)this.renderCamera.pixelWidth, this.mainChildTexture.pixelInset.height / (float)this.renderCamera.pixelHeight);
+            this.relativeWidthHeight = new Vector2(this.mainChildTexture.pixelInset.width / this.renderCamera.pixelWidth, this.mainChildTexture.pixelInset.height / this.renderCamera.pixelHeight);
         }
     }
 
@@ -83,16 +83,16 @@ public class UIHideOutSide : MonoBehaviour
 
     private bool isInScreen()
     {
-        float num = this.mainChildTexture.transform.localScale.x * 0.5f;
-        float num2 = this.mainChildTexture.transform.localScale.y * 0.5f;
+        float halfScaleX = this.mainChildTexture.transform.localScale.x * 0.5f;
+        float halfScaleY = this.mainChildTexture.transform.localScale.y * 0.5f;
         bool result;
-        if (this.mainChildTexture.transform.position.x - num > 1f || this.mainChildTexture.transform.position.y - num2 > 1f)
+        if (this.mainChildTexture.transform.position.x - halfScaleX > 1f || this.mainChildTexture.transform.position.y - halfScaleY > 1f)
         {
             result = false;
         }
         else
         {
-            if (this.mainChildTexture.transform.position.x + this.relativeWidthHeight.x + num < 0f || this.mainChildTexture.transform.position.y + this.relativeWidthHeight.y + num2 < 0f)
+            if (this.mainChildTexture.transform.position.x + this.relativeWidthHeight.x + halfScaleX < 0f || this.mainChildTexture.transform.position.y + this.relativeWidthHeight.y + halfScaleY < 0f)
             {
                 result = false;
             }

@@ -7,11 +7,11 @@ public class GUITextureScaler : UnityEngine.MonoBehaviour
 		MyScreen.init();
 		if(guiTexture)
 		{
-			float scaleX = guiTexture.pixelInset.x * MyScreen.screenScale.x;
-			float scaleY = guiTexture.pixelInset.y * MyScreen.screenScale.y;
+			float x = guiTexture.pixelInset.x * MyScreen.screenScale.x;
+			float y = guiTexture.pixelInset.y * MyScreen.screenScale.y;
 			float width = guiTexture.pixelInset.width * MyScreen.screenScale.x;
 			float height = guiTexture.pixelInset.height * MyScreen.screenScale.y;
-			guiTexture.pixelInset = new Rect(scaleX, scaleY, width, height);
+			guiTexture.pixelInset = new Rect(x, y, width, height);
 		}
 	}
 	

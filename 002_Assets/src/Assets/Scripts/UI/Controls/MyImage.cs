@@ -15,12 +15,12 @@ public class MyImage : UIWidget
 		isInit = true;
 
 		MyScreen.init();
-		float scaleX = guiTexture.pixelInset.x * MyScreen.screenScale.x;
-		float scaleY = guiTexture.pixelInset.y * MyScreen.screenScale.y;
+		float x = guiTexture.pixelInset.x * MyScreen.screenScale.x;
+		float y = guiTexture.pixelInset.y * MyScreen.screenScale.y;
 		float width = guiTexture.pixelInset.width * MyScreen.screenScale.x;
 		float height = guiTexture.pixelInset.height * MyScreen.screenScale.y;
 	
-		guiTexture.pixelInset = new Rect(scaleX, scaleY, width, height);
+		guiTexture.pixelInset = new Rect(x, y, width, height);
 	}
 	
 	public override Vector3 getCenterPos()
