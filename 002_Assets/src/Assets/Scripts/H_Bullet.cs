@@ -17,11 +17,11 @@ public class H_Bullet : MonoBehaviour {
 		public void shoot (H_Zombie zombie) {
 				targetZombie = zombie;
 				startLocalPos = transform.localPosition;
-				Vector3 temp1 = (zombie.transform.position - transform.position).normalized;
-				Vector3 temp2 = (Camera.main.transform.position - transform.position).normalized;
-				Vector3 temp3 = Vector3.Cross(temp1, temp2);
-				temp3 = Vector3.Cross(temp1, -temp3);
-				transform.rotation = Quaternion.LookRotation(temp1, temp3);
+				Vector3 toZombie = (zombie.transform.position - transform.position).normalized;
+				Vector3 toCamera = (Camera.main.transform.position - transform.position).normalized;
+				Vector3 up = Vector3.Cross(toZombie, toCamera);
+				up = Vector3.Cross(toZombie, -up);
+				transform.rotation = Quaternion.LookRotation(toZombie, up);
 		}
 		
 		void Update () {

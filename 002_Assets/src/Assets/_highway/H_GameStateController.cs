@@ -413,15 +413,15 @@ public class H_GameStateController : MonoInstance<H_GameStateController>
                             break;
 
                         case BonusType.AMMO:
-                            int ant = (int)(count * 100);
+                            int percent = (int)(count * 100);
 
-                            ant = Mathf.Clamp(ant, 1, 100);
+                            percent = Mathf.Clamp(percent, 1, 100);
 
-                            ui.setAddPercent(ant);
+                            ui.setAddPercent(percent);
 
                             ti = ui.playAnim(H_UIPlaying.instance.uiGetter.imgCollectProgress.transform.position);
 
-                            addButtonGetSth((BonusType)i, ant, null, ti);
+                            addButtonGetSth((BonusType)i, percent, null, ti);
                             break;
 
                         case BonusType.SPEED_UP:

@@ -71,14 +71,14 @@ public class H_GameStateOver : State<H_GameStateController> {
     }
     public override void update(H_GameStateController owner, float deltaTime) {
         if (owner.hasPassedThisLevel && !owner.hasResultAnimOver && !MonoInstance<UISwitcher>.instance.isUIChanging) {
-            bool b = false;
+            bool hasTapped = false;
             if (Application.platform == RuntimePlatform.Android) {
                 if (Input.touchCount > 0) {
                     if (Input.GetTouch(0).phase == TouchPhase.Began) {
                         hasTouchEnter = true;
                     } else if (hasTouchEnter) {
                         if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled) {
-                            b = true;
+                            hasTapped = true;
                         }
                     }
                 }
@@ -88,11 +88,11 @@ public class H_GameStateOver : State<H_GameStateController> {
                 }
                 if (Input.GetMouseButtonUp(0)) {
                     if (hasTouchEnter) {
-                        b = true;
+                        hasTapped = true;
                     }
                 }
             }
-            if (b) {
+            if (hasTapped) {
                 UIGameComplete.instance.forceShowResult();
                 owner.hasResultAnimOver = true;
                 UIWidget.isAllIgnoreInput = false;

@@ -85,8 +85,7 @@ public class H_GameStatePlaying : State<H_GameStateController> {
             owner.resumeGame();
             MonoInstance<UISwitcher>.instance.backToLastUI();
         } else if (bt == H_UIPlaying.instance.uiGetter.btFire) {
-            bool b = MonoInstance<H_Gun>.instance.startShoot();
-            if (b) {
+            if (MonoInstance<H_Gun>.instance.startShoot()) {
                 H_UIPlaying.instance.stopFlashProgress();
             }
         }

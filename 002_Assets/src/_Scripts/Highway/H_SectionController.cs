@@ -160,7 +160,7 @@ public class H_SectionController : MonoInstance<H_SectionController>
 		}
 			
 		
-		float spaceToCreate = Random.Range((float)spaceRange.x, (float)spaceRange.y);
+		float spaceToCreate = Random.Range(spaceRange.x, spaceRange.y);
 		
 		return spaceToCreate;
 	}
@@ -169,7 +169,7 @@ public class H_SectionController : MonoInstance<H_SectionController>
 	{
 		Vector2 spaceRange = currentSection.attackZombieSpaceRange;
 		
-		float spaceToCreate = Random.Range((float)spaceRange.x, (float)spaceRange.y);
+		float spaceToCreate = Random.Range(spaceRange.x, spaceRange.y);
 		return spaceToCreate;
 	}
 	
@@ -177,7 +177,7 @@ public class H_SectionController : MonoInstance<H_SectionController>
 	{
 		Vector2 spaceRange = currentSection.bonusZombieSpaceRange;
 		
-		float spaceToCreate = Random.Range((float)spaceRange.x, (float)spaceRange.y);
+		float spaceToCreate = Random.Range(spaceRange.x, spaceRange.y);
 		return spaceToCreate;
 	}
 	

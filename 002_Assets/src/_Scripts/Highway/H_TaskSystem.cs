@@ -315,23 +315,23 @@ public class H_TaskSystem : MonoInstance<H_TaskSystem>{
 	{
 		if(isCurrentTask(H_TaskType.DISTANCE_NO_COLLISION) && !isTaskComplete(H_TaskType.DISTANCE_NO_COLLISION))
 		{
-			float distanceFlagNow = taskConditionFlags[0];
+			float distanceFlagNow = taskConditionFlags[(int)H_TaskType.DISTANCE_NO_COLLISION];
 			if(distanceFlagNow > maxDistanceNoCollision)
 			{
 				maxDistanceNoCollision = distanceFlagNow;
 			}
-			taskConditionFlags[0] = 0;
+			taskConditionFlags[(int)H_TaskType.DISTANCE_NO_COLLISION] = 0;
 		}
 	}
 	
 	public void onUseSpeedUp()
 	{
-		taskConditionFlags[7] = 1;
+		taskConditionFlags[(int)H_TaskType.NO_SPEED_UP] = 1;
 	}
 	
 	public void onShoot()
 	{
-		taskConditionFlags[8] = 1;
+		taskConditionFlags[(int)H_TaskType.NO_SHOOT] = 1;
 	}
 	
 	public void onZombieCatch(int currentHangedCount)
@@ -359,7 +359,7 @@ public class H_TaskSystem : MonoInstance<H_TaskSystem>{
 	
 	public void onUseHealthBag()
 	{
-		taskConditionFlags[10] = 1;
+		taskConditionFlags[(int)H_TaskType.NO_USE_HEALTH_BAG] = 1;
 	}
 
 

@@ -87,7 +87,7 @@ public class H_Car : MonoInstance<H_Car>
 
         stateMachine = new StateMachine<H_Car>(this);
 
-        if ((int)GameQuality.qualityLevel == (int)QualityLevel.LOW)
+        if (GameQuality.qualityLevel == QualityLevel.LOW)
         {
             for (int i = 0; i < this.trailGasList.Length; i++)
             {
@@ -446,7 +446,7 @@ public class H_Car : MonoInstance<H_Car>
                 carBrakeFlag = 1;
             }
         }
-        else if(factor< -0.8f && carBrakeFlag >= 0)
+        else if(factor< -CAR_BRAKE_INPUT_FACTOR && carBrakeFlag >= 0)
         {
             MonoInstance<AudioController>.instance.play(AudioType.CAR_BRAKE);
             carBrakeFlag = -1;
@@ -470,7 +470,7 @@ public class H_Car : MonoInstance<H_Car>
             }
             else
             {
-                forwardWheels[i].localEulerAngles = new Vector3(forwardWheels[i].localEulerAngles.x, wheelFactor * turnAngle * 1 + H_Car.MAX_RAISE_SPEED, forwardWheels[i].localEulerAngles.z);
+                forwardWheels[i].localEulerAngles = new Vector3(forwardWheels[i].localEulerAngles.x, wheelFactor * turnAngle * 1 + 180, forwardWheels[i].localEulerAngles.z);
             }
         }
 
@@ -1024,7 +1024,7 @@ public class H_Car : MonoInstance<H_Car>
         float xMin = locMin.x;
         float xRight = locRight.x;
         float d = 0;
-        float f = CAR_BRAKE_INPUT_FACTOR;
+        float f = 0.8f;
         if (xMin > -f && xRight > -f)
         {
             d = Mathf.Min(xMin, xRight);

@@ -43,8 +43,7 @@ public class Endless_HighwayDataParser
 
     static void parsePresetLine(ref string line)
     {
-        List<H_SectionData> list = presetSectionDataList[presetSectionDataList.Count - 1];
-        list.Add(parseSectionData(ref line));
+        presetSectionDataList[presetSectionDataList.Count - 1].Add(parseSectionData(ref line));
     }
 
     static H_SectionData parseSectionData(ref string line)

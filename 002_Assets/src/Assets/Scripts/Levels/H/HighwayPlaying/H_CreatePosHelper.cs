@@ -19,7 +19,7 @@ public class H_CreatePosHelper
 	{
 		if (MonoInstance<H_RoadBlockCreator>.instance.usingList.Count == 0)
 		{
-			return UnityEngine.Random.Range(-8f, 8f);
+			return UnityEngine.Random.Range(-ROAD_SIDE, ROAD_SIDE);
 		}
 		float result = 0f;
 		H_RoadBlock foundBlock = null;
@@ -51,12 +51,12 @@ public class H_CreatePosHelper
 				float rangeEnd = lastBlock.getZmimMaxPos().y + 50f;
 				if (zPos > rangeEnd)
 				{
-					result = UnityEngine.Random.Range(-8f, 8f);
+					result = UnityEngine.Random.Range(-ROAD_SIDE, ROAD_SIDE);
 					return result;
 				}
 				zRange = new Vector2(lastBlock.getZmimMaxPos().y, rangeEnd);
 				fromXRange = lastBlock.xRectSpareGroundList[lastBlock.randomXRectIndex];
-				toXRange = new Vector2(-8f, 8f);
+				toXRange = new Vector2(-ROAD_SIDE, ROAD_SIDE);
 			}
 			else if (nextIndex == 0)
 			{
@@ -64,11 +64,11 @@ public class H_CreatePosHelper
 				float rangeStart = firstBlock.getZmimMaxPos().x - 50f;
 				if (zPos < rangeStart)
 				{
-					result = UnityEngine.Random.Range(-8f, 8f);
+					result = UnityEngine.Random.Range(-ROAD_SIDE, ROAD_SIDE);
 					return result;
 				}
 				zRange = new Vector2(rangeStart, firstBlock.getZmimMaxPos().x);
-				fromXRange = new Vector2(-8f, 8f);
+				fromXRange = new Vector2(-ROAD_SIDE, ROAD_SIDE);
 				toXRange = firstBlock.xRectSpareGroundList[firstBlock.randomXRectIndex];
 			}
 			else
@@ -81,7 +81,7 @@ public class H_CreatePosHelper
 			}
 			float value = Mathf.Clamp01((zPos - zRange.x) / (zRange.y - zRange.x));
 			Vector2 blockSpaceScaleRange = Vector2.Lerp(fromXRange, toXRange, value);
-			blockSpaceScaleRange = MathHelper.scaleRange(blockSpaceScaleRange, 0.8f);
+			blockSpaceScaleRange = MathHelper.scaleRange(blockSpaceScaleRange, RANGE_SCALE);
 			result = UnityEngine.Random.Range(blockSpaceScaleRange.x, blockSpaceScaleRange.y);
 			return result;
 		}
@@ -90,7 +90,7 @@ public class H_CreatePosHelper
 			int randomBlockIndex = UnityEngine.Random.Range(0, foundBlock.xRectSpareGroundList.Length);
 			randomBlockIndex = foundBlock.randomXRectIndex;
 			Vector2 blockSpaceScaleRange2 = foundBlock.xRectSpareGroundList[randomBlockIndex];
-			blockSpaceScaleRange2 = MathHelper.scaleRange(blockSpaceScaleRange2, 0.8f);
+			blockSpaceScaleRange2 = MathHelper.scaleRange(blockSpaceScaleRange2, RANGE_SCALE);
 			result = UnityEngine.Random.Range(blockSpaceScaleRange2.x, blockSpaceScaleRange2.y);
 			return result;
 		}
@@ -111,9 +111,9 @@ public class H_CreatePosHelper
 		{
 			if (isLeft)
 			{
-				return -11f;
+				return -ONE_SIDE_OFFSET;
 			}
-			return 11f;
+			return ONE_SIDE_OFFSET;
 		}
 		else
 		{

@@ -84,7 +84,7 @@ public class H_CarStateRaiseUp : State<H_Car>
 	{
 		if (!this.hasRotateMiddleOver)
 		{
-			owner.angleSpeed += deltaTime * ((!owner.isLeftRaise) ? 250f : -250f);
+			owner.angleSpeed += deltaTime * ((!owner.isLeftRaise) ? accelerationMiddleRotate : -accelerationMiddleRotate);
 			float z = owner.transform.localEulerAngles.z + owner.angleSpeed * deltaTime;
 			owner.transform.localEulerAngles = new Vector3(0f, 0f, z);
 			if (this.isOffLand(owner.isLeftRaise, MathHelper.getFixedAngle(owner.transform.localEulerAngles.z)))
