@@ -168,31 +168,31 @@ public class Zombie : CollideObject
     {
         if (GameController.isPropertyGetFromDataStore)
         {
-            ZombieProperty zombieP;
+            ZombieProperty property;
             if (MonoInstance<GameStateController>.instance.isEndless)
             {
-                int zombieL = 0;
+                int zombieType = 0;
                 if (!isBonusZombie) 
                 {
-                    zombieL = (int)type;
+                    zombieType = (int)type;
                 }
-                zombieP = PropertyData.getZombieProperty(zombieL, type2, MonoInstance<GameStateController>.instance.endlessStage);
+                property = PropertyData.getZombieProperty(zombieType, type2, MonoInstance<GameStateController>.instance.endlessStage);
             }
             else
             {
-                int zombieL2 = 0;
+                int zombieType = 0;
                 if (!isBonusZombie)
                 {
-                    zombieL2 = (int)type;
+                    zombieType = (int)type;
                 }
-                zombieP = PropertyData.getZombieProperty(zombieL2, type2);
+                property = PropertyData.getZombieProperty(zombieType, type2);
             }
-            property_health = zombieP.health;
-            property_speed = zombieP.speed;
-            property_dps = zombieP.dps;
-            probabilityBonus = zombieP.probabilityBonus;
-            bonusProbabilityList = zombieP.bonusProbabilityList;
-            bonusCountRangeList = zombieP.bonusCountRangeList;
+            property_health = property.health;
+            property_speed = property.speed;
+            property_dps = property.dps;
+            probabilityBonus = property.probabilityBonus;
+            bonusProbabilityList = property.bonusProbabilityList;
+            bonusCountRangeList = property.bonusCountRangeList;
         }
     }
     #endregion
@@ -271,8 +271,7 @@ public class Zombie : CollideObject
         stateMachine.update(Time.deltaTime);
         if (!isBonusZombie) 
         {
-            Vector3 sub = direction * speed * Time.deltaTime;
-            zombieTmpPos += sub;
+            zombieTmpPos += direction * speed * Time.deltaTime;
             atLookRange = isCanLook(zombieTmpPos);
             if (atLookRange) 
             {

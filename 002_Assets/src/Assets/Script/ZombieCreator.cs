@@ -121,7 +121,7 @@ public class ZombieCreator : MonoBehaviour {
             isL1ZombieCreating = true;
         }
         //初始化带有配置参数的僵尸
-        ZombieCreateAlgorithm ca = new ZombieCreateAlgorithm((ObjectType)(ObjectType.ZOMBIE_L1 + zombieType), type2ProbabilityList);
+        ZombieCreateAlgorithm ca = new ZombieCreateAlgorithm(ObjectType.ZOMBIE_L1 + zombieType, type2ProbabilityList);
         createAlgorithmList.Add(ca);
         isCreating = true;
         ca.startCreate(_amounts, _totalTime);

@@ -39,12 +39,12 @@ public class Rocket : Bullet
         //爆炸伤害
         Vector3 explodePos = this.transform.position;
 
-        Collider[] collider = Physics.OverlapSphere(explodePos, emitter.property_damageRadius);
+        Collider[] colliders = Physics.OverlapSphere(explodePos, emitter.property_damageRadius);
 
 
-        for (int i = 0; i < collider.Length; i++)
+        for (int i = 0; i < colliders.Length; i++)
         {
-            CollideObject ob = collider[i].GetComponent<CollideObject>();
+            CollideObject ob = colliders[i].GetComponent<CollideObject>();
 
 
             if (ob != null)

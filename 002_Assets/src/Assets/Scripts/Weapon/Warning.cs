@@ -58,10 +58,10 @@ public class Warning : MonoInstance<Warning>
 				{
 					if((z.pathHelper.getEndPos()-z.getPos()).sqrMagnitude<sqrWarnigDistance)
 					{
-						int cd=(int)z.creator.toCarDirection;
-						warningCountList[cd]++;
+						int carDirection=(int)z.creator.toCarDirection;
+						warningCountList[carDirection]++;
 						
-						updateState(cd);
+						updateState(carDirection);
 						
 						z.hasWarning=true;
 					}
@@ -183,10 +183,10 @@ public class Warning : MonoInstance<Warning>
 		
 		if(zombie.hasWarning)
 		{
-			int zc=(int)zombie.creator.toCarDirection;
+			int carDirection=(int)zombie.creator.toCarDirection;
 
-			warningCountList[zc]--;
-			updateState(zc);
+			warningCountList[carDirection]--;
+			updateState(carDirection);
 		}
 	}
 }

@@ -46,8 +46,7 @@ public class BonusBox : AccessedSceneObject {
 
 	public override void onFlameBurn (float damage)
 	{
-		float dtime = Time.deltaTime;
-		this.healthFlag -= dtime * damage;
+		this.healthFlag -= Time.deltaTime * damage;
 		
 		if(this.healthFlag <= 0){
 			this.onInternalOver();
@@ -75,8 +74,7 @@ public class BonusBox : AccessedSceneObject {
 
 	public override void onLaserHit (float damage)
 	{
-		float dtime = Time.deltaTime;
-		this.healthFlag -= dtime * damage;
+		this.healthFlag -= Time.deltaTime * damage;
 		
 		if(this.healthFlag <= 0){
 			this.onInternalOver();

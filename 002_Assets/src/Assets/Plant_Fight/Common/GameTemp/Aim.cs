@@ -319,12 +319,12 @@ public class Aim : MonoInstance<Aim> {
 		if (!isAimed)
 		{
 			//若僵尸未瞄准，遍历特殊僵尸列表
-			Zombie tempZombie2;
+			Zombie bonusZombie;
 			for (int i = 0; i < ZombieListGetter.instance.bonusZombieFactory.usingList.Count; i++)
 			{
-				tempZombie2 = ZombieListGetter.instance.bonusZombieFactory.usingList[i].GetComponent<Zombie>();
+				bonusZombie = ZombieListGetter.instance.bonusZombieFactory.usingList[i].GetComponent<Zombie>();
 
-				if (tempZombie2 != null && isZombieAimed(newRect, tempZombie2, cameraRightDir))
+				if (bonusZombie != null && isZombieAimed(newRect, bonusZombie, cameraRightDir))
 				{
 					isAimed = true;
 					break;

@@ -165,27 +165,27 @@ public class TutorialController : MonoInstance<TutorialController> {
     {
         if (canStartNewTutorial(TutorialType.G_HINT_FIRE))
         {
-            float pitch = cameraTrans.eulerAngles.y;
-            if (pitch < 0)
+            float yaw = cameraTrans.eulerAngles.y;
+            if (yaw < 0)
             {
-                pitch += 360;
+                yaw += 360;
             }
 
             CarDirection direction = CarDirection.NULL;
             float threshold = 22.5f;
-            if (pitch < threshold || pitch > 360 - threshold)
+            if (yaw < threshold || yaw > 360 - threshold)
             {
                 direction = CarDirection.FORWARD;
             }
-            else if (pitch > 90 - threshold && pitch < 90 + threshold)
+            else if (yaw > 90 - threshold && yaw < 90 + threshold)
             {
                 direction = CarDirection.RIGHT;
             }
-            else if (pitch > 180 - threshold && pitch < 180 + threshold)
+            else if (yaw > 180 - threshold && yaw < 180 + threshold)
             {
                 direction = CarDirection.BACK;
             }
-            else if (pitch > 270 - threshold && pitch < 270 + threshold)
+            else if (yaw > 270 - threshold && yaw < 270 + threshold)
             {
                 direction = CarDirection.LEFT;
             }
@@ -829,11 +829,11 @@ public class TutorialController : MonoInstance<TutorialController> {
                 Vector2 fingerPos = new Vector2(0.95F, 0.7F);
                 isPauseGame = true;
 
-                int fi = 3;
+                int fingerIndex = 3;
                 fingerPosHolder.position = new Vector3(fingerPos.x, fingerPos.y, fingerPosHolder.position.z);
 
-                ojFingerList[fi].active = true;
-                playAnim(ojFingerList[fi].animation, animFingerPointAnimList[fi]);
+                ojFingerList[fingerIndex].active = true;
+                playAnim(ojFingerList[fingerIndex].animation, animFingerPointAnimList[fingerIndex]);
 
                 break;
 

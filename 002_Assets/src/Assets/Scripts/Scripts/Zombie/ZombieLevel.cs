@@ -65,8 +65,7 @@ public class ZombieLevel : MonoInstance<ZombieLevel>{
 					timeStartWave = 0;
 				}
 				else{
-					var timeAdd = Time.deltaTime;
-					timeFlag += timeAdd;
+					timeFlag += Time.deltaTime;
 				}
 			}
 			else {

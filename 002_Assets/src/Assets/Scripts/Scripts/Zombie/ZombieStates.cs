@@ -70,9 +70,7 @@ public class ZombieStateOnShoot : State<Zombie>{
 		owner.speed = 0;
 		owner.zombieAnim.getBullet();
 		
-		var time = owner.zombieAnim.getCurrentLength();
-		
-		owner.timeRegulator.setTimePeriod(time);
+		owner.timeRegulator.setTimePeriod(owner.zombieAnim.getCurrentLength());
 		owner.timeRegulator.reset();
 		MonoInstance<AudioController>.instance.play(AudioType.ZOMBIE_HIT);
 	}
@@ -158,7 +156,7 @@ public class ZombieStateSelfExplode : State<Zombie>{
 			owner.isSelfExplode = true;
 			MonoInstance<Car>.instance.onAttacked(owner.property_dps * 8);
 			owner.onInternalDie();
-			var go = MonoInstance<FactoryController>.instance.create(ObjectType.ZOMBIE_SMASH,owner.headPoint.position);
+			MonoInstance<FactoryController>.instance.create(ObjectType.ZOMBIE_SMASH,owner.headPoint.position);
 			MonoInstance<FactoryController>.instance.create(ObjectType.PARTICLE_BLOOD_BIG, owner.transform.position + Vector3.up * 1.5f);
 			
 			MonoInstance<AudioController>.instance.play(AudioType.ZOMBIE_DIE_SMASH);

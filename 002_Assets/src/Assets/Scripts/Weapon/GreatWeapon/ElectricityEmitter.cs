@@ -12,7 +12,7 @@ public class ElectricityEmitter : Emitter
 	public int property_amounts=100;
 	public float property_attackRange=10;
 
-	private float rangeSqrt;
+	private float sqrRange;
 	private int remainAmounts;
 	
 	private void Start()
@@ -37,7 +37,7 @@ public class ElectricityEmitter : Emitter
 			property_attackRange=wp.attackRange;
 		}
 
-		rangeSqrt=property_attackRange*property_attackRange;
+		sqrRange=property_attackRange*property_attackRange;
 		remainAmounts=property_amounts;
 	}
 	
@@ -83,7 +83,7 @@ public class ElectricityEmitter : Emitter
 			float damageRate=(float)electricity.Length/(float)count;
 			for(int i=0;i<count;i++)
 			{
-				if(zs[i].getPos().sqrMagnitude>rangeSqrt)
+				if(zs[i].getPos().sqrMagnitude>sqrRange)
 				{
 					break;
 				}

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Radar : MonoInstance<Radar> {
 
-	public UnityEngine.Transform leftPivot ;
+	public Transform leftPivot ;
 	public Transform allHolder ;
 	public Transform transCarDirection ;
 	public Transform transMap ;
