@@ -189,10 +189,9 @@ public class UIBase : MonoBehaviour
             Transform widgetTransform = widget.transform;
             widgetTransform.position = new Vector3(widgetTransform.position.x, widgetTransform.position.y, widgetTransform.position.z + this.uiDepth);
         }
-        UIWidget[] initedWidgets = this.allWidgets;
-        for (int j = 0; j < initedWidgets.Length; j++)
+        for (int j = 0; j < widgets.Length; j++)
         {
-            UIWidget widget = initedWidgets[j];
+            UIWidget widget = widgets[j];
             widget.postInit();
         }
         if (this.onUIInit != null)
